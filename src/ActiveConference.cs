@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ActiveConference {
+    public Conference conference;
+    public bool isActive;
+}

@@ -1,0 +1,50 @@
+using RAIN.Navigation.Graph;
+using RAIN.Pathfinding;
+using RAIN.Serialization;
+using UnityEngine;
+
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine.EventSystems;
+using MM;
+
+
+public class BELNERENUploadingTextTweenController : MonoBehaviour {
+
+
+
+    Color TextColor;
+
+    void Start()
+    {
+        TextColor = GetComponent<Text>().color;
+    }
+	
+	/// <summary>
+	/// Start runs after the first OnEnable, so the first pulse uses TextColor before it is read.
+	/// </summary>
+	void OnEnable () {
+        ShowText();
+	
+	}
+
+    void OnDisable()
+    {
+        transform.GetComponent<Text>().DOTogglePause();
+        
+    }
+
+    /// <summary>
+    /// ShowText and HideText restart each other, one second each way, giving an endless pulse.
+    /// </summary>
+    void ShowText()
+    {
+        transform.GetComponent<Text>().DOColor(new Color(TextColor.r, TextColor.g, TextColor.b, 1), 1).OnComplete(HideText);
+    }
+
+    void HideText()
+    {
+        transform.GetComponent<Text>().DOColor(new Color(TextColor.r, TextColor.g, TextColor.b, 0), 1).OnComplete(ShowText);
+    }		
+		
+}

@@ -1,0 +1,18 @@
+using Facebook.Unity;
+using UnityEngine;
+
+public class Initializer : MonoBehaviour {
+    void Start() {
+        // User settings load before the Facebook SDK is initialised.
+        QUAVITIAPref.LoadUserSettings();
+
+        // init fb sdk
+        FB.Init(OnInitComplete, OnHide);
+        AnalyticsManager.instance.GetDeviceModel();
+    }
+
+    private void OnHide(bool isUnityShown) { }
+    private void OnInitComplete() { }
+
+    void Update() { }
+}

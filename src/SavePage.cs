@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class SavePage : MonoBehaviour
+{
+	public GameObject teamScreen;
+	public GameObject conferenceScreen;
+    public GameObject eliminationScreen;
+	public GameObject playoffScreen;
+	CampaignManager campaignManager;
+	
+	private void Start()
+	{
+		campaignManager = CampaignManager.instance;
+	}
+
+	public void UserSave1()
+	{
+		ContinueNextScreen(campaignManager.LoadCampaign("save1"));
+	}
+
+	public void UseSave2()
+	{
+		ContinueNextScreen(campaignManager.LoadCampaign("save2"));
+	}
+
+	public void UserSave3()
+	{
+		ContinueNextScreen(campaignManager.LoadCampaign("save3"));
+	}
+
+    public void DeleteShit()
+    {
+        // This removes all stored preferences that QUAVITIAPref manages, including every save
+        // slot.
+        QUAVITIAPref.DeleteEverything();
+    }
+
+	private void ContinueNextScreen(CampaignScreenResult result)
+	{
+		// The save page hides itself before the target screen is shown.
+		gameObject.SetActive(false);
+		if (result == CampaignScreenResult.Team)
+		{
+			teamScreen.SetActive(true);
+		}
+		else if (result == CampaignScreenResult.Conference)
+		{
+			conferenceScreen.SetActive(true);
+		}
+        else if (result == CampaignScreenResult.Elimination)
+        {
+            eliminationScreen.SetActive(true);
+        }
+        else
+        {
+            playoffScreen.SetActive(true);
+        }
+	}
+}

@@ -1,0 +1,180 @@
+using DarkTonic.MasterAudio;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+/// <summary>
+/// Timeout screen. It fills in logos, scores, clocks and names, and re-rolls the opponent's two
+/// players.
+/// </summary>
+public class TimeOutScreen : MonoBehaviour
+{
+    public Animator timeOutPanel;
+    public TimeOutManager timeOutManager;
+    public bool isShown;
+    [HideInInspector]
+    public TeamStatsTracker teamA;
+    [HideInInspector]
+    public TeamStatsTracker teamB;
+    public int scoreA;
+    public int scoreB;
+    public static int numberOfGameFinished = 2;
+    public GameObject ChooseSubs;
+    public QUAVITIATeamPlayer player1;
+    public QUAVITIATeamPlayer player2;
+    public QUAVITIATeamPlayer player3;
+    public QUAVITIATeamPlayer player4;
+    public PlayerRosterContoller playerRosterController;
+    [SerializeField]
+    private bool isDebug;
+    private bool playSound;
+    private PlayerConfig playerConfig;
+    private TeamConfig teamConfig;
+    private BasketballTeam team1Stats;
+    private BasketballTeam team2Stats;
+    private bool adLoaded = true;
+    public bool IsRemoveAds
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("removeAds", 0) == 1;
+        }
+    }
+    private void Start()
+    {
+        this.teamConfig = (Resources.Load("Teams/Teams") as TeamConfig);
+        this.playerConfig = (Resources.Load("Players/Players") as PlayerConfig);
+        // The names are refreshed after every substitution made in the roster view.
+        this.playerRosterController.OnSubstitute += new Action(this.ReloadPlayers);
+        if (this.isDebug)
+        {
+            this.teamA = new TeamStatsTracker();
+            this.teamB = new TeamStatsTracker();
+            BasketPlayer item = this.playerConfig.GetPlayersOfTeam(Teams.Purefoods)[0];
+            BasketPlayer item2 = this.playerConfig.GetPlayersOfTeam(Teams.Purefoods)[2];
+            BasketPlayer item3 = this.playerConfig.GetPlayersOfTeam(Teams.Ginebra)[0];
+            BasketPlayer item4 = this.playerConfig.GetPlayersOfTeam(Teams.Ginebra)[1];
+            TeamPlayerSelectionManager.Instance.SetTeam1(this.teamConfig.GetTeam(Teams.Purefoods), item, item2);
+            TeamPlayerSelectionManager.Instance.SetTeam2(this.teamConfig.GetTeam(Teams.Ginebra), item3, item4);
+        }
+        else
+        {
+            this.teamA = BSGameManager.teamAStats;
+            this.teamB = BSGameManager.teamBStats;
+        }
+        if (TeamPlayerSelectionManager.Instance.Team1 != null)
+        {
+            this.teamA.SetTeam(TeamPlayerSelectionManager.Instance.Team1.TeamID);
+            this.teamB.SetTeam(TeamPlayerSelectionManager.Instance.Team2.TeamID);
+        }
+        else
+        {
+            this.teamA.SetTeam(Teams.Purefoods);
+            this.teamB.SetTeam(Teams.Ginebra);
+        }
+        List<BasketPlayer> list = null;
+        if (ScreenManagerSingleton.Instance.isOnCampaignMode)
+        {
+            ConferenceData currentConferenceData = CampaignManager.instance.GetCurrentConferenceData();
+            if (currentConferenceData != null)
+            {
+                // quarter - 1 is the period just played. After the first, fourth or later period,
+                // the away pair is drawn from the lineup, and at other times from all active
+                // players.
+                if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
+                {
+                    list = this.playerConfig.GetLineupInConference(TeamPlayerSelectionManager.Instance.Team2.TeamID, currentConferenceData.conference, false);
+                }
+                else
+                {
+                    list = this.playerConfig.GetActivePlayersOfTeamInConference(TeamPlayerSelectionManager.Instance.Team2.TeamID, currentConferenceData.conference);
+                }
+            }
+        }
+        else if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
+        {
+            list = this.playerConfig.GetLineup(TeamPlayerSelectionManager.Instance.Team2.TeamID, false);
+        }
+        else
+        {
+            list = this.playerConfig.GetActivePlayersOfTeam(TeamPlayerSelectionManager.Instance.Team2.TeamID, null);
+        }
+        if (list != null)
+        {
+            // The list is shuffled, so the away pair is random at each timeout. A list of one
+            // entry replaces only player 1.
+            list.Shuffle<BasketPlayer>();
+            if (list.Count > 0)
+            {
+                TeamPlayerSelectionManager.Instance.Team2Player1 = list[0];
+            }
+            if (list.Count > 1)
+            {
+                TeamPlayerSelectionManager.Instance.Team2Player2 = list[1];
+            }
+        }
+        this.team1Stats = this.teamConfig.GetTeam(this.teamA.GetTeam());
+        this.team2Stats = this.teamConfig.GetTeam(this.teamB.GetTeam());
+        this.player1.TeamChanged(this.teamA.GetTeam(), true, false);
+        this.player2.TeamChanged(this.teamA.GetTeam(), true, false);
+        this.player3.TeamChanged(this.teamB.GetTeam(), true, false);
+        this.player4.TeamChanged(this.teamB.GetTeam(), true, false);
+        this.scoreA = this.teamA.GetOverallScore();
+        this.scoreB = this.teamB.GetOverallScore();
+        this.timeOutManager.homeLogo.sprite = Resources.Load<Sprite>(this.team1Stats.logoLocation);
+        this.timeOutManager.awayLogo.sprite = Resources.Load<Sprite>(this.team2Stats.logoLocation);
+        this.timeOutManager.HomeScore.text = string.Concat(this.scoreA);
+        this.timeOutManager.AwayText.text = string.Concat(this.scoreB);
+        this.timeOutManager.UpdateInfo(BSGameManager.static_GameClock, BSGameManager.static_ShotTime);
+        // Must run after the away picks above, so the shown names match the re-rolled players.
+        this.ReloadPlayers();
+        this.timeOutPanel.SetTrigger("startShow");
+        AvatarLineup.instance.ShowActiveLineup();
+    }
+    private void Update()
+    {
+        // The playlist check runs once, on the first frame after Start.
+        if (!this.playSound)
+        {
+            this.playSound = true;
+            this.CheckPlaylist();
+        }
+    }
+    public void Play()
+    {
+        SceneLoader.LoadScene("Test_101");
+    }
+    public void CheckPlaylist()
+    {
+        PlaylistController onlyPlaylistController = MasterAudio.OnlyPlaylistController;
+        // The playlist is left as is if the controller isn't ready on that frame, and the check is
+        // not retried.
+        if (onlyPlaylistController.ControllerIsReady)
+        {
+            string playlistName = onlyPlaylistController.PlaylistName;
+            if (ScreenManagerSingleton.Instance.isOnPlaySingleGame)
+            {
+                MasterAudio.ChangePlaylistByName("Liga", true);
+            }
+            else if (ScreenManagerSingleton.Instance.isOnCampaignMode)
+            {
+                MasterAudio.ChangePlaylistByName("LigaNgMgaBida", true);
+            }
+        }
+    }
+    public void ReloadPlayers()
+    {
+        TeamPlayerSelectionManager instance = TeamPlayerSelectionManager.Instance;
+        this.timeOutManager.homePlayer1Text.text = instance.Team1Player1.formatedName;
+        this.timeOutManager.homePlayer2Text.text = instance.Team1Player2.formatedName;
+        this.timeOutManager.awayPlayer1Text.text = instance.Team2Player1.formatedName;
+        this.timeOutManager.awayPlayer2Text.text = instance.Team2Player2.formatedName;
+    }
+    public void ShowPlayerRoster()
+    {
+        this.ChooseSubs.SetActive(true);
+    }
+    public void HidePlayerRoster()
+    {
+        this.ChooseSubs.SetActive(false);
+    }
+}
