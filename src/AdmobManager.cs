@@ -43,7 +43,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
         // The reward callback runs before a new ad is requested; a close without reward only
         // requests.
-        rewardBasedVideo.OnAdRewarded += (object sender, Reward e) =>
+        rewardBasedVideo.OnAdRewarded += (object sender, GoogleMobileAds.Api.Reward e) =>
         {
             if (onRewardedCompleted != null)
                 onRewardedCompleted.Invoke();

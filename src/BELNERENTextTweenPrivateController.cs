@@ -1,8 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using RAIN.Navigation.Graph;
-using RAIN.Pathfinding;
-using RAIN.Serialization;
 using UnityEngine;
 
 using UnityEngine.UI;

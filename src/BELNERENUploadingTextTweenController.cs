@@ -1,12 +1,8 @@
-using RAIN.Navigation.Graph;
-using RAIN.Pathfinding;
-using RAIN.Serialization;
 using UnityEngine;
 
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using MM;
 
 
 public class BELNERENUploadingTextTweenController : MonoBehaviour {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using InControl;
 using RAIN.BehaviorTrees;
-using Trollpants.CloudOnce;
+using CloudOnce;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -88,6 +88,7 @@ public class BSGameplaySettings : MonoBehaviour {
     public static float shoot_difficulty = 0.9f;
     public static bool isAutoRelease = false;
     public static float autoReleaseError = 0.2f;
+    public enum AnalogType { Fixed, Relative }
     public static int analog_type = 0;
     public static float normal_dunk_height = 2;
     public static float jumpshot_height = 1;

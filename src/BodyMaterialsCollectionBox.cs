@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Tools;
-using SQLite;
 
 public class BodyMaterialsCollectionBox : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
-using SaveCore;
 
 /// <summary>
 /// Horizontal team carousel: one logo button per team under screenContainer, and buttons near this

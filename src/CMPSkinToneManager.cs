@@ -1,17 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using SaveCore;
 using RAIN.Core;
 using RAIN.Action;
-using RAIN.Animation;
 using RAIN.BehaviorTrees;
 using RAIN.Minds;
-using RAIN.Navigation;
-using RAIN.Perception;
-using RAIN.Perception.Sensors;
-using RAIN.Serialization;
-using RAIN.Representation;
 
 /// <summary>
 /// This builds one button per skin tone and applies the chosen material to the avatar and to

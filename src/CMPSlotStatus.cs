@@ -1,5 +1,4 @@
 using UnityEngine;
-using SaveCore;
 
 /// <summary>
 /// Holds the slot state and team choice for the player being created.

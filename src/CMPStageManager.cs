@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SaveCore;
 
 /// <summary>
 /// Puts the selected team's logo and home and away jerseys on the stage, then writes the saved

@@ -83,11 +83,11 @@ public class CMPStep1and2Manager : MonoBehaviour
 
     IEnumerator AddNormalFaceDelayer()
     {       
-        Step2TextHolder3.GetComponent<CMPTextTweenPrivateController>().DisplayTextEffect3("Tap and drag to set", 25, Step2TextHolder3);
+        Step2TextHolder3.GetComponent<BELNERENTextTweenPrivateController>().DisplayTextEffect3("Tap and drag to set", 25, Step2TextHolder3);
         // The second hint starts 0.4 seconds after the first so the two appear one after the
         // other.
         yield return new WaitForSeconds(0.4f);
-        Step2TextHolder2.GetComponent<CMPTextTweenPrivateController>().DisplayTextEffect3("Pinch to zoom in/  out in the picture", 25, Step2TextHolder2);
+        Step2TextHolder2.GetComponent<BELNERENTextTweenPrivateController>().DisplayTextEffect3("Pinch to zoom in/  out in the picture", 25, Step2TextHolder2);
 
     }
 

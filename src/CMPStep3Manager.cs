@@ -55,9 +55,9 @@ public class CMPStep3Manager : MonoBehaviour
 
     IEnumerator AddNormalFaceDelayer()
     {
-        TextHolder3.GetComponent<CMPTextTweenPrivateController>().DisplayTextEffect3("Tap and drag to set", 25, TextHolder3);
+        TextHolder3.GetComponent<BELNERENTextTweenPrivateController>().DisplayTextEffect3("Tap and drag to set", 25, TextHolder3);
         yield return new WaitForSeconds(0.4f);
-        TextHolder2.GetComponent<CMPTextTweenPrivateController>().DisplayTextEffect3("Pinch to zoom in/  out in the picture", 25, TextHolder2);
+        TextHolder2.GetComponent<BELNERENTextTweenPrivateController>().DisplayTextEffect3("Pinch to zoom in/  out in the picture", 25, TextHolder2);
     }
 
     public void CleaningFace()

@@ -8,11 +8,7 @@ using System;
 /// to pick the team.
 /// </summary>
 public class CMPTeamButton : MonoBehaviour {
-private CMPModalPanel modalPanel;
-	/// <summary>
-	/// Passed to the modal panel as its size for this question.
-	/// </summary>
-	Vector2 ModalPanelNormalSize = new Vector2(470,203);
+private ModalPanel modalPanel;
 	
 	string Question;
 	string Header;
@@ -23,7 +19,7 @@ private CMPModalPanel modalPanel;
 	BasketPlayer player;
 	
 	void Awake(){
-		modalPanel = CMPModalPanel.Instance();
+		modalPanel = ModalPanel.Instance();
 	}
 	
 	void Start(){
@@ -50,7 +46,7 @@ private CMPModalPanel modalPanel;
 		Question = "Are you sure you want to choose this team?";
 		NoFunction =  SelectTeamNo;
 		YesFunction = SelectTeamYes;
-		modalPanel.Choice (string.Empty,Question,YesFunction,NoFunction,null,ModalPanelNormalSize);
+		modalPanel.Choice (Question,YesFunction,NoFunction);
 
 	}
 

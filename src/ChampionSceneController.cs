@@ -57,7 +57,7 @@ public class ChampionSceneController : MonoBehaviour
         textFx.SetText("YOU ARE THE " + cupType.ToString().Replace("_", " "));
         ShowTrophy(currentCupType, currentDifficulty);
 
-        AchievementModel.UnlockAchievement(Trollpants.CloudOnce.CloudIDs.AchievementIDs.Campaigning);
+        AchievementModel.UnlockAchievement(CloudOnce.CloudIDs.AchievementIDs.Campaigning);
     }
 
     /// <summary>

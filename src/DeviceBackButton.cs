@@ -59,7 +59,7 @@ public class DeviceBackButton : MonoBehaviour
 	void Update ()
 	{
 		if (isOnTop)
-			if (Input.GetKeyDown(KeyCode.Escape) && !ModalPanel.IsActive() && !CMPModalPanel.IsActive())
+			if (Input.GetKeyDown(KeyCode.Escape) && !ModalPanel.IsActive())
 				 if (backEvent != null) backEvent.Invoke();
 	}
 }

@@ -7,7 +7,7 @@ public class DeviceQuitButton : MonoBehaviour
 
 	void Update ()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape) && !ModalPanel.IsActive() && !CMPModalPanel.IsActive())
+		if (Input.GetKeyDown(KeyCode.Escape) && !ModalPanel.IsActive())
 			if (CanQuit())
 				ModalPanel.Show("Do you want to exit?", null, Quit, null, null, "yes", "no");
 	}

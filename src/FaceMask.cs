@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Parse;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using CMPSkull.Parse;
 using Boomlagoon.JSON;
 
 /// <summary>

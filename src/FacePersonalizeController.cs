@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CMPSkull.Parse;
 using Boomlagoon.JSON;
 
 /// <summary>

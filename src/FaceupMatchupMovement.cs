@@ -89,7 +89,7 @@ public class FaceupMatchupMovement : PlayerRAINAction {
 		}
 		
 		//ドリブルじゃない場合は、バスケットラインに近い部分を塞ぐ
-		if (!player.matchupPlayer.canDribble || player.matchupPlayer.fsmAction.CurrentStateID == PlayerController.ActionStateID.DribbleChange){
+		if (!player.matchupPlayer.canDribble || player.matchupPlayer.fsmAction.CurrentStateID == (int)PlayerController.ActionStateID.DribbleChange){
 			// Overrides all adjustments above, so a stopped or changing dribbler is guarded at
 			// half a metre.
 			distanceFromAttacker = 0.5f;

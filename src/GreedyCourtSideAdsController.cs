@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GreedyGame.Runtime;
-using UnityEngine.Networking;
 
 public class GreedyCourtSideAdsController : MonoBehaviour
 {

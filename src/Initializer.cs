@@ -1,5 +1,6 @@
 using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class Initializer : MonoBehaviour {
     void Start() {
@@ -12,7 +13,7 @@ public class Initializer : MonoBehaviour {
     }
 
     private void OnHide(bool isUnityShown) { }
-    private void OnInitComplete() { }
+    private void OnInitComplete() { SceneManager.LoadScene("ScreenTest"); }
 
     void Update() { }
 }

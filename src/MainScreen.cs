@@ -1,5 +1,4 @@
 using DG.Tweening;
-using QUAVITIA.Database;
 using System;
 using System.Collections;
 using UnityEngine;

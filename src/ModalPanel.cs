@@ -53,7 +53,7 @@ public class ModalPanel : MonoBehaviour {
     }
 
     // Static Method that launches the Yes No Dialog.
-    public static void Show(string message, Sprite sprite, UnityEngine.Events.UnityAction yesEvent = null, UnityEngine.Events.UnityAction noEvent = null, UnityEngine.Events.UnityAction cancelEvent = null, string yes = null, string no = null, string cancel = null, string headerText = "", string sfx = "") {
+    public static void Show(string message, Sprite sprite = null, UnityEngine.Events.UnityAction yesEvent = null, UnityEngine.Events.UnityAction noEvent = null, UnityEngine.Events.UnityAction cancelEvent = null, string yes = null, string no = null, string cancel = null, string headerText = "", string sfx = "") {
         if (Instance() != null)
 		{
 			Instance().Display(message, sprite, yesEvent, noEvent, cancelEvent, yes, no, cancel, headerText, sfx);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using EasyMobile;
 
 
 public class PlayUIController : MonoBehaviour {

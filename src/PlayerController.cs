@@ -3,12 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using RAIN.Core;
 using RAIN.Action;
-using RAIN.Representation;
-using RAIN.Navigation;
-using RAIN.Navigation.Pathfinding;
-using RAIN.Navigation.NavMesh;
-using RAIN.Navigation.Targets;
-using RAIN.Navigation.Graph;
 
 public class PlayerController : MonoBehaviour
 {
@@ -35,6 +29,9 @@ public class PlayerController : MonoBehaviour
         Knockback,
         Rebound,
         Idle,
+        BasicMove,
+        DribbleChange,
+        PushCounter,
 	}
 
     [System.Serializable]

@@ -28,7 +28,7 @@ public class PushAction : PlayerRAINAction {
 		
 		float floorDistanceToExec = 1.5f;
 		if (player.ball.currentStatusID != BallController.StatusID.Passed && floorDistance < floorDistanceToExec 
-		    && player.matchupPlayer.fsmAction.CurrentStateID != PlayerController.ActionStateID.PushCounter 
+		    && player.matchupPlayer.fsmAction.CurrentStateID != (int)PlayerController.ActionStateID.PushCounter 
 		    && player.tendency.random1.GetValue(0.3f) * 1.5f > floorDistance
 			&& player.tendency.push.GetValue(0.3f) > 0.75f
 		){

@@ -2,12 +2,9 @@ using DarkTonic.MasterAudio;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TeamStats;
-using TeamStats.Beans;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Utilities;
 
 public class QUAVITIACampaignController : MonoBehaviour
 {

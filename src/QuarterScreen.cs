@@ -310,19 +310,19 @@ public class QuarterScreen : MonoBehaviour {
 		if (playerTeamIsWinner) {
 
 			if	(difficulty == 1) {
-				AchievementModel.UnlockAchievement(Trollpants.CloudOnce.CloudIDs.AchievementIDs.WinvsRookie);
+				AchievementModel.UnlockAchievement(CloudOnce.CloudIDs.AchievementIDs.WinvsRookie);
 				UserModel.instance.RewardViaCode("rookie_win");
 			}
 			else if (difficulty == 2) {
-				AchievementModel.UnlockAchievement(Trollpants.CloudOnce.CloudIDs.AchievementIDs.WinvsVeteran);
+				AchievementModel.UnlockAchievement(CloudOnce.CloudIDs.AchievementIDs.WinvsVeteran);
 				UserModel.instance.RewardViaCode("veteran_win");
 			}
 			else if (difficulty == 3) {
-				AchievementModel.UnlockAchievement(Trollpants.CloudOnce.CloudIDs.AchievementIDs.WinvsLegend);
+				AchievementModel.UnlockAchievement(CloudOnce.CloudIDs.AchievementIDs.WinvsLegend);
 				UserModel.instance.RewardViaCode("legend_win");
 			}
 			else if (difficulty == 4) {
-				AchievementModel.UnlockAchievement(Trollpants.CloudOnce.CloudIDs.AchievementIDs.WinvsHardcore);
+				AchievementModel.UnlockAchievement(CloudOnce.CloudIDs.AchievementIDs.WinvsHardcore);
 				UserModel.instance.RewardViaCode("hardcore_win");
 			}
 		}

@@ -1,5 +1,3 @@
-using BrivaVel.Rainless.Detect;
-using BrivaVel.Rainless.Action;
 using BrivaVel.Rainless.Movement;
 using UnityEngine;
 

@@ -40,7 +40,7 @@ public class SimpleCameraFollow : MonoBehaviour
 	/// x in [-3,3) at y 3, z -6 from the player. Normal keeps the previous focusPosition, and every
 	/// type gets a jitter added.
 	/// </summary>
-	public void ChangeFocus (FocusType type, float duration, PlayerController player)
+	public void ChangeFocus (FocusType type, float duration = 0f, PlayerController player = null)
 	{
 		focusType = type;
 		focusDuration = duration;

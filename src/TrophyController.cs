@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using Lean.Touch;
 using System.Collections.Generic;
 using NGUI = UnityEngine.GUI;
-using EasyMobile;
 using System;
 using DarkTonic.MasterAudio;
 

@@ -8,7 +8,7 @@ public static class TrophyTeamExtension {
     /// The twelve teams map one to one. STARSHOTS pairs with Purefoods, and any other value becomes
     /// SelectTeam.
     /// </summary>
-    public static Teams ToTeams(TrophyTeam trophyTeam) {
+    public static Teams ToTeams(this TrophyTeam trophyTeam) {
         switch (trophyTeam) {
             case TrophyTeam.ALASKA:
                 return Teams.Alaska;

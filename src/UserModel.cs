@@ -21,6 +21,11 @@ public class UserModel {
     public UnlockableCode unlockedCodes;
     public UnlockableString unlockedGoals;
     public UnlockableTrophy unlockedTrophies;
+    public UnlockableString unlockedTours;
+
+    public bool IsRemoveAds {
+        get { return PlayerPrefs.GetInt("removeAds", 0) == 1; }
+    }
 
     public UserModel() {
         // The second values match the seven- and four-digit formats used in UserPanel.
@@ -35,6 +40,7 @@ public class UserModel {
         unlockedCodes = new UnlockableCode();
         unlockedGoals = new UnlockableString();
         unlockedTrophies = new UnlockableTrophy();
+        unlockedTours = new UnlockableString();
     }
     // We wrap the instance creation inside of and encapsulating getter and setter
     // this way we do not need to create other instances of this user in multiple

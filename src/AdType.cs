@@ -1,0 +1,10 @@
+/// <summary>
+/// The places of the court ad boards.
+/// </summary>
+public enum AdType
+{
+	CourtSide,
+	RingSide,
+	MiddleStadium,
+	TopStadium
+}

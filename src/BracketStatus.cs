@@ -1,0 +1,6 @@
+public enum BracketStatus
+{
+	OnGoing,
+	TeamAWinner,
+	TeamBWinner
+}

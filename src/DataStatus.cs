@@ -1,0 +1,5 @@
+public enum DataStatus
+{
+	ongoing = 0,
+	completed = 1
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// State of a created-player slot; a slot starts Empty.
+/// </summary>
+public enum SlotStatus
+{
+	Empty,
+	WithCharacter
+}

@@ -1,0 +1,97 @@
+// Stand-in for the Unity engine (UnityEngine): Input - keys, axes, mouse and touches, as the host presses them for each frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+		internal static readonly Queue<Vector2> s_Taps = new Queue<Vector2>();
+		static readonly Dictionary<KeyCode, int> s_Holds = new Dictionary<KeyCode, int>();
+		static HashSet<KeyCode> s_Now = new HashSet<KeyCode>(), s_Prev = new HashSet<KeyCode>();
+		static Touch[] s_Touches = new Touch[0];
+		static Vector3 s_Mouse;
+		static bool s_Pressed;
+
+		internal static void Hold(KeyCode key, int frames) { s_Holds[key] = Math.Max(1, frames); }
+
+		/// <summary>Start of a frame: held keys for this frame, and the next step of a queued tap (down on one frame,
+		/// up on the next). Returns true when the pointer goes down or up this frame.</summary>
+		internal static bool BeginFrame(out Vector2 pos, out bool down, out bool up)
+		{
+			s_Prev = s_Now;
+			s_Now = new HashSet<KeyCode>();
+			foreach (KeyCode k in new List<KeyCode>(s_Holds.Keys))
+			{
+				s_Now.Add(k);
+				if (--s_Holds[k] == 0) s_Holds.Remove(k);
+			}
+			down = up = false;
+			s_Touches = new Touch[0];
+			if (s_Pressed)
+			{
+				s_Pressed = false;
+				up = true;
+				s_Touches = new[] { new Touch { position = s_Mouse, phase = TouchPhase.Ended, tapCount = 1 } };
+			}
+			else if (s_Taps.Count > 0)
+			{
+				s_Mouse = s_Taps.Dequeue();
+				s_Pressed = down = true;
+				s_Now.Add(KeyCode.Mouse0);
+				s_Touches = new[] { new Touch { position = s_Mouse, phase = TouchPhase.Began, tapCount = 1 } };
+			}
+			pos = s_Mouse;
+			return down || up;
+		}
+
+		internal static void Reset()
+		{
+			s_Axes.Clear(); s_Taps.Clear(); s_Holds.Clear(); s_Now.Clear(); s_Prev.Clear();
+			s_Touches = new Touch[0];
+			s_Mouse = Vector3.zero;
+			s_Pressed = false;
+		}
+
+		public static bool GetKey(KeyCode key) { return s_Now.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return s_Now.Contains(key) && !s_Prev.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return !s_Now.Contains(key) && s_Prev.Contains(key); }
+		public static bool GetKey(string name) { return GetKey(Key(name)); }
+		public static bool GetKeyDown(string name) { return GetKeyDown(Key(name)); }
+		public static bool GetKeyUp(string name) { return GetKeyUp(Key(name)); }
+		public static bool anyKey { get { return s_Now.Count > 0; } }
+		public static bool anyKeyDown { get { foreach (KeyCode k in s_Now) if (!s_Prev.Contains(k)) return true; return false; } }
+
+		/// <summary>Unity's key names: "a", "1", "space", "up", "left shift"...</summary>
+		static KeyCode Key(string name)
+		{
+			string n = name.Trim().ToLowerInvariant();
+			if (n.Length == 1 && n[0] >= '0' && n[0] <= '9') return KeyCode.Alpha0 + (n[0] - '0');
+			switch (n)
+			{
+				case "up": return KeyCode.UpArrow;
+				case "down": return KeyCode.DownArrow;
+				case "left": return KeyCode.LeftArrow;
+				case "right": return KeyCode.RightArrow;
+				case "enter": return KeyCode.Return;
+				case "left ctrl": return KeyCode.LeftControl;
+				case "right ctrl": return KeyCode.RightControl;
+			}
+			if (Enum.TryParse(n.Replace(" ", ""), true, out KeyCode k)) return k;
+			throw new ArgumentException("Input Key named: " + name + " is unknown");
+		}
+
+		public static float GetAxis(string axisName) { return s_Axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
+
+		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+		public static Vector3 mousePosition { get { return s_Mouse; } }
+
+		public static int touchCount { get { return s_Touches.Length; } }
+		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
+		public static Touch GetTouch(int index) { return s_Touches[index]; }
+	}
+}

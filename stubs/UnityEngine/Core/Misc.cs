@@ -1,0 +1,139 @@
+// Stand-in for the Unity engine (UnityEngine): WWW/WWWForm (real HTTP), the Android bridge (absent here), and the immediate-mode GUI and Gizmos (draw nothing).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	/// <summary>A real HTTP request (GET, or POST with a form) run in the background; yield it to wait until done.</summary>
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient s_Http = new HttpClient();
+		readonly Task m_Task;
+		byte[] m_Bytes = new byte[0];
+		string m_Error;
+
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			this.url = url;
+			m_Task = Task.Run(async () =>
+			{
+				try
+				{
+					var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+					if (postData != null)
+					{
+						req.Content = new ByteArrayContent(postData);
+						if (headers != null && headers.TryGetValue("Content-Type", out string ct)) req.Content.Headers.TryAddWithoutValidation("Content-Type", ct);
+					}
+					HttpResponseMessage res = await s_Http.SendAsync(req);
+					m_Bytes = await res.Content.ReadAsByteArrayAsync();
+					if (!res.IsSuccessStatusCode) m_Error = (int)res.StatusCode + " " + res.ReasonPhrase;
+				}
+				catch (Exception e) { m_Error = e.InnerException != null ? e.InnerException.Message : e.Message; }
+			});
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return m_Task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public override bool keepWaiting { get { return !isDone; } }
+		/// <summary>Null when the request succeeded. Reading the results waits for the request.</summary>
+		public string error { get { m_Task.Wait(); return m_Error; } }
+		public byte[] bytes { get { m_Task.Wait(); return m_Bytes; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		public void Dispose() { }
+
+		/// <summary>Form encoding: spaces become '+'.</summary>
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+	}
+
+	/// <summary>Form fields as application/x-www-form-urlencoded, or multipart/form-data once a file is added.</summary>
+	public class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+		readonly List<(string name, byte[] data, string file, string mime)> m_Files = new List<(string, byte[], string, string)>();
+		const string Boundary = "----WWWFormBoundary7e1";
+
+		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
+		{
+			m_Files.Add((fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
+		}
+
+		public Dictionary<string, string> headers
+		{
+			get
+			{
+				return new Dictionary<string, string> { { "Content-Type", m_Files.Count == 0 ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=\"" + Boundary + "\"" } };
+			}
+		}
+
+		public byte[] data
+		{
+			get
+			{
+				if (m_Files.Count == 0)
+				{
+					var parts = new List<string>();
+					foreach (var f in m_Fields) parts.Add(WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value));
+					return Encoding.UTF8.GetBytes(string.Join("&", parts));
+				}
+				var ms = new MemoryStream();
+				void Write(string s) { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
+				foreach (var f in m_Fields) Write("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+				foreach (var f in m_Files)
+				{
+					Write("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime + "\r\n\r\n");
+					ms.Write(f.data, 0, f.data.Length);
+					Write("\r\n");
+				}
+				Write("--" + Boundary + "--\r\n");
+				return ms.ToArray();
+			}
+		}
+	}
+
+	/// <summary>There is no Java VM here: objects can be made, calls do nothing and return default values.</summary>
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public T GetStatic<T>(string fieldName) { return default(T); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+	}
+
+	public static class GUI
+	{
+		public static Color color { get; set; } = Color.white;
+	}
+
+	public sealed class GUILayoutOption { }
+
+	public static class GUILayout
+	{
+		public static void Label(string text, params GUILayoutOption[] options) { }
+	}
+}

@@ -1,0 +1,138 @@
+// Stand-in for the Unity engine (UnityEngine): Mathf (float math, Perlin noise) and Random (one System.Random behind it).
+using System;
+
+namespace UnityEngine
+{
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float NegativeInfinity = float.NegativeInfinity;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Epsilon = float.Epsilon;
+
+		public static float Abs(float f) => Math.Abs(f);
+		public static int Abs(int i) => Math.Abs(i);
+		public static float Sin(float f) => (float)Math.Sin(f);
+		public static float Cos(float f) => (float)Math.Cos(f);
+		public static float Tan(float f) => (float)Math.Tan(f);
+		public static float Asin(float f) => (float)Math.Asin(f);
+		public static float Acos(float f) => (float)Math.Acos(f);
+		public static float Atan(float f) => (float)Math.Atan(f);
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static float Sqrt(float f) => (float)Math.Sqrt(f);
+		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+		public static float Exp(float p) => (float)Math.Exp(p);
+		public static float Log(float f) => (float)Math.Log(f);
+		public static float Sign(float f) => f >= 0f ? 1f : -1f;
+
+		public static float Ceil(float f) => (float)Math.Ceiling(f);
+		public static float Floor(float f) => (float)Math.Floor(f);
+		/// <summary>Halves round to the even neighbour, as in Unity.</summary>
+		public static float Round(float f) => (float)Math.Round(f);
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static int RoundToInt(float f) => (int)Math.Round(f);
+
+		public static float Min(float a, float b) => a < b ? a : b;
+		public static int Min(int a, int b) => a < b ? a : b;
+		public static float Max(float a, float b) => a > b ? a : b;
+		public static int Max(int a, int b) => a > b ? a : b;
+		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
+
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
+		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
+		public static float MoveTowards(float current, float target, float maxDelta) =>
+			Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
+		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
+		public static bool Approximately(float a, float b) =>
+			Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+
+		static int[] perm;
+
+		/// <summary>2D gradient noise, about 0..1, smooth, and the same for the same point every run.</summary>
+		public static float PerlinNoise(float x, float y)
+		{
+			if (perm == null)
+			{
+				var p = new int[512];
+				var rng = new System.Random(1234);
+				for (int i = 0; i < 256; i++) p[i] = i;
+				for (int i = 255; i > 0; i--) { int j = rng.Next(i + 1); (p[i], p[j]) = (p[j], p[i]); }
+				for (int i = 0; i < 256; i++) p[256 + i] = p[i];
+				perm = p;
+			}
+			int xi = (int)Math.Floor(x) & 255, yi = (int)Math.Floor(y) & 255;
+			float xf = x - (float)Math.Floor(x), yf = y - (float)Math.Floor(y);
+			float u = Fade(xf), v = Fade(yf);
+			int aa = perm[perm[xi] + yi], ab = perm[perm[xi] + yi + 1], ba = perm[perm[xi + 1] + yi], bb = perm[perm[xi + 1] + yi + 1];
+			float n = LerpUnclamped(LerpUnclamped(Grad(aa, xf, yf), Grad(ba, xf - 1f, yf), u),
+				LerpUnclamped(Grad(ab, xf, yf - 1f), Grad(bb, xf - 1f, yf - 1f), u), v);
+			return (n * 1.4142135f + 1f) * 0.5f;
+		}
+
+		static float Fade(float t) => t * t * t * (t * (t * 6f - 15f) + 10f);
+
+		static float Grad(int hash, float x, float y)
+		{
+			switch (hash & 7)
+			{
+				case 0: return x + y; case 1: return -x + y; case 2: return x - y; case 3: return -x - y;
+				case 4: return x; case 5: return -x; case 6: return y; default: return -y;
+			}
+		}
+	}
+
+	public static class Random
+	{
+		static System.Random rng;
+		static int currentSeed = Environment.TickCount;
+
+		static System.Random Rng => rng ?? (rng = new System.Random(currentSeed));
+
+		public static int seed
+		{
+			get => currentSeed;
+			set { currentSeed = value; rng = new System.Random(value); }
+		}
+
+		public static void InitState(int s) => seed = s;
+
+		/// <summary>0..1, both ends included.</summary>
+		public static float value => (float)(Rng.Next(0x1000000 + 1) / (double)0x1000000);
+
+		/// <summary>min (included) to max (included).</summary>
+		public static float Range(float min, float max) => min + (max - min) * value;
+
+		/// <summary>min (included) to max (excluded); min when they are equal.</summary>
+		public static int Range(int min, int max)
+		{
+			if (min == max) return min;
+			return min < max ? min + Rng.Next(max - min) : max + 1 + Rng.Next(min - max);
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				double a = Rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(Rng.NextDouble());
+				return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)));
+			}
+		}
+
+		public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(Rng.NextDouble(), 1.0 / 3.0);
+
+		public static Vector3 onUnitSphere
+		{
+			get
+			{
+				double z = Rng.NextDouble() * 2 - 1, a = Rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(1 - z * z);
+				return new Vector3((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)), (float)z);
+			}
+		}
+	}
+}
