@@ -39,6 +39,7 @@ public static partial class Scenes
 
 		TitleSet(title, canvas);
 		MainMenu(hub.GetComponent<MainScreen>(), title, canvas);
+		VersusSet(hub.GetComponent<VersusScreen>(), canvas);
 	}
 
 	static void TitleSet(TitleScreen title, Transform canvas)

@@ -1,4 +1,4 @@
-// Stand-in for Boomlagoon JSON: a small JSON object (parse, add, get, write) handing the parsing and writing to Newtonsoft.Json.
+// Stand-in for Boomlagoon JSON (Boomlagoon): a small JSON object (parse, add, get, write) handing the parsing and writing to Newtonsoft.Json.
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the KriptoFX "Realistic Effects" pack: the effect's settings component, which passes collision events on to the effect's parts.
+// Stand-in for the "Realistic Effects" pack (KriptoFX): the effect's settings component, which passes collision events on to the effect's parts.
 using System;
 using UnityEngine;
 

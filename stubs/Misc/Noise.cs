@@ -1,4 +1,4 @@
-// Stand-in for Util.Noise (the Perlin noise utility shipped with a camera-shake script): 3D Perlin noise in [0, 1].
+// Stand-in for Util.Noise (Perlin noise utility shipped with a camera-shake script): 3D Perlin noise in [0, 1], written here from the textbook algorithm.
 using System;
 
 public static class Util
