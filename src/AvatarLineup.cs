@@ -124,11 +124,8 @@ public class AvatarLineup : MonoBehaviour
             List<BasketPlayer> team1players = PlayerConfig.instance.GetActivePlayersOfTeam(Teams.Blackwater, null);
             List<BasketPlayer> team2players = PlayerConfig.instance.GetActivePlayersOfTeam(Teams.GlobalPort, null);
 
-            TeamPlayerSelectionManager.Instance.Team1Player1 = team1players[0];
-            TeamPlayerSelectionManager.Instance.Team1Player2 = team1players[1];
-
-            TeamPlayerSelectionManager.Instance.Team2Player1 = team2players[0];
-            TeamPlayerSelectionManager.Instance.Team2Player2 = team2players[1];
+            TeamPlayerSelectionManager.Instance.SetTeam1(TeamConfig.instance.GetTeam(Teams.Blackwater), team1players[0], team1players[1]);
+            TeamPlayerSelectionManager.Instance.SetTeam2(TeamConfig.instance.GetTeam(Teams.GlobalPort), team2players[0], team2players[1]);
         }
 
 

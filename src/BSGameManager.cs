@@ -95,7 +95,24 @@ public class BSGameManager : MonoBehaviour
 
 	public static int quarter = 1;
 	public static int jumpballWinnerID = 1;
-	public static int userJerseyIndex;
+	static int _userJerseyIndex;
+	/// <summary>
+	/// Raises onUserJerseyIndexChanged on every set, so open lineups can swap jerseys.
+	/// </summary>
+	public static int userJerseyIndex
+	{
+		get { return _userJerseyIndex; }
+		set
+		{
+			_userJerseyIndex = value;
+			if (onUserJerseyIndexChanged != null) onUserJerseyIndexChanged(value);
+		}
+	}
+	public static event System.Action<int> onUserJerseyIndexChanged;
+	public static int TimeOutRemaining { get; set; }
+	// The clocks as last shown, read by the time-out screen.
+	public static float static_GameClock;
+	public static float static_ShotTime;
 	public static int opponentShoeIndex;
 
 	private InputDevice inputDevice;
@@ -1117,7 +1134,7 @@ public class BSGameManager : MonoBehaviour
 		}
 	}
 
-	bool IsUser(PlayerController player)
+	public bool IsUser(PlayerController player)
 	{
 		// The user's team has court side 1 in the first half and -1 after halftime, matching the
 		// flip in UpdatePlayerController.
@@ -1478,6 +1495,8 @@ public class BSGameManager : MonoBehaviour
 
 	void UpdateClockDisplay()
 	{
+		static_GameClock = gameClock;
+		static_ShotTime = shotClock;
 		scoreboardDisplay.UpdateGameClock(gameClock);
 		if (gameClock > shotClock)
 		{

@@ -126,10 +126,10 @@ public class BSStoreCategoryMenu : MonoBehaviour
 
 		if (itemConfig == null) {
 			itemConfig = ItemConfig.Instantiate (ItemConfig.instance) as ItemConfig;
-			itemConfig.UpdateUnlockedItems<BallSurfaceItem> (itemConfig.GenericItemList<BallSurfaceItem> (itemConfig.balls), UserModel.instance.unlockedBallSurfaces.unlocks);
-			itemConfig.UpdateUnlockedItems<CourtFloorItem> (itemConfig.GenericItemList<CourtFloorItem> (itemConfig.courts), UserModel.instance.unlockedCourtFloors.unlocks);
-			itemConfig.UpdateUnlockedItems<ShoeItem> (itemConfig.GenericItemList<ShoeItem> (itemConfig.shoes), UserModel.instance.unlockedShoes.unlocks);
-			itemConfig.UpdateUnlockedItems<CapeItem> (itemConfig.GenericItemList<CapeItem> (itemConfig.capes), UserModel.instance.unlockedCapes.unlocks);
+			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<BallSurfaceItem> (itemConfig.balls), UserModel.instance.unlockedBallSurfaces.unlocks);
+			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<CourtFloorItem> (itemConfig.courts), UserModel.instance.unlockedCourtFloors.unlocks);
+			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<ShoeItem> (itemConfig.shoes), UserModel.instance.unlockedShoes.unlocks);
+			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<CapeItem> (itemConfig.capes), UserModel.instance.unlockedCapes.unlocks);
 		
 			// A gem counts as unlocked only once every one of its unlock codes is unlocked. Three
 			// codes with two unlocked leaves it locked. A null code list is skipped, while an

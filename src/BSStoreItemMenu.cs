@@ -105,10 +105,10 @@ public class BSStoreItemMenu : MonoBehaviour {
 				Debug.Log("boughtRemoveads: " + boughtRemoveads);
 
 
-				// When the removeAds pref is 1, item id 2 is left out of both lists, so it never
-				// gets a row.
+				// When the removeAds pref is 1, the remove-ads item is left out of both lists, so it
+				// never gets a row.
 				if(boughtRemoveads){
-					if(item.id == 2){
+					if(item.code == "removeads"){
 
 					}else{
 						unlockedItems.Add(item);
@@ -118,7 +118,7 @@ public class BSStoreItemMenu : MonoBehaviour {
 				}
 			}else{
 				if(boughtRemoveads){
-					if(item.id == 2){
+					if(item.code == "removeads"){
 						Debug.Log("ID: " + item.id + " - NAME: " + item.name);
 					}else{
 						lockedItems.Add(item);

@@ -101,6 +101,17 @@ public class BasketPlayer
     }
 
     public BasketballPosition position;
+
+    static readonly string[] positionCodes = { "PG", "SG", "SF", "PF", "C" };
+
+    /// <summary>
+    /// Short label of position, e.g. "PG" for PointGuard.
+    /// </summary>
+    public string positionCode
+    {
+        get { return positionCodes[(int)position]; }
+    }
+
 	public bool isLockedByDefault;
 	public bool isStarter;
     public bool isHidden;
@@ -112,9 +123,19 @@ public class BasketPlayer
 	public float steal;
 	public float block;
 	public float rebound;
+	public float stamina;
     public float jumpshotLeap = 1f;
     public int bodyFigureIndex;
     public int height;
+
+    /// <summary>
+    /// Height 66 gives 1; a height of zero or less keeps the model's scale.
+    /// </summary>
+    public float heightScale
+    {
+        get { return height > 0 ? 0.6f + 0.4f * (height / 66f) : 1f; }
+    }
+
     public bool isLefty;
 
 	public Head frontHead;
@@ -129,6 +150,13 @@ public class BasketPlayer
     public Accessory rightLegAccessory;
 
     public bool hasData;
+
+    /// <summary>
+    /// Match state for PlayerStaminaManager, kept in memory only.
+    /// </summary>
+    public bool IsUser { get; set; }
+    public bool IsOnCourt { get; set; }
+    public float CurrentStamina { get; set; }
 
     /// <summary>
     /// 32767 sets the low 15 bits, so all conferences start active.

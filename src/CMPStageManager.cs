@@ -65,7 +65,7 @@ public class CMPStageManager : MonoBehaviour
 
     void Start()
     {
-        player = PlayerSaveData.GetPlayerData(PlayerSaveData.CurrentSelectedSlot);
+        player = SaveCore.PlayerSaveData.GetPlayerData(SaveCore.PlayerSaveData.CurrentSelectedSlot);
         jerseyModifier.name = player.lastName;
         // Both jerseys use the number from the player's first team entry.
         jerseyModifier.number = player.teams[0].jerseyNumber.ToString();

@@ -37,6 +37,16 @@ public class FaceSwapper : MonoBehaviour
     }
 
     /// <summary>
+    /// For avatars that face the camera: only the front head is loaded, and every view shows it.
+    /// </summary>
+    public void InitializeFrontHeadOnly(BasketPlayer player)
+    {
+        initializeHead(out front, player.frontHead);
+        back = side = exp1 = exp2 = front;
+        UpdateFace();
+    }
+
+    /// <summary>
     /// Copies the location and both offsets. A path containing "PlayerHeads" is read as a file on
     /// disk, except for the back head, which is picked by backFaceIndex. Any other path is loaded
     /// through Resources. A null location leaves HeadSprite unset.

@@ -59,7 +59,7 @@ public class JerseyModifier : MonoBehaviour
 		UpdateSkinInfo (skinMaterial, player.leftArmAccessory, player.rightArmAccessory, player.leftLegAccessory, player.rightLegAccessory);
 	}
 
-	public void UpdateTextureInfo (BasketballTeam team, BasketPlayer player, bool isHome = true)
+	public void UpdateTextureInfo (BasketballTeam team, BasketPlayer player, bool isHome = true, bool updateSkin = true)
 	{
 		TeamPlayerData teamPlayerData = player.getTeamPlayerData (team.TeamID);
 
@@ -67,7 +67,9 @@ public class JerseyModifier : MonoBehaviour
 		// wear different numbers.
 		UpdateTextureInfo (team, teamPlayerData.jerseyNumber, player.lastName, isHome);
 		// for skin change
-		UpdateSkinInfo (player);
+		if (updateSkin) {
+			UpdateSkinInfo (player);
+		}
 	}
 
 	public void UpdateTextureInfo (BasketballTeam team, int jerseyNumber, string lastName, bool isHome = true)

@@ -23,6 +23,7 @@ public class ModalPanel : MonoBehaviour {
     public GameObject modalPanelObject; // Reference to our Panel.
     public RectTransform shineTopTransform;
     public RectTransform shineBottomTransform;
+    public ArrowPopup arrowPrefab; // Tour arrow shown on a button by SpawnArrow.
 
     /// <summary>
     /// FIFO queue of messages that arrived while the panel was already showing; drained one per
@@ -58,6 +59,22 @@ public class ModalPanel : MonoBehaviour {
 		{
 			Instance().Display(message, sprite, yesEvent, noEvent, cancelEvent, yes, no, cancel, headerText, sfx);
 		}
+    }
+
+    /// <summary>
+    /// Puts a tour arrow on the spawner's button; the arrow is its child, so it hides with it.
+    /// </summary>
+    public ArrowPopup SpawnArrow(ArrowSpawner spawner) {
+        ArrowPopup arrow = Instantiate(arrowPrefab, spawner.transform);
+        arrow.Load(spawner);
+        return arrow;
+    }
+
+    public void DestroyArrow(ArrowPopup arrow) {
+        // The spawner forgets its arrow so it can spawn another one later.
+        if (arrow.arrowSpawner != null && arrow.arrowSpawner.arrowPopup == arrow)
+            arrow.arrowSpawner.arrowPopup = null;
+        Destroy(arrow.gameObject);
     }
 
     public static bool IsActive() {

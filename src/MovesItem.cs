@@ -5,7 +5,10 @@ public enum MoveCategory
     Crossover,
     Dunk,
     Shot,
-    Layup
+    Layup,
+    Dribble,
+    Taunt,
+    Jumpshot = Shot
 }
 
 [System.Serializable]

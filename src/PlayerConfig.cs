@@ -19,11 +19,16 @@ public class PlayerConfig : ScriptableObject
 		return Resources.Load("Players/Players") as PlayerConfig;
 	}
 
+	public static PlayerConfig instance{
+		get { return LoadResources(); }
+	}
+
 	/// <summary>
 	/// Returns at most two starters. Saved starters are taken first, so they push out built-in
-	/// ones, and hidden built-in players are skipped.
+	/// ones, and hidden built-in players are skipped, as are those not active in the conference
+	/// when one is given.
 	/// </summary>
-	public List<BasketPlayer> GetStarters(Teams teamID)
+	public List<BasketPlayer> GetStarters(Teams teamID, Conference? conference = null)
 	{
 		List<BasketPlayer> players = new List<BasketPlayer> ();
 
@@ -56,6 +61,11 @@ public class PlayerConfig : ScriptableObject
 			BasketPlayer p = basketplayers[i];
 			
 			if (p.isHidden)
+			{
+				continue;
+			}
+
+			if (conference != null && !IsActiveConference(conference.Value, p.activeConferences))
 			{
 				continue;
 			}
@@ -144,9 +154,9 @@ public class PlayerConfig : ScriptableObject
 
 	/// <summary>
 	/// Saved players come first in slot order, then built-in players that are neither hidden nor
-	/// locked by default. The result is not sorted.
+	/// locked by default. Players whose id is in excludedIDs are left out. The result is not sorted.
 	/// </summary>
-	public List<BasketPlayer> GetActivePlayersOfTeam(Teams teamID)
+	public List<BasketPlayer> GetActivePlayersOfTeam(Teams teamID, int[] excludedIDs = null)
 	{
 		List<BasketPlayer> players = new List<BasketPlayer> ();
 
@@ -196,6 +206,11 @@ public class PlayerConfig : ScriptableObject
 
 		}
 
+		if (excludedIDs != null)
+		{
+			players.RemoveAll(p => Array.IndexOf(excludedIDs, p.currentIndex) >= 0);
+		}
+
 		return players;
 	}
 
@@ -241,9 +256,9 @@ public class PlayerConfig : ScriptableObject
 
     /// <summary>
     /// The conference filter applies only to built-in players; every saved player of the team is
-    /// included.
+    /// included. Players whose id is in excludedIDs are left out.
     /// </summary>
-    public List<BasketPlayer> GetActivePlayersOfTeamInConference(Teams teamID, Conference conference)
+    public List<BasketPlayer> GetActivePlayersOfTeamInConference(Teams teamID, Conference conference, int[] excludedIDs = null)
     {
         List<BasketPlayer> players = new List<BasketPlayer>();
         if (SaveCore.PlayerSaveData != null && !CheckIfCampaign.Instance.IsCampaign)
@@ -296,6 +311,11 @@ public class PlayerConfig : ScriptableObject
                 }
             }
 
+        }
+
+        if (excludedIDs != null)
+        {
+            players.RemoveAll(p => Array.IndexOf(excludedIDs, p.currentIndex) >= 0);
         }
 
         return players;

@@ -71,7 +71,7 @@ public class PlayerRoster : MonoBehaviour {
             details.dunk.text = player.dunk.ToString();
             details.pass.text = player.pass.ToString();
             details.drible.text = player.dribble.ToString();
-            details.steal.text = player.dribble.ToString();
+            details.steal.text = player.steal.ToString();
             details.block.text = player.block.ToString();
             details.clutch.text = player.getTeamPlayerData(teamID).jerseyNumber.ToString();
         }

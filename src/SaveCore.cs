@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.IO;
 
 /// <summary>
 /// Persistent holder for the save-data object and the face being personalised.
@@ -92,6 +93,24 @@ public class SaveCore : MonoBehaviour
     }
 
     private static string applicationPath;
+
+    /// <summary>
+    /// Deletes the pictures saved earlier in the current slot's folder,
+    /// persistentDataPath/PlayerHeads/Heads/Slot_N.
+    /// </summary>
+    public static void DeletePicturesOnFolder()
+    {
+        int slot = PlayerSaveData.CurrentSelectedSlot;
+        string folderPath = string.Format("{0}/PlayerHeads/Heads/Slot_{1}", applicationPath, slot);
+
+        if (Directory.Exists(folderPath))
+        {
+            foreach (string file in Directory.GetFiles(folderPath, "*.png"))
+            {
+                File.Delete(file);
+            }
+        }
+    }
 
     /// <summary>
     /// The first instance is kept, and later duplicates destroy their GameObject.

@@ -29,6 +29,11 @@ public class ScreenManagerSingleton : MonoBehaviour {
 		set;
 	}
 
+	public bool isTimeOut {
+		get;
+		set;
+	}
+
 	/// <summary>
 	/// Created on first access and kept across scene loads. Init then sets the title screen and
 	/// clears both mode flags.

@@ -4,6 +4,13 @@ public class Selfie : MonoBehaviour
 {
     Transform thisTransform;
     Transform cameraTransform;
+
+    /// <summary>
+    /// With an orthographic camera the object faces along the camera's view instead of toward the
+    /// camera's position, since all view rays are parallel.
+    /// </summary>
+    public bool isOrtho;
+
     // Use this for initialization
     void Awake()
     {
@@ -14,6 +21,14 @@ public class Selfie : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        thisTransform.LookAt(cameraTransform);
+        LookAtCamera();
+    }
+
+    public void LookAtCamera()
+    {
+        if (isOrtho)
+            thisTransform.LookAt(thisTransform.position - cameraTransform.forward);
+        else
+            thisTransform.LookAt(cameraTransform);
     }
 }

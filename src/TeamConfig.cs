@@ -10,6 +10,30 @@ public class TeamConfig : ScriptableObject {
         return Resources.Load("Teams/Teams") as TeamConfig;
     }
 
+    public static TeamConfig instance {
+        get { return LoadResources(); }
+    }
+
+    List<Material> jerseyMaterials = new List<Material>();
+
+    /// <summary>
+    /// Loads every team's home and away jersey material and holds them until UnloadCache, so
+    /// jerseys switched meanwhile are already loaded.
+    /// </summary>
+    public void CacheJerseyMaterials() {
+        foreach (BasketballTeam team in teams) {
+            jerseyMaterials.Add(Resources.Load<Material>(team.homeJerseyLocation));
+            jerseyMaterials.Add(Resources.Load<Material>(team.awayJerseyLocation));
+        }
+    }
+
+    public void UnloadCache() {
+        foreach (Material material in jerseyMaterials) {
+            Resources.UnloadAsset(material);
+        }
+        jerseyMaterials.Clear();
+    }
+
     public List<BasketballTeam> GetSortedTeams {
         get {
             return SortTeams(teams);

@@ -78,11 +78,11 @@ public class TimeOutScreen : MonoBehaviour
             if (currentConferenceData != null)
             {
                 // quarter - 1 is the period just played. After the first, fourth or later period,
-                // the away pair is drawn from the lineup, and at other times from all active
+                // the away pair is drawn from the starters, and at other times from all active
                 // players.
                 if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
                 {
-                    list = this.playerConfig.GetLineupInConference(TeamPlayerSelectionManager.Instance.Team2.TeamID, currentConferenceData.conference, false);
+                    list = this.playerConfig.GetStarters(TeamPlayerSelectionManager.Instance.Team2.TeamID, currentConferenceData.conference);
                 }
                 else
                 {
@@ -92,7 +92,7 @@ public class TimeOutScreen : MonoBehaviour
         }
         else if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
         {
-            list = this.playerConfig.GetLineup(TeamPlayerSelectionManager.Instance.Team2.TeamID, false);
+            list = this.playerConfig.GetStarters(TeamPlayerSelectionManager.Instance.Team2.TeamID);
         }
         else
         {
@@ -151,7 +151,7 @@ public class TimeOutScreen : MonoBehaviour
         if (onlyPlaylistController.ControllerIsReady)
         {
             string playlistName = onlyPlaylistController.PlaylistName;
-            if (ScreenManagerSingleton.Instance.isOnPlaySingleGame)
+            if (ScreenManagerSingleton.Instance.isOnPlaySigleGame)
             {
                 MasterAudio.ChangePlaylistByName("Liga", true);
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -10,7 +11,15 @@ public class UserModel {
 
     public int activeBallSurfaceItemID;
     public int activeCourtFloorItemID;
-    public int activeShoeItemID;
+    public int activeShoeItemID {
+        get { return _activeShoeItemID; }
+        set {
+            _activeShoeItemID = value;
+            if (onActiveShoeItemIDChanged != null) onActiveShoeItemIDChanged(value);
+        }
+    }
+    private int _activeShoeItemID;
+    public event Action<int> onActiveShoeItemIDChanged;
     public int activeCapeItemID;
 
     public Unlockable unlockedBallSurfaces;
@@ -25,6 +34,23 @@ public class UserModel {
 
     public bool IsRemoveAds {
         get { return PlayerPrefs.GetInt("removeAds", 0) == 1; }
+    }
+
+    /// <summary>
+    /// True once anything has been bought in the store: a ball, court, shoe or cape, an unlock
+    /// code, or remove-ads.
+    /// </summary>
+    public bool HasPurchasedAnyItem() {
+        return unlockedBallSurfaces.unlocks.Count > 0 || unlockedCourtFloors.unlocks.Count > 0
+            || unlockedShoes.unlocks.Count > 0 || unlockedCapes.unlocks.Count > 0
+            || unlockedCodes.unlocks.Count > 0 || IsRemoveAds;
+    }
+
+    /// <summary>
+    /// The item config has no moves catalogue, so no move is locked.
+    /// </summary>
+    public List<MovesItem> GetLockedMovesItems() {
+        return new List<MovesItem>();
     }
 
     public UserModel() {

@@ -115,15 +115,13 @@ public class VersusScreen : MonoBehaviour {
     public void ShowVersusScreen(bool randomStarterTeam, Teams t1, Teams t2) {
     	List<BasketballTeam> teams = teamConfig.GetSortedTeams;
       int totalTeams = teams.Count;
-      // The int overload of Random.Range excludes its upper bound, so both picks fall in
-      // 0..totalTeams-2.
-      int teamOneIndex = Random.Range (0, totalTeams - 1);
+      int teamOneIndex = Random.Range (0, totalTeams);
       team1.defaultTeam = teams [teamOneIndex].TeamID;
 
-      int teamTwoIndex = Random.Range (0, totalTeams - 1);
+      int teamTwoIndex = Random.Range (0, totalTeams);
       // Re-rolls until the two random picks differ.
       while (teamOneIndex == teamTwoIndex) {
-        teamTwoIndex = Random.Range(0, totalTeams - 1);
+        teamTwoIndex = Random.Range(0, totalTeams);
       }
 
       team2.defaultTeam = teams [teamTwoIndex].TeamID;
