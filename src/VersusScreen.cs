@@ -151,6 +151,7 @@ public class VersusScreen : MonoBehaviour {
         
         vsScreenFront.SetActive (true);
         vsScreenBack.SetActive (true);
+        vsText.SetActive (true);
 
         ShowGameModeText ();
     }

@@ -11,6 +11,12 @@ public static partial class Scenes
 		Engine.RegisterScene("splash", Splash);
 		Engine.RegisterScene("ScreenTest", ScreenTest);
 		Engine.RegisterScene("LoadingScene", LoadingScene);
+		Engine.RegisterScene("TrophiesMain", TrophiesMain);
+		Engine.RegisterScene("CreateMyPlayer", CreateMyPlayer);
+		Engine.RegisterScene("PlayerCreationCaptureMain", PlayerCreationCaptureMain);
+		Engine.RegisterScene("PlayerCreationCaptureExpression", PlayerCreationCaptureExpression);
+		Engine.RegisterScene("PlayerPersonalizeView", PlayerPersonalizeView);
+		Engine.RegisterScene("QuickTeamSelectionScene", QuickTeamSelectionScene);
 	}
 
 	static void Splash()
@@ -40,6 +46,10 @@ public static partial class Scenes
 		TitleSet(title, canvas);
 		MainMenu(hub.GetComponent<MainScreen>(), title, canvas);
 		VersusSet(hub.GetComponent<VersusScreen>(), canvas);
+		CampaignSet(hub.GetComponent<CampaignScreen>(), canvas);
+		StoreSet(hub, canvas);
+		SettingsSet(canvas);
+		ModalPanelSet(canvas);
 	}
 
 	static void TitleSet(TitleScreen title, Transform canvas)

@@ -80,7 +80,7 @@ namespace UnityEngine.EventSystems
 				minX = Math.Min(minX, v.x); maxX = Math.Max(maxX, v.x);
 				minY = Math.Min(minY, v.y); maxY = Math.Max(maxY, v.y);
 			}
-			return sp.x >= minX && sp.x <= maxX && sp.y >= minY && sp.y <= maxY;
+			return sp.x >= minX && sp.x < maxX && sp.y >= minY && sp.y < maxY;
 		}
 
 		static bool PassesFilters(Transform t, Vector2 sp)

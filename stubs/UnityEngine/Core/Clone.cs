@@ -161,7 +161,11 @@ namespace UnityEngine
 				var go = new GameObject(name) { layer = owner.gameObject.layer };
 				go.transform.SetParent(owner.transform, false);
 				if (t == typeof(GameObject)) return go;
-				return go.GetComponent(t) ?? go.AddComponent(t);
+				Component blank = go.GetComponent(t) ?? go.AddComponent(t);
+				// A blank UI stand-in has no size, so it never catches a tap meant for the scene's real objects.
+				RectTransform rect = go.transform as RectTransform;
+				if (rect != null) rect.sizeDelta = Vector2.zero;
+				return blank;
 			}
 			Object o;
 			if (t == typeof(Sprite)) o = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
