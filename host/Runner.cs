@@ -76,11 +76,13 @@ public static class Runner
 		return found.gameObject;
 	}
 
-	/// <summary>The active UI texts of the scene under their object paths.</summary>
+	/// <summary>The active UI texts (UI Text and NGUI UILabel) of the scene under their object paths.</summary>
 	public static string Show()
 	{
 		var text = new StringBuilder();
-		foreach (var label in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text))
+		var texts = UnityEngine.Object.FindObjectsOfType<Text>().Select(t => (t.transform, t.text))
+			.Concat(UnityEngine.Object.FindObjectsOfType<UILabel>().Select(t => (t.transform, t.text)));
+		foreach (var label in texts.Where(t => t.transform.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text))
 			.Select(t => PathOf(t.transform) + ": " + t.text.Replace("\n", " ")).OrderBy(s => s, StringComparer.Ordinal))
 			text.AppendLine(label);
 		return text.ToString();

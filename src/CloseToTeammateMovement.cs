@@ -21,8 +21,7 @@ public class CloseToTeammateMovement : PlayerRAINAction {
 		){
 			Vector3 velocity = Vector3.zero;
 			float zSign = player.teammatePlayer.thisTransform.position.z;
-			// Gives the sign of the teammate's z; a teammate at exactly zero z gives NaN.
-			zSign = zSign / Mathf.Abs(zSign);
+			zSign = zSign < 0f ? -1f : 1f;
 			float sign = 1f;
 			if (player.teammatePlayer.thisTransform.position.x * player.courtBasketID < -4f){
 				sign = -1f;

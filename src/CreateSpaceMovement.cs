@@ -21,8 +21,7 @@ public class CreateSpaceMovement : PlayerRAINAction {
 		Vector3 velocity = Vector3.zero;
 		
 		float zSign = player.teammatePlayer.thisTransform.position.z;
-		// Gives the sign of the teammate's z; a teammate at exactly zero z gives NaN.
-		zSign = zSign / Mathf.Abs(zSign);
+		zSign = zSign < 0f ? -1f : 1f;
 		
 		float die2Target2CreateSpace1 = player.tendency.random2.GetValue(6f);
 		float die2Target2CreateSpace2 = player.tendency.random3.GetValue(6f);

@@ -111,6 +111,7 @@ public class QuickTeamSelection : MonoBehaviour
 
 	public void StartGame()
 	{
+		hasBegan = false;
 		if(team1.teamItem == null) {
 			team1.teamItem = randomTeamItem;
 		}

@@ -114,7 +114,15 @@ public class SettingsPanel : MonoBehaviour
 
     private void Awake()
     {
+        ApplyLanguage();
         ClosePanel();
+    }
+
+    // Only the chosen language's commentary is on.
+    private void ApplyLanguage()
+    {
+        masterAudioEnglish.SetActive(LanguageController.CurrentLanguage == LanguageType.English);
+        masterAudioTaglish.SetActive(LanguageController.CurrentLanguage == LanguageType.Taglish);
     }
 
     private void ClosePanel()
@@ -186,6 +194,7 @@ public class SettingsPanel : MonoBehaviour
         Debug.Log("INDEX: " + languageOption.index);
         LanguageController.CurrentLanguage = languageOption.index == 0 ? LanguageType.English : LanguageType.Taglish;
         Debug.Log(LanguageController.CurrentLanguage.ToString());
+        ApplyLanguage();
     }
 
     public void SetLanguageValue()

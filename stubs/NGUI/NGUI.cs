@@ -1,4 +1,5 @@
-// Stand-in for NGUI (Tasharen): labels keep their text, sprites their sprite name, the grid lays out its children, AddChild instantiates under a parent.
+// Stand-in for NGUI (Tasharen): labels keep their text, sprites their sprite name, the grid lays out its children, AddChild instantiates under a parent,
+// the UI camera sends OnClick to the widget collider under a tap.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour { }
@@ -61,6 +62,17 @@ public class UIScrollView : MonoBehaviour
 	public void ResetPosition()
 	{
 		transform.localPosition = startPosition;
+	}
+}
+
+/// <summary>On NGUI's camera: when the pointer is released, the object whose collider is under it gets OnClick.</summary>
+public class UICamera : MonoBehaviour
+{
+	void Update()
+	{
+		RaycastHit hit;
+		if (Input.GetMouseButtonUp(0) && Physics.Raycast(GetComponent<Camera>().ScreenPointToRay(Input.mousePosition), out hit))
+			hit.collider.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Nemesis multiplayer challenge SDK (Nemesis): its server is not here; startNemesisApp opens a local practice challenge: it raises the events the game waits for (mode changed, joined, can prepare, started), counts the challenge time down while the game runs, records scores and messages, and ends the game when the player finishes.
+// Stand-in for the Nemesis multiplayer challenge SDK (Nemesis): its server is not here; startNemesisApp opens a local challenge in the mode the setting GAME_NEMESIS_MODE names (practice by default, "multiplayer" on request) and raises the events of a session in order: mode changed; in multiplayer also joined and can prepare, then started once the client has loaded the game; it counts the challenge time down while the game runs, records scores and messages, and ends the game when the player finishes.
 using System;
 using UnityEngine;
 
@@ -26,8 +26,8 @@ public class Nemesis : MonoBehaviour
 		public static Texture player1AvatarTexture;
 		public static Texture player2AvatarTexture;
 		public static bool GameIsRunning;
-		/// <summary>The challenge length in seconds.</summary>
-		public static float GameTime = 180f;
+		/// <summary>The challenge length in seconds (the game's "2 minute highscore game").</summary>
+		public static float GameTime = 120f;
 		/// <summary>Seconds left; counts down with Time while GameIsRunning.</summary>
 		public static float RemainingTimeRaw;
 		public static int RandomSeed;
@@ -57,7 +57,7 @@ public class Nemesis : MonoBehaviour
 
 	bool gameOver;
 
-	/// <summary>Opens a practice challenge (the only kind that runs without the server and an opponent).</summary>
+	/// <summary>Opens a challenge in the mode the setting names; a multiplayer one has a stand-in opponent that only joins.</summary>
 	public static void startNemesisApp()
 	{
 		if (instance == null)
@@ -73,19 +73,24 @@ public class Nemesis : MonoBehaviour
 		Data.scores[0] = Data.scores[1] = 0;
 		Data.RemainingTimeRaw = Data.GameTime;
 		Data.RandomSeed = new System.Random().Next();
-		Data.GameMode = Data.NemesisGameMode.PRACTICE;
+		Data.GameIsRunning = false;
+		bool multiplayer = string.Equals(Environment.GetEnvironmentVariable("GAME_NEMESIS_MODE"), "multiplayer", StringComparison.OrdinalIgnoreCase);
+		Data.GameMode = multiplayer ? Data.NemesisGameMode.MULTIPLAYER : Data.NemesisGameMode.PRACTICE;
 		Log("challenge opened: " + Data.GameMode + ", " + Data.GameTime + " s, seed " + Data.RandomSeed, Loglevel.INFO);
 		if (OnGameModeChanged != null) OnGameModeChanged();
+		if (!multiplayer) return;
 		if (OnGameJoined != null) OnGameJoined();
 		if (OnGameCanPrepare != null) OnGameCanPrepare();
-		// The argument is the start status: 0 means the server is ready and the clock runs.
-		Data.GameIsRunning = true;
-		if (OnGameStarted != null) OnGameStarted(0);
 	}
 
+	/// <summary>The client has loaded the game: the multiplayer challenge starts and its clock runs.</summary>
 	public static void clientLoaded()
 	{
 		Log("client loaded", Loglevel.INFO);
+		if (Data.GameMode != Data.NemesisGameMode.MULTIPLAYER || Data.GameIsRunning || instance.gameOver) return;
+		// The argument is the start status: 0 means the server is ready and the clock runs.
+		Data.GameIsRunning = true;
+		if (OnGameStarted != null) OnGameStarted(0);
 	}
 
 	public static void addScoreDelta(int delta)
@@ -118,7 +123,8 @@ public class Nemesis : MonoBehaviour
 	{
 		if (Data.GameIsRunning && !gameOver)
 		{
-			Data.RemainingTimeRaw = Mathf.Max(0f, Data.RemainingTimeRaw - Time.deltaTime);
+			// The server's clock: game pauses and time scale do not stop it.
+			Data.RemainingTimeRaw = Mathf.Max(0f, Data.RemainingTimeRaw - Time.unscaledDeltaTime);
 		}
 	}
 
