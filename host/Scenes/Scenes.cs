@@ -12,6 +12,7 @@ public static partial class Scenes
 		Engine.RegisterScene("ScreenTest", ScreenTest);
 		Engine.RegisterScene("LoadingScene", LoadingScene);
 		Engine.RegisterScene("Test_101", Test101);
+		Engine.RegisterScene("quarterrecap", QuarterRecapScene);
 		Engine.RegisterScene("TrophiesMain", TrophiesMain);
 		Engine.RegisterScene("CreateMyPlayer", CreateMyPlayer);
 		Engine.RegisterScene("PlayerCreationCaptureMain", PlayerCreationCaptureMain);
