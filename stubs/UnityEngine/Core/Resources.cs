@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 
@@ -48,6 +49,14 @@ namespace UnityEngine
 		{
 			string json = File.ReadAllText(file);
 			string script = (string)JObject.Parse(json)["m_Script"];
+			// A prefab whose art is missing: a blank GameObject asset with the game components the data names.
+			if (script == "GameObject")
+			{
+				GameObject prefab = Engine.CreatePrefab(Path.GetFileName(path));
+				foreach (JToken component in (JArray)JObject.Parse(json)["components"] ?? new JArray())
+					prefab.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType((string)component)).First(t => t != null));
+				return prefab;
+			}
 			Type type = script == null ? null : FindClass(script);
 			if (type == null) { Debug.LogError("Resources: no ScriptableObject class '" + script + "' for " + path); return null; }
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
