@@ -423,13 +423,13 @@ public class BSGameManager : MonoBehaviour
 		{
 			randomNumber = UnityEngine.Random.Range(0, itemConfig.shoes.Count);
 			opponentShoeIndex = randomNumber;
-			Material matOpponent = t2p1Controller.GetComponentInChildren<GameObjectHolder>().leftShoeRenderer.material;
-			tex = itemConfig.shoes[randomNumber].mainTexture.asset as Texture;
-			t2p1Controller.GetComponentInChildren<GameObjectHolder>().rightShoeRenderer.material.mainTexture = tex;
-			t2p2Controller.GetComponentInChildren<GameObjectHolder>().leftShoeRenderer.material.mainTexture = tex;
-			t2p2Controller.GetComponentInChildren<GameObjectHolder>().rightShoeRenderer.material.mainTexture = tex;
-			matOpponent.mainTexture = tex;
 		}
+		Material matOpponent = t2p1Controller.GetComponentInChildren<GameObjectHolder>().leftShoeRenderer.material;
+		tex = itemConfig.shoes[opponentShoeIndex].mainTexture.asset as Texture;
+		t2p1Controller.GetComponentInChildren<GameObjectHolder>().rightShoeRenderer.material.mainTexture = tex;
+		t2p2Controller.GetComponentInChildren<GameObjectHolder>().leftShoeRenderer.material.mainTexture = tex;
+		t2p2Controller.GetComponentInChildren<GameObjectHolder>().rightShoeRenderer.material.mainTexture = tex;
+		matOpponent.mainTexture = tex;
 
 		capeItem = itemConfig.GetCapeItem(UserModel.instance.activeCapeItemID);
 		if (capeItem != null)
@@ -925,7 +925,8 @@ public class BSGameManager : MonoBehaviour
 	public static int momentumSide = 0; 	// 1 team1	-1 team2
 
 	/// <summary>
-	/// Momentum belongs to a court side, so its sign flips when teams switch ends. Zero stays zero.
+	/// Momentum and the tip winner's side belong to a court side, so their signs flip when teams
+	/// switch ends. Zero stays zero.
 	/// </summary>
 	public static void ChangeCourt()
 	{
@@ -933,6 +934,7 @@ public class BSGameManager : MonoBehaviour
 		{
 			momentumSide *= -1;
 		}
+		jumpballWinnerID *= -1;
 	}
 	
 	public int GetPointDifferential(int playerCourtID)
@@ -940,7 +942,8 @@ public class BSGameManager : MonoBehaviour
 		TeamStatsTracker ourTeam = null;
 		TeamStatsTracker oppTeam = null;
 
-		if (playerCourtID == 1)
+		// Team A holds court side 1 in the first half and -1 after halftime, as in IsUser.
+		if ((playerCourtID == 1) == (quarter <= 2))
 		{
 			ourTeam = teamAStats;
 			oppTeam = teamBStats;

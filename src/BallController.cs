@@ -1046,7 +1046,7 @@ public class BallController : MonoBehaviour
 
     /// <summary>
     /// Returns false only for an inbound without force. Events fire only when teamID is not 0: a
-    /// rebound with no owner, or a turnover when the other side takes it.
+    /// rebound with no owner (not on an inbound pickup), or a turnover when the other side takes it.
     /// </summary>
     public bool Grabbed(PlayerController player, bool force = false)
     {
@@ -1056,7 +1056,7 @@ public class BallController : MonoBehaviour
         }
         if (this.teamID != 0)
         {
-            if (this.ownerPlayer == null)
+            if (this.ownerPlayer == null && this.currentStatusID != BallController.StatusID.Inbound)
             {
                 this.onRebound(player);
             }

@@ -6,12 +6,12 @@ using UnityEngine;
 public class BasketPlayer
 {
     /// <summary>
-    /// Loads from Resources on every read; the setter ignores what is assigned.
+    /// The material assigned (bodyMaterial); without one it loads from bodyMaterialLocation.
     /// </summary>
     public Material bodyMaterial2
     {
-        get { return Resources.Load(this.bodyMaterialLocation, typeof(Material)) as Material; }
-        set { }
+        get { return this.bodyMaterial != null ? this.bodyMaterial : Resources.Load(this.bodyMaterialLocation, typeof(Material)) as Material; }
+        set { this.bodyMaterial = value; }
     }
 
     public string formatedName

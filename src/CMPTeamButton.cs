@@ -131,8 +131,9 @@ private ModalPanel modalPanel;
 		FacePersonalizeController.Instance.materialIndex = player.materialIndex;
 		FacePersonalizeController.Instance.backFaceIndex = player.backHead.backFaceIndex;
 		FacePersonalizeController.Instance.hasData = player.hasData;
-		// Set before SaveNewPlayer so the save can use the front head's location.
+		// Set before SaveNewPlayer so the save can use the front and expression heads' locations.
 		SaveCore.PersonalizedFacePath = player.frontHead.HeadLocation;
+		SaveCore.PersonalizedFaceExpressionPath = player.exp1Head.HeadLocation;
 		FacePersonalizeController.Instance.SaveNewPlayer();
 	}
 }

@@ -253,7 +253,7 @@ public class CampaignManager : MonoBehaviour {
         currentElimTeams = new List<EliminationTeam>();
 
         // The field is assigned before the null check; CreateRootData then sets it to a fresh root
-        // with one empty save slot.
+        // with the three empty save slots.
         this.rootSave = rootSave;
 
         if (rootSave == null)
@@ -343,6 +343,8 @@ public class CampaignManager : MonoBehaviour {
     {
         rootSave = new RootObject ();
         CreateSaveData (SAVE_1);
+        CreateSaveData (SAVE_2);
+        CreateSaveData (SAVE_3);
         QUAVITIAPref.SaveCampaignData (rootSave);
         return rootSave;
     }
@@ -510,6 +512,7 @@ public class CampaignManager : MonoBehaviour {
         // later rounds; the bracket lists must already exist.
         currentConferenceData.elimination.status = DataStatus.completed;
         currentConferenceData.playoffs.currentRound = PlayOffRound.Quarter;
+        currentConferenceData.playoffs.currentRoundNumber = 1;
         currentConferenceData.playoffs.playoffTeams = teams;
         currentConferenceData.playoffs.quarterBracket = PlayOffsLogic.GenerateQuarterList(teams);
         currentConferenceData.playoffs.semiBracket.Clear();
@@ -544,7 +547,7 @@ public class CampaignManager : MonoBehaviour {
 
     /// <summary>
     /// Builds a fresh conference with elimination at round 1 and empty playoff brackets, then
-    /// persists it; Dictionary.Add throws if the conference already exists for this team.
+    /// persists it; a conference the team played before is replaced.
     /// </summary>
     public void CreateConference(Conference conference)
     {
@@ -575,7 +578,7 @@ public class CampaignManager : MonoBehaviour {
         conferenceData.playoffs.finalBracket = finalBracket;
         conferenceData.playoffs.currentRound = PlayOffRound.Quarter;
 
-        currentTeamData.conferenceData.Add(conference, conferenceData);
+        currentTeamData.conferenceData[conference] = conferenceData;
         currentConference = conference;
         currentConferenceData = conferenceData;
 

@@ -156,6 +156,8 @@ public class ChampionSceneController : MonoBehaviour
             }
             else
             {
+                // Campaign mode ends here, so the hub opens its title screen.
+                ScreenManagerSingleton.Instance.isOnCampaignMode = false;
                 SceneLoader.LoadScene("ScreenTest");
             }
         }

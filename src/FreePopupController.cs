@@ -237,6 +237,7 @@ public class FreePopupController : MonoBehaviour
     /// </summary>
     public bool IsAppInstalled(string bundleID)
     {
+        if (Application.platform != RuntimePlatform.Android) return false;
         AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");

@@ -47,6 +47,7 @@ public class Head
 			return Resources.Load(this.HeadLocation, typeof(Sprite)) as Sprite;
 		}
 		set{
+			this._headSprite = value;
 		}
 	}
 }

@@ -157,8 +157,8 @@ public class PlayOffsLogic : MonoBehaviour
 							//This is you who lose 
 							PlayOffSimulator sim = GetComponent<PlayOffSimulator>();
 							sim.ShowEliminatedWindow();
-							// Returns before the round number is advanced or saved, so the
-							// player's elimination is not saved here.
+							// The lost series is saved, so a restart does not give the game back.
+							CampaignManager.instance.SavePlayoffs(quarterBracket, semiBracket, finalBracket, currentRoundNumber, currentRound);
 							return;
 							
 						}
@@ -172,6 +172,7 @@ public class PlayOffsLogic : MonoBehaviour
 							teamsDone++;
 							PlayOffSimulator sim = GetComponent<PlayOffSimulator>();
 							sim.ShowEliminatedWindow();
+							CampaignManager.instance.SavePlayoffs(quarterBracket, semiBracket, finalBracket, currentRoundNumber, currentRound);
 							return;
 						}
 						

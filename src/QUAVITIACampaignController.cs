@@ -67,6 +67,9 @@ public class QUAVITIACampaignController : MonoBehaviour
         instance = this;
 
         campaignManager = CampaignManager.instance;
+
+        // Runs whenever the roster snaps to a team (the roster plays that team's announcer itself).
+        teamRosterController.GetComponent<UIScrollSnap>().OnLerpDoneAction += ShowTeamProgress;
     }
 
     private void Initialize()
@@ -102,21 +105,6 @@ public class QUAVITIACampaignController : MonoBehaviour
         // The stored difficulty is 1-based and the option index is 0-based. For example, level 2
         // selects index 1, "veteran". DifficultyChanged writes index + 1 back.
         difficultyOption.index = BSGameplaySettings.campaign_difficulty_level - 1;
-
-        var uiSnapScroll = teamRosterController.GetComponent<UIScrollSnap>();
-
-        // Runs whenever the roster snaps to a team. It refreshes the shown record and plays that
-        // team's announcer sound.
-        uiSnapScroll.OnLerpDoneAction += () =>
-        {
-            ShowTeamProgress();
-            BasketballTeam basketballTeam = teamRosterController.GetCurrentTeamSelected("CheckCampaignManagerFinishInitializing");
-
-            Teams team = basketballTeam.TeamID;
-            QUAVITIATeamAnnouncer teamAnnouncer = this.teamRosterController.gameObject.GetComponent<QUAVITIATeamAnnouncer>();
-            teamAnnouncer.PlaySound(team);
-            Debug.Log("play sound");
-       };
 
         Debug.Log("campaign controller started " + CampaignManager.instance.CurrentTeam);
 
@@ -388,7 +376,8 @@ public class QUAVITIACampaignController : MonoBehaviour
     {
         BasketballTeam basketballTeam = teamRosterController.GetCurrentTeamSelected("ProceedToEliminationScreen");
         // Uses the conference stored by the last SetChosenCampaign call.
-        CampaignManager.instance.CreateTeamData(basketballTeam.TeamID);
+        if (CampaignManager.instance.GetTeamData(basketballTeam.TeamID) == null)
+            CampaignManager.instance.CreateTeamData(basketballTeam.TeamID);
         CampaignManager.instance.CreateConference(conference);
         GoToEliminations();
     }

@@ -59,7 +59,31 @@ public static partial class Scenes
 		for (int i = 0; i < crowd.crowd.Length; i++) crowd.crowd[i] = Build.Node("Fan" + i, crowd.transform).AddComponent<Animator>().gameObject;
 		for (int i = 0; i < crowd.cameraFlashes.Length; i++) crowd.cameraFlashes[i] = Build.Node("CameraFlash" + i, crowd.transform).AddComponent<ParticleSystem>();
 
+		// The ad boards around the court (world-space images), cycled from the AdsConfig asset.
+		var ads = Build.Node("CourtAds", court).AddComponent<CourtAdManager>();
+		ads.adsConfig = Resources.Load<AdsConfig>("Ads/AdsConfig");
+		ads.courtside = AdBoards("CourtSide", ads.transform, 2);
+		ads.ringSide = AdBoards("RingSide", ads.transform, 2);
+		ads.middleStadium = AdBoards("MiddleStadium", ads.transform, 2);
+		ads.topStadium = AdBoards("TopStadium", ads.transform, 2);
+		// The first court-side board can carry a GreedyGame branded texture instead.
+		var greedy = ads.courtside[0].gameObject.AddComponent<GreedyCourtSideAdsController>();
+		greedy.unityID = "native-courtside";
+		greedy.adsScroller = ads.courtside[0];
+
 		MatchUI(manager);
+	}
+
+	static AdsScroller[] AdBoards(string prefix, Transform parent, int count)
+	{
+		var boards = new AdsScroller[count];
+		for (int i = 0; i < count; i++)
+		{
+			var board = Build.Panel(prefix + i, parent);
+			board.AddComponent<Image>();
+			boards[i] = board.AddComponent<AdsScroller>();
+		}
+		return boards;
 	}
 
 	static BasketController Ring(string name, int side, Transform court)
@@ -182,7 +206,7 @@ public static partial class Scenes
 		manager.virtualControl = controls;
 
 		// The pause panel: Continue and Exit lead back to the match manager.
-		var settings = SettingsSet(canvas);
+		var settings = SettingsSet(canvas, false);
 		if (settings != null)
 		{
 			settings.continueEvent = new UnityEngine.Events.UnityEvent();
@@ -190,6 +214,8 @@ public static partial class Scenes
 			settings.exitEvent = new UnityEngine.Events.UnityEvent();
 			settings.exitEvent.AddListener(manager.Exit);
 		}
+		DebugMenuSet(canvas);
+		MatchExtrasSet(canvas);
 		ModalPanelSet(canvas);
 	}
 }

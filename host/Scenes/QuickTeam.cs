@@ -70,6 +70,7 @@ public static partial class Scenes
 
 		var overlay = Build.Canvas("NemesisCanvas");
 		var slam = overlay.AddComponent<NemesisPHSlam>();
+		slam.opponentId = 1; // the session's slot 1, as OnGameJoined reads it
 		slam.mainPanel = Build.Panel("Main", overlay.transform, 0, 320, Screen.width, 80);
 		slam.playerPanel = Build.Panel("Player", slam.mainPanel.transform, -400, 0, 400, 80);
 		slam.playerImage = Build.Panel("Avatar", slam.playerPanel.transform, -160, 0, 60, 60).AddComponent<RawImage>();

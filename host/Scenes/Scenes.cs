@@ -13,6 +13,8 @@ public static partial class Scenes
 		Engine.RegisterScene("LoadingScene", LoadingScene);
 		Engine.RegisterScene("Test_101", Test101);
 		Engine.RegisterScene("quarterrecap", QuarterRecapScene);
+		Engine.RegisterScene("TimeOutScene", TimeOutScene);
+		Engine.RegisterScene("Championship_scene", ChampionshipScene);
 		Engine.RegisterScene("TrophiesMain", TrophiesMain);
 		Engine.RegisterScene("CreateMyPlayer", CreateMyPlayer);
 		Engine.RegisterScene("PlayerCreationCaptureMain", PlayerCreationCaptureMain);
@@ -51,6 +53,8 @@ public static partial class Scenes
 		CampaignSet(hub.GetComponent<CampaignScreen>(), canvas);
 		StoreSet(hub, canvas);
 		SettingsSet(canvas);
+		NemesisSet(canvas);
+		ExtrasSet(hub, canvas);
 		ModalPanelSet(canvas);
 	}
 
@@ -84,10 +88,14 @@ public static partial class Scenes
 		main.hidePositionLeftPanel = new Vector2(-1600, 0);
 		main.hidePositionRightPanel = new Vector2(1600, 0);
 		main.playSingleGame = Build.Panel("PlaySingleGame", main.leftPanel);
+		var trophies = Build.Button("TrophyRoom", main.rightPanel, 0, 250, 300, 80);
+		trophies.onClick.AddListener(main.GoToTrophyRoom);
+		Build.Label("Text", trophies.transform, "Trophies");
 		main.creditsButton = Build.Button("Credits", menu.transform, 560, -320, 120, 60).gameObject;
 		Build.Label("Text", main.creditsButton.transform, "Credits");
 
-		var play = menu.AddComponent<PlayUIController>();
+		// On an object active from the start, so its Start reads the panels' places before Show moves them.
+		var play = Build.Node("PlayUI", canvas).AddComponent<PlayUIController>();
 		title.playUIController = play;
 		play.holder = Build.Panel("PlayMenu", menu.transform, 0, 0, Screen.width, Screen.height).transform;
 		play.leftPanel = Build.Panel("Modes", play.holder, -320, 0, 600, 600).transform;

@@ -62,12 +62,14 @@ public static partial class Scenes
 		FreeCoinsSet(main, canvas);
 	}
 
-	/// <summary>A horizontal list: a ScrollRect whose content strip starts at x and grows to the right.</summary>
+	/// <summary>A horizontal list: a ScrollRect whose left edge (its pivot) is at x and whose content strip grows to the right from there.</summary>
 	static ScrollableContentPanel ContentList(Transform menu, float x, GameObject rowPrefab)
 	{
-		var list = Build.Panel("List", menu, 0, 0, Screen.width, 300);
+		var list = Build.Panel("List", menu, x, 0, Screen.width, 300);
+		((RectTransform)list.transform).pivot = new Vector2(0, 0.5f);
 		var scroll = list.AddComponent<ScrollRect>();
-		var content = Build.Panel("Content", list.transform, x, 0, 0, 0);
+		var content = Build.Panel("Content", list.transform, 0, 0, 0, 0);
+		content.transform.localPosition = Vector3.zero;
 		scroll.content = (RectTransform)content.transform;
 		var panel = list.AddComponent<ScrollableContentPanel>();
 		panel.contentPanel = content;

@@ -102,7 +102,6 @@ namespace FacePersonalization
 		public Text touchCountTExt;
 
 		float orth;
-		float orth2;
 
 		/// <summary>
 		/// Editor aid that draws scrollBounds, given in screen pixels, as a red world-space
@@ -258,14 +257,20 @@ namespace FacePersonalization
 				}
 			}
 
-			// Pinch zoom. orth accumulates the change in finger spread. Spreading 10 px at speed
-			// 0.5 gives a diff of -10, so orth rises by 5, and both axes become initialScale plus
-			// orth. orth never drops below 0.1.
+			// Pinch zoom. orth accumulates the change in finger spread since the second finger came
+			// down. Spreading 10 px at speed 0.5 gives a diff of -10, so orth rises by 5, and both
+			// axes become the scale at the pinch's start plus orth, kept within LimitSize.
 			if (Input.touchCount == 2)
 			{
 				// Store both touches.
 				Touch touchZero = Input.GetTouch(0);
 				Touch touchOne = Input.GetTouch(1);
+
+				if (touchOne.phase == TouchPhase.Began)
+				{
+					initialScale = picture.localScale;
+					orth = 0f;
+				}
 
 				// Find the position in the previous frame of each touch.
 				Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
@@ -279,14 +284,12 @@ namespace FacePersonalization
 				float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
 
 				orth -= deltaMagnitudeDiff * orthoZoomSpeed;
-				if (orth <= 0.1f)
+
+				picture.localScale = new Vector2(initialScale.x + orth, initialScale.y + orth);
+				if (LimitSize())
 				{
-					orth = 0.1f;
+					orth = picture.localScale.x - initialScale.x;
 				}
-
-				orth2 = Mathf.Max(orth, 0.1f);
-
-				picture.localScale = new Vector2(initialScale.x + orth2, initialScale.y + orth2);
 			}
 
 			// Mouse down, up
@@ -731,14 +734,14 @@ namespace FacePersonalization
 		{
 			int scaleValue = 1;
 
-			picture.transform.localScale = new Vector2(picture.GetComponent<RectTransform>().rect.width + scaleValue, picture.GetComponent<RectTransform>().rect.height + scaleValue);
+			picture.GetComponent<RectTransform>().sizeDelta = new Vector2(picture.GetComponent<RectTransform>().rect.width + scaleValue, picture.GetComponent<RectTransform>().rect.height + scaleValue);
 		}
 
 		public void ScaleDown()
 		{
 			int scaleValue = 1;
 
-			picture.transform.localScale = new Vector2(picture.GetComponent<RectTransform>().rect.width - scaleValue, picture.GetComponent<RectTransform>().rect.height - scaleValue);
+			picture.GetComponent<RectTransform>().sizeDelta = new Vector2(picture.GetComponent<RectTransform>().rect.width - scaleValue, picture.GetComponent<RectTransform>().rect.height - scaleValue);
 		}
 	}
 }

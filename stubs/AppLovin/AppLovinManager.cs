@@ -1,4 +1,4 @@
-// Stand-in for the AppLovin plugin's manager (AppLovin): no interstitial is ever loaded, so showing one shows nothing.
+// Stand-in for the AppLovin plugin's manager (AppLovin): no interstitial is ever loaded, so showing one shows nothing and says so.
 using UnityEngine;
 
 public class AppLovinManager
@@ -10,8 +10,10 @@ public class AppLovinManager
 		get { return instance ?? (instance = new AppLovinManager()); }
 	}
 
-	public void ShowInterstitial()
+	/// <summary>Whether an interstitial was shown.</summary>
+	public bool ShowInterstitial()
 	{
 		Debug.Log("AppLovin interstitial: none loaded, nothing shown");
+		return false;
 	}
 }

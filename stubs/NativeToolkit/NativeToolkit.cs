@@ -1,4 +1,4 @@
-// Stand-in for Native Toolkit (Ryan Hamilton): the device's gallery and camera: both return the image file that the setting GAME_PICK_IMAGE names, or "Cancelled" when it names none.
+// Stand-in for Native Toolkit (Ryan Hamilton): the device's gallery and camera: on the frame after the call, both return the image file that the setting GAME_PICK_IMAGE names, or "Cancelled" when it names none.
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,18 +8,31 @@ public class NativeToolkit : MonoBehaviour
 	public static event Action<Texture2D, string> OnImagePicked;
 	public static event Action<Texture2D, string> OnCameraShotComplete;
 
+	bool isCamera;
+
 	public static void PickImage()
 	{
-		string path;
-		Texture2D image = LoadChosenImage("PickImage", out path);
-		if (OnImagePicked != null) OnImagePicked(image, path);
+		Open(false);
 	}
 
 	public static void TakeCameraShot()
 	{
+		Open(true);
+	}
+
+	// The device's picker answers once its own screen has closed: on a later frame, not within the call.
+	static void Open(bool isCamera)
+	{
+		new GameObject("NativeToolkit").AddComponent<NativeToolkit>().isCamera = isCamera;
+	}
+
+	void Update()
+	{
 		string path;
-		Texture2D image = LoadChosenImage("TakeCameraShot", out path);
-		if (OnCameraShotComplete != null) OnCameraShotComplete(image, path);
+		Texture2D image = LoadChosenImage(isCamera ? "TakeCameraShot" : "PickImage", out path);
+		Destroy(gameObject);
+		Action<Texture2D, string> answer = isCamera ? OnCameraShotComplete : OnImagePicked;
+		if (answer != null) answer(image, path);
 	}
 
 	static Texture2D LoadChosenImage(string what, out string path)

@@ -3,6 +3,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+// In-process tests share the game's statics, so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 public static class HostRun
 {
 	public static string NewDataDir()
