@@ -31,18 +31,8 @@ public static partial class Scenes
 			recap.quarterGO[i].SetActive(false);
 		}
 
-		var list = Build.Panel("ChooseSubs", canvas, 0, 0, Screen.width, Screen.height);
-		list.AddComponent<Image>();
-		screen.ChooseSubs = list;
-		var scroll = Build.Panel("List", list.transform, 0, 0, 1200, 280).AddComponent<ScrollRect>();
-		var players = Build.Panel("Players", scroll.transform, 0, 0, 1200, 280);
-		scroll.content = (RectTransform)players.transform;
-		var grid = players.AddComponent<GridLayoutGroup>();
-		grid.cellSize = new Vector2(190, 280);
-		var roster = screen.playerRosterController = players.AddComponent<PlayerRosterContoller>();
-		roster.playerRosterGameObject = list;
-		roster.scrollRect = scroll;
-		roster.playerRosterPrefab = PlayerCard();
+		var roster = screen.playerRosterController = PlayerList("ChooseSubs", canvas);
+		var list = screen.ChooseSubs = roster.playerRosterGameObject;
 		var close = Build.Button("Close", list.transform, 560, 300, 120, 60);
 		close.onClick.AddListener(roster.HidePlayerRoster);
 		close.onClick.AddListener(screen.HidePlayerRoster);

@@ -5,6 +5,24 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	/// <summary>A full-screen list of player cards (PlayerRosterContoller with its PlayerRoster prefab).</summary>
+	static PlayerRosterContoller PlayerList(string name, Transform canvas)
+	{
+		var list = Build.Panel(name, canvas, 0, 0, Screen.width, Screen.height);
+		list.AddComponent<Image>();
+		var scroll = Build.Panel("List", list.transform, 0, 0, 1200, 280).AddComponent<ScrollRect>();
+		var players = Build.Panel("Players", scroll.transform, 0, 0, 1200, 280);
+		scroll.content = (RectTransform)players.transform;
+		var grid = players.AddComponent<GridLayoutGroup>();
+		grid.cellSize = new Vector2(190, 280);
+		grid.spacing = new Vector2(10, 10);
+		var roster = players.AddComponent<PlayerRosterContoller>();
+		roster.playerRosterGameObject = list;
+		roster.scrollRect = scroll;
+		roster.playerRosterPrefab = PlayerCard();
+		return roster;
+	}
+
 	static void VersusSet(VersusScreen versus, Transform canvas)
 	{
 		versus.vsScreenBack = Build.Panel("VersusBack", canvas, 0, 0, Screen.width, Screen.height);
@@ -24,21 +42,9 @@ public static partial class Scenes
 		versus.p2TapToChange.rectTransform.anchoredPosition = new Vector2(320, -240);
 
 		// The player list: an overlay over the versus set with one card per eligible player.
-		var list = Build.Panel("PlayerSelection", canvas, 0, 0, Screen.width, Screen.height);
-		list.AddComponent<Image>();
-		versus.playerSelectionCanvas = list;
-		var scroll = Build.Panel("List", list.transform, 0, 0, 1200, 280).AddComponent<ScrollRect>();
-		var players = Build.Panel("Players", scroll.transform, 0, 0, 1200, 280);
-		scroll.content = (RectTransform)players.transform;
-		var grid = players.AddComponent<GridLayoutGroup>();
-		grid.cellSize = new Vector2(190, 280);
-		grid.spacing = new Vector2(10, 10);
-		var roster = players.AddComponent<PlayerRosterContoller>();
-		versus.playerRosterController = roster;
-		roster.playerRosterGameObject = list;
-		roster.scrollRect = scroll;
+		var roster = versus.playerRosterController = PlayerList("PlayerSelection", canvas);
+		var list = versus.playerSelectionCanvas = roster.playerRosterGameObject;
 		roster.uiBehind.Add(behind);
-		roster.playerRosterPrefab = PlayerCard();
 		Build.Button("Close", list.transform, 560, 300, 120, 60).onClick.AddListener(roster.HidePlayerRoster);
 		list.SetActive(false);
 
