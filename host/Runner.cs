@@ -35,6 +35,7 @@ public static class Runner
 				break;
 			case "axis": Engine.SetAxis(words[1], Number(words[2])); Engine.Step(1); break;
 			case "tap": Engine.Tap(Number(words[1]), Number(words[2])); Engine.Step(SettleFrames); break;
+			case "focus": Engine.SendApplicationFocus(words[1] != "0"); Engine.Step(SettleFrames); break;
 			case "press": Press(words[1], words.Skip(2).ToArray()); Engine.Step(SettleFrames); break;
 			case "click": Find(words[1]).GetComponent<Button>().onClick.Invoke(); Engine.Step(SettleFrames); break;
 			case "type":

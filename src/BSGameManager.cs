@@ -110,9 +110,11 @@ public class BSGameManager : MonoBehaviour
 	}
 	public static event System.Action<int> onUserJerseyIndexChanged;
 	public static int TimeOutRemaining { get; set; }
-	// The clocks as last shown, read by the time-out screen.
+	// The clocks and the ball's side when play was last paused: the time-out screen shows the clocks,
+	// and the period resumes from all three after a time-out.
 	public static float static_GameClock;
 	public static float static_ShotTime;
+	public static int static_BallTeamID;
 	public static int opponentShoeIndex;
 
 	private InputDevice inputDevice;
@@ -140,6 +142,8 @@ public class BSGameManager : MonoBehaviour
 		teamAStats = null;
 		teamBStats = null;
 		opponentShoeIndex = 0;
+		TimeOutRemaining = 2;
+		ScreenManagerSingleton.Instance.isTimeOut = false;
 	}
 
 	private bool isNewGame;
@@ -572,7 +576,14 @@ public class BSGameManager : MonoBehaviour
 
 		isCompletelyInitialized = true;
 		
-		if (quarter == 1)
+		// Back from a time-out taken after the tip, the period goes on where it stopped.
+		bool isTimeOut = ScreenManagerSingleton.Instance.isTimeOut;
+		ScreenManagerSingleton.Instance.isTimeOut = false;
+		if (isTimeOut && static_BallTeamID != 0)
+		{
+			ResumeFromTimeOut();
+		}
+		else if (quarter == 1)
 		{
 			BSSoundManager.instance.Play(BSSoundManager.SoundClipName.Commentator_tip_off);
 			StartJumpBall();
@@ -596,6 +607,22 @@ public class BSGameManager : MonoBehaviour
 			}
 			StartQuarterInbound();
 		}
+	}
+
+	// The shot clock a time-out left, set again once the inbound that resumes the period is done.
+	float resumeShotClock;
+
+	/// <summary>
+	/// The team that had the ball inbounds it, and both clocks go on from where the pause stopped
+	/// them, not from a full period.
+	/// </summary>
+	void ResumeFromTimeOut()
+	{
+		ball.teamID = static_BallTeamID;
+		gameClock = static_GameClock;
+		OnReadyForInbound(null);
+		shotClock = resumeShotClock = static_ShotTime;
+		UpdateClockDisplay();
 	}
 
 	void StartQuarterInbound()
@@ -759,6 +786,12 @@ public class BSGameManager : MonoBehaviour
 	public void Pause(bool willPause)
 	{
 		isPaused = willPause;
+		if (willPause)
+		{
+			static_GameClock = gameClock;
+			static_ShotTime = shotClock;
+			static_BallTeamID = ball.teamID;
+		}
 		ball.enabled = !willPause;
 		// Pause can be called before Start has created the player controllers.
 		if (t1p1Controller != null)
@@ -776,6 +809,7 @@ public class BSGameManager : MonoBehaviour
 	public void Continue()
 	{
 		Pause(false);
+		PausePopup.ClosePanel();
 		virtualControl.UpdateAnalogType(BSGameplaySettings.analog_type);
 		InControl.SetActive(true);
 	}
@@ -798,20 +832,21 @@ public class BSGameManager : MonoBehaviour
 		{
 			InControl.SetActive(false);
 			Pause(true);
+			PausePopup.ShowPanel();
+			PausePopup.UpdateTimeOutRemainingText();
 		}
 	}
 
-	/// <summary>
-	/// Runs on both gaining and losing focus, since the flag is not checked.
-	/// </summary>
 	private void OnApplicationFocus(bool focusStatus)
 	{
-		PauseWithSettings();
+		if (!focusStatus)
+			PauseWithSettings();
 	}
 
 	private void OnApplicationPause(bool pauseStatus)
 	{
-		PauseWithSettings();
+		if (pauseStatus)
+			PauseWithSettings();
 	}
 
 	public SimpleCameraFollow cameraFollow;
@@ -990,6 +1025,11 @@ public class BSGameManager : MonoBehaviour
 			isStarted = true;
 			playersReadyCount = 0;
 			TimeOn();
+			if (resumeShotClock > 0)
+			{
+				shotClock = resumeShotClock;
+				resumeShotClock = 0;
+			}
 			t1p1Controller.ChangeActionState(t1p1Controller.mainActionStatedID);
 			t1p2Controller.ChangeActionState(t1p2Controller.mainActionStatedID);
 			t2p1Controller.ChangeActionState(t2p1Controller.mainActionStatedID);
@@ -1498,8 +1538,6 @@ public class BSGameManager : MonoBehaviour
 
 	void UpdateClockDisplay()
 	{
-		static_GameClock = gameClock;
-		static_ShotTime = shotClock;
 		scoreboardDisplay.UpdateGameClock(gameClock);
 		if (gameClock > shotClock)
 		{

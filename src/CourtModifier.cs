@@ -11,6 +11,6 @@ public class CourtModifier : TextureCombineTool
 		
 		TextureScale.Bilinear(blackTexture, size.IntX(), size.IntY());
 		
-		texturesInfo.Insert(0, new TextureInfo(floorTexture, new Vector2(0 , 0) , center, false, false));
+		texturesInfo.Insert(0, new TextureInfo(floorTexture, center, Vector2.one, false, false));
 	}
 }

@@ -299,6 +299,6 @@ public class MainScreen : MonoBehaviour
     /// </summary>
     void HideCredits()
     {
-        creditsButton.transform.DOMove(new Vector3(userPanelInitialPosition.x + 2000, userPanelInitialPosition.y, userPanelInitialPosition.z), tweenSpeed);
+        creditsButton.transform.DOMove(new Vector3(creditsInitialPosition.x + 2000, creditsInitialPosition.y, creditsInitialPosition.z), tweenSpeed);
     }
 }

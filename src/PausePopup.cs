@@ -82,8 +82,9 @@ public class PausePopup : MonoBehaviour {
     bool isTimeOutClicked;
 
 	public void TimeOut () {
-		// The flag blocks repeat clicks during the delay, so one time-out is spent per click.
-		if (!isTimeOutClicked) {
+		// The flag blocks repeat clicks during the delay, so one time-out is spent per click, and
+		// none is taken when none is left.
+		if (!isTimeOutClicked && BSGameManager.TimeOutRemaining > 0) {
 			isTimeOutClicked = true;
 			BSGameManager.TimeOutRemaining--;
 			ScreenManagerSingleton.Instance.isTimeOut = true;

@@ -21,17 +21,17 @@ public class PlayerLoader : MonoBehaviour
 		// on an empty roster.
 		for (int index = 0; index < playerConfig.basketplayers.Count; index++) {
 			BasketPlayer player = playerConfig.basketplayers[index];
-			UpdateData(player, place, index);
+			UpdateData(player, ref place, index);
 			i = index;
 		}
 		
-		UpdateData(SaveCore.PlayerSaveData.GetPlayerData(1), place, i);
+		UpdateData(SaveCore.PlayerSaveData.GetPlayerData(1), ref place, i);
 	}
 	
-	public void UpdateData (BasketPlayer myplayer, int place, int i)
+	public void UpdateData (BasketPlayer myplayer, ref int place, int i)
 	{
-		// Hidden players get no avatar.
-		if (myplayer.isHidden) {
+		// Hidden players, and an empty save slot, get no avatar.
+		if (myplayer == null || myplayer.isHidden) {
 			return;
 		}
 		
@@ -41,8 +41,8 @@ public class PlayerLoader : MonoBehaviour
 		GameObject avatar = (GameObject)Instantiate(avatarPrefab);
 		avatar.transform.parent = transform;
 		
-		Material jerseyMaterial = (Material)Resources.Load(team.homeJerseyLocation);
-		Material awayJerseyMaterial = (Material)Resources.Load(team.awayJerseyLocation);
+		Material jerseyMaterial = Resources.Load<Material>(team.homeJerseyLocation);
+		Material awayJerseyMaterial = Resources.Load<Material>(team.awayJerseyLocation);
 		FaceSwapper faceSwap = avatar.GetComponent<FaceSwapper>();
 		faceSwap.front = myplayer.frontHead;
 		faceSwap.side = myplayer.sideHead;
@@ -59,7 +59,7 @@ public class PlayerLoader : MonoBehaviour
 		bodyMod.ChangeBodyType(myplayer.bodyMaterial2);
 		
 		if (team.numberFontLocation != string.Empty) {
-			Font font = (Font)Resources.Load(team.numberFontLocation);
+			Font font = Resources.Load<Font>(team.numberFontLocation);
 			jersey.numberFont = font;
 		}
 		

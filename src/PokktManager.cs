@@ -30,7 +30,7 @@ public class PokktManager : Singleton<PokktManager>
         InitializeAdActions();
 
         PokktAds.VideoAd.CacheNonRewarded(videoAdScreenName);
-        PokktAds.Interstitial.CacheNonRewarded(videoAdScreenName);
+        PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
     private static bool isInitializedAdActions;
@@ -122,28 +122,28 @@ public class PokktManager : Singleton<PokktManager>
 
     private void InterstitialAdFailedToShow(string arg1, bool arg2, string arg3)
     {
-        PokktAds.Interstitial.CacheNonRewarded(videoAdScreenName);
+        PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
         Debug.Log("Interstitial Ad Failed To Show.");
     }
 
     private void InterstitialAdSkipped(string arg1, bool arg2)
     {
-        PokktAds.Interstitial.CacheNonRewarded(videoAdScreenName);
+        PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
     private void InterstitialAdCompleted(string arg1, bool arg2)
     {
-        PokktAds.Interstitial.CacheNonRewarded(videoAdScreenName);
+        PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
     private void InterstitialAdClosed(string arg1, bool arg2)
     {
-        PokktAds.Interstitial.CacheNonRewarded(videoAdScreenName);
+        PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
     private void InterstitialAdGratified(string arg1, float arg2)
     {
-        PokktAds.Interstitial.CacheNonRewarded(videoAdScreenName);
+        PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
     public const string videoAdScreenName = "videoAd";

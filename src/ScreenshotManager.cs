@@ -46,7 +46,7 @@ public class ScreenshotManager : MonoBehaviour
         // together still get distinct names.
         myFilename = "quavitia" + System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".png";
         myDefaultLocation = Application.persistentDataPath + "/" + myFilename;
-        myFolderLocation = "/storage/emulated/0/DCIM/PHSlam/";
+        myFolderLocation = Application.platform == RuntimePlatform.Android ? "/storage/emulated/0/DCIM/PHSlam/" : Application.persistentDataPath + "/DCIM/PHSlam/";
         myScreenshotLocation = myFolderLocation + myFilename;
     }
 

@@ -147,7 +147,7 @@ public class TextureCombineTool : MonoBehaviour {
                 
                 int index          = GetIndexFromXY(mainX + sourceX, (int)(mainY+sourceY), (int)originalSize.x);
 
-                if ( index <= 0 || index >= originalColors.Length ) continue;
+                if ( index < 0 || index >= originalColors.Length ) continue;
 
                 Color originalPixel = originalColors[ index ];
 

@@ -214,6 +214,13 @@ public static partial class Scenes
 			settings.exitEvent = new UnityEngine.Events.UnityEvent();
 			settings.exitEvent.AddListener(manager.Exit);
 		}
+		// The pause popup, shown with the pause panel between its Exit and Continue: the time-outs
+		// left on the TIMEOUT button.
+		var pause = Build.Panel("PausePopup", canvas, 0, 0, Screen.width, Screen.height).AddComponent<PausePopup>();
+		pause.pauseBGPanel = Build.Panel("Panel", pause.transform, 0, -300, 140, 70);
+		pause.timeOutButton = Build.Button("TimeOut", pause.pauseBGPanel.transform, 0, 0, 140, 70);
+		pause.timeOutButton.onClick.AddListener(pause.TimeOut);
+		pause.timeOutRemainingText = Build.Label("Text", pause.timeOutButton.transform);
 		DebugMenuSet(canvas);
 		MatchExtrasSet(canvas);
 		ModalPanelSet(canvas);

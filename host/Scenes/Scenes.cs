@@ -49,6 +49,7 @@ public static partial class Scenes
 
 		TitleSet(title, canvas);
 		MainMenu(hub.GetComponent<MainScreen>(), title, canvas);
+		DisclaimerSet(canvas);
 		VersusSet(hub.GetComponent<VersusScreen>(), canvas);
 		CampaignSet(hub.GetComponent<CampaignScreen>(), canvas);
 		StoreSet(hub, canvas);

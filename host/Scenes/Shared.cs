@@ -1,4 +1,4 @@
-// Parts that several scenes hold: the modal dialog.
+// Parts that several scenes hold: the modal dialog and the tour arrow it puts on buttons.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +16,21 @@ public static partial class Scenes
 		modal.cancelButton = Build.Button("Cancel", panel.transform, 250, -180, 200, 80);
 		foreach (var button in new[] { modal.yesButton, modal.noButton, modal.cancelButton })
 			Build.Label("Text", button.transform);
+		if (tourArrowPrefab == null) tourArrowPrefab = TourArrowPrefab();
+		modal.arrowPrefab = tourArrowPrefab;
 		return modal;
+	}
+
+	static ArrowPopup tourArrowPrefab;
+
+	/// <summary>The tour arrow SpawnArrow puts on a button: an image bobbing under its spot, catching no taps.</summary>
+	static ArrowPopup TourArrowPrefab()
+	{
+		var arrow = Engine.CreatePrefab("TourArrow");
+		arrow.AddComponent<RectTransform>().sizeDelta = new Vector2(60, 60);
+		var image = Build.Panel("Arrow", arrow.transform, 0, 0, 60, 60).AddComponent<Image>();
+		image.raycastTarget = false;
+		image.gameObject.AddComponent<FloatingRectTransform>();
+		return arrow.AddComponent<ArrowPopup>();
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): WWW/WWWForm (real HTTP), the Android bridge (absent here), and the immediate-mode GUI and Gizmos (draw nothing).
+// Stand-in for the Unity engine (UnityEngine): WWW/WWWForm (real HTTP, to this machine only), the Android bridge (absent here), and the immediate-mode GUI and Gizmos (draw nothing).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,10 +9,12 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	/// <summary>A real HTTP request (GET, or POST with a form) run in the background; yield it to wait until done.</summary>
+	/// <summary>A real HTTP request (GET, or POST with a form) run in the background; yield it to wait until done.
+	/// Only this machine is ever contacted: GAME_HOST_OVERRIDE="name=127.0.0.1:port[,name2=...]" points a host name
+	/// the game's addresses name at a local server; a request for any other than a loopback host ends with an error, unsent.</summary>
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient s_Http = new HttpClient();
+		static readonly HttpClient s_Http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseProxy = false });
 		readonly Task m_Task;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
@@ -26,7 +28,16 @@ namespace UnityEngine
 			{
 				try
 				{
-					var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+					var uri = new Uri(url);
+					foreach (string entry in (Environment.GetEnvironmentVariable("GAME_HOST_OVERRIDE") ?? "").Split(','))
+					{
+						string[] pair = entry.Split('=', 2);
+						if (pair.Length < 2 || !pair[0].Trim().Equals(uri.Host, StringComparison.OrdinalIgnoreCase)) continue;
+						var to = new Uri("http://" + pair[1].Trim());
+						uri = new UriBuilder(uri) { Host = to.Host, Port = to.Port }.Uri;
+					}
+					if (!uri.IsLoopback) { m_Error = "no network here: " + uri.Host + " is not on this machine (see GAME_HOST_OVERRIDE)"; return; }
+					var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
 					if (postData != null)
 					{
 						req.Content = new ByteArrayContent(postData);

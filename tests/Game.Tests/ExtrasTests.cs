@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class ExtrasTests
+{
+	[Fact]
+	public void RateThenEscapeAsksAndYesEndsTheRun()
+	{
+		// Title, "more", rate, Escape, yes; the last command never runs because the host has quit.
+		string output = HostRun.Run(HostRun.NewDataDir(), "tap 640 360", "tap 1200 160", "tap 1200 260", "prefs",
+			"key Escape", "show", "tap 390 180", "scene");
+
+		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.renrivik.phslam", output);
+		Assert.Contains("\"HadRatedGame\": 1", output);
+		Assert.Contains("Canvas/ModalPanel/Dialog/Question: Do you want to exit?", output);
+		Assert.DoesNotContain("scene: ScreenTest", output);
+	}
+
+	/// <summary>The hub in this process with a fresh data folder, past the title to the main menu.</summary>
+	static void MainMenu()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
+		Engine.Reset();
+		UserModel.instance = null;
+		Scenes.RegisterAll();
+		SceneManager.LoadScene("ScreenTest");
+		Engine.Tap(640, 360);
+		Engine.Step(30);
+	}
+
+	static bool HasArrow(string button)
+	{
+		return UnityEngine.Object.FindObjectsOfType<ArrowSpawner>().Single(s => s.name == button).GetComponentInChildren<ArrowPopup>() != null;
+	}
+
+	[Fact]
+	public void TourArrowShowsOnlyWhileItsAreaIsLockedItsRequiredAreasAreNotAndNothingWasBought()
+	{
+		MainMenu();
+		Assert.True(HasArrow("SingleGame"));
+		Assert.False(HasArrow("StoreButton"));
+
+		GameObject.Find("SingleGame").GetComponent<Button>().onClick.Invoke();
+		Engine.Step();
+		Assert.False(HasArrow("SingleGame"));
+		Assert.True(HasArrow("StoreButton"));
+		Assert.True(TourManager.IsTourUnlocked(TourArea.PlaySingleGame));
+
+		UserModel.instance.unlockedShoes.Unlock(3);
+		UserModel.instance.SaveLocal();
+		UserModel.instance = null;
+		SceneManager.LoadScene("ScreenTest");
+		Engine.Tap(640, 360);
+		Engine.Step(30);
+		Assert.False(HasArrow("StoreButton"));
+		Assert.False(HasArrow("Campaign"));
+	}
+
+	[Fact]
+	public void CourtBoardsReportEachFinishedAdOnceFromTheFirstBoardOfAGroup()
+	{
+		Engine.Reset();
+		var reports = new List<string>();
+		var ads = new[] {
+			new AdModel2 { adID = "a", duration = 1f, sprites = new[] { Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero) } },
+			new AdModel2 { adID = "b", duration = 2f, sprites = new Sprite[0] } };
+		var first = new GameObject("Board0");
+		first.AddComponent<Image>();
+		var second = new GameObject("Board1");
+		second.AddComponent<Image>();
+
+		first.AddComponent<AdsScroller>().InitializeAds(AdType.CourtSide, ads, (id, type, duration) => reports.Add(id + " " + type + " " + duration));
+		second.AddComponent<AdsScroller>().InitializeAds(AdType.CourtSide, ads, null);
+		Engine.Step(30 * 4 + 10);
+
+		Assert.Equal(new[] { "a CourtSide 1", "b CourtSide 2", "a CourtSide 1" }, reports);
+		Assert.Same(ads[0].sprites[0], first.GetComponent<Image>().sprite);
+	}
+}
