@@ -271,6 +271,8 @@ public class BSGameManager : MonoBehaviour
 		}
 		
 		InitializeGame();
+		// The rings show the momentum the statics carry into this period.
+		UpdateMomentum();
 
 		BSSoundManager.instance.Play(BSSoundManager.SoundClipName.Crowd_cheer);
 		
@@ -620,6 +622,9 @@ public class BSGameManager : MonoBehaviour
 	{
 		ball.teamID = static_BallTeamID;
 		gameClock = static_GameClock;
+		// Calls already made this period are not made again.
+		CountdownBeep = Mathf.Min(CountdownBeep, Mathf.Floor(gameClock));
+		isTwoMins = Mathf.Round(gameClock) >= 120;
 		OnReadyForInbound(null);
 		shotClock = resumeShotClock = static_ShotTime;
 		UpdateClockDisplay();

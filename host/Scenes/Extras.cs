@@ -78,16 +78,6 @@ public static partial class Scenes
 		Build.Node("ChartBoost").AddComponent<BELNERENChartBoost>();
 		var greedy = Build.Node("GreedyAd", menu).AddComponent<MainMenuGreedyAdButton>();
 		greedy.btn_GreedyAd = GreedyButton(greedy.transform, -560, 200, greedy.OnClickButton);
-
-		// The avatar showcase: every roster player and the saved player, turning, side by side, with its camera.
-		if (basketballPrefab == null) MatchPrefabs();
-		var showcase = Build.Node("PlayerShowcase").AddComponent<PlayerLoader>();
-		showcase.avatarPrefab = basketballPrefab;
-		showcase.playerControllerPrefab = playerControllerPrefab;
-		var view = Build.Node("Main Camera", showcase.transform);
-		view.tag = "MainCamera";
-		view.AddComponent<Camera>();
-		view.transform.position = new Vector3(34, 1.5f, 8);
 	}
 
 	static void TourSpotOn(GameObject button, TourArea area, Vector3 offset, params TourArea[] required)

@@ -80,6 +80,7 @@ public static partial class Scenes
 		selection.container = Build.Panel("Container", selection.scrollViewTransform, 0, 0, Screen.width, 190);
 		selection.onAvatarSelected = new SelectableAvatarEvent();
 		selection.onAvatarSelected.AddListener(lineup.OnNewAvatarSelected);
+		selection.onAvatarSelected.AddListener(picked => screen.ReloadPlayers());
 		lineup.avatarSelection = selection;
 
 		var jersey = Build.Panel("JerseyToggle", panel.transform, -560, 170, 140, 60);
