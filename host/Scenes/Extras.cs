@@ -76,6 +76,7 @@ public static partial class Scenes
 		Build.Node("UnityAdsManager").AddComponent<UnityAdsManager>();
 		Build.Node("PokktManager").AddComponent<PokktManager>();
 		Build.Node("ChartBoost").AddComponent<BELNERENChartBoost>();
+		main.chartboostManager = Build.Node("ChartboostManager").AddComponent<ChartboostManager>();
 		var greedy = Build.Node("GreedyAd", menu).AddComponent<MainMenuGreedyAdButton>();
 		greedy.btn_GreedyAd = GreedyButton(greedy.transform, -560, 200, greedy.OnClickButton);
 	}

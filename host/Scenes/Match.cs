@@ -25,6 +25,7 @@ public static partial class Scenes
 		manager.startingPositionTeam2Player2 = new Vector3(3f, 0f, 2f);
 		Build.Node("SoundManager").AddComponent<BSSoundManager>().gameManager = manager;
 		Build.Node("EveryplayRecorder").AddComponent<EveryplayRecorder>();
+		Build.Node("GraphicsSettings").AddComponent<BSGraphicsSettings>();
 
 		// Court: floor, ball, the two rings (BallController.Shot compares their names).
 		var court = Build.Node("Court").transform;

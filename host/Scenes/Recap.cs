@@ -48,6 +48,7 @@ public static partial class Scenes
 			portrait.teamPlayer = i + 1;
 			portrait.controller = roster;
 			portrait.details = Details(button.gameObject, 0);
+			portrait.statList = button.gameObject.AddComponent<QUAVITIARosterStatList>();
 			names[i] = Build.Label("Name", button.transform);
 			names[i].rectTransform.anchoredPosition = new Vector2(0, -150);
 			button.onClick.AddListener(screen.ShowPlayerRoster);

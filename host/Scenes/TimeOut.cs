@@ -49,6 +49,7 @@ public static partial class Scenes
 			var portrait = portraits[i] = button.gameObject.AddComponent<QUAVITIATeamPlayer>();
 			portrait.teamPlayer = i + 1;
 			portrait.controller = roster;
+			portrait.statList = button.gameObject.AddComponent<QUAVITIARosterStatList>();
 			names[i] = LabelAt("Name", button.transform, 0, -80);
 			button.onClick.AddListener(screen.ShowPlayerRoster);
 			button.onClick.AddListener(portrait.Clicked);

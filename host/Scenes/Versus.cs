@@ -56,6 +56,7 @@ public static partial class Scenes
 			var button = Build.Button("Player" + (i + 1), front.transform, xs[i], -80, 200, 260);
 			button.gameObject.AddComponent<Animator>();
 			button.gameObject.AddComponent<FadeInFadeOutAnim>();
+			button.gameObject.AddComponent<RectAcceleration>();
 			var portrait = portraits[i] = button.gameObject.AddComponent<QUAVITIATeamPlayer>();
 			portrait.teamPlayer = i + 1;
 			portrait.controller = roster;
