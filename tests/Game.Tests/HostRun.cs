@@ -2,6 +2,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // In-process tests share the game's statics, so tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -32,5 +34,24 @@ public static class HostRun
 			host.WaitForExit();
 			return output;
 		}
+	}
+
+	/// <summary>In-process: a fresh engine with the host's scenes and Test_101 loaded at the given quarter, Ginebra against Kia.</summary>
+	public static BSGameManager LoadMatch(int quarter)
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+		Engine.Reset();
+		UnityEngine.Random.InitState(4);
+		Scenes.RegisterAll();
+		BSGameManager.Reset();
+		BSGameManager.quarter = quarter;
+		var teams = Resources.Load<TeamConfig>("Teams/Teams");
+		var players = Resources.Load<PlayerConfig>("Players/Players");
+		var home = players.GetStarters(Teams.Ginebra);
+		var away = players.GetStarters(Teams.Kia);
+		TeamPlayerSelectionManager.Instance.SetTeam1(teams.GetTeam(Teams.Ginebra), home[0], home[1]);
+		TeamPlayerSelectionManager.Instance.SetTeam2(teams.GetTeam(Teams.Kia), away[0], away[1]);
+		SceneManager.LoadScene("Test_101");
+		return UnityEngine.Object.FindObjectOfType<BSGameManager>();
 	}
 }

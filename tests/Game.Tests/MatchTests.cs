@@ -42,21 +42,8 @@ public class MatchTests : IDisposable
 
 	static BSGameManager StartPeriod(int quarter)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		UnityEngine.Random.InitState(4);
-		Scenes.RegisterAll();
-		BSGameManager.Reset();
-		BSGameManager.quarter = quarter;
 		BSGameplaySettings.game_time_index = 0;
-		var teams = Resources.Load<TeamConfig>("Teams/Teams");
-		var players = Resources.Load<PlayerConfig>("Players/Players");
-		var home = players.GetStarters(Teams.Ginebra);
-		var away = players.GetStarters(Teams.Kia);
-		TeamPlayerSelectionManager.Instance.SetTeam1(teams.GetTeam(Teams.Ginebra), home[0], home[1]);
-		TeamPlayerSelectionManager.Instance.SetTeam2(teams.GetTeam(Teams.Kia), away[0], away[1]);
-		SceneManager.LoadScene("Test_101");
-		var manager = UnityEngine.Object.FindObjectOfType<BSGameManager>();
+		var manager = HostRun.LoadMatch(quarter);
 		StepUntil(() => manager.isPlay, 600);
 		return manager;
 	}

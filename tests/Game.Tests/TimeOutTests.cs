@@ -59,20 +59,7 @@ public class TimeOutTests : IDisposable
 
 	static BSGameManager StartMatch(int quarter)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		UnityEngine.Random.InitState(4);
-		Scenes.RegisterAll();
-		BSGameManager.Reset();
-		BSGameManager.quarter = quarter;
-		var teams = Resources.Load<TeamConfig>("Teams/Teams");
-		var players = Resources.Load<PlayerConfig>("Players/Players");
-		var home = players.GetStarters(Teams.Ginebra);
-		var away = players.GetStarters(Teams.Kia);
-		TeamPlayerSelectionManager.Instance.SetTeam1(teams.GetTeam(Teams.Ginebra), home[0], home[1]);
-		TeamPlayerSelectionManager.Instance.SetTeam2(teams.GetTeam(Teams.Kia), away[0], away[1]);
-		SceneManager.LoadScene("Test_101");
-		var manager = UnityEngine.Object.FindObjectOfType<BSGameManager>();
+		var manager = HostRun.LoadMatch(quarter);
 		StepUntil(() => InPlay(manager), 900);
 		return manager;
 	}
