@@ -31,12 +31,8 @@ public static partial class Scenes
 			recap.quarterGO[i].SetActive(false);
 		}
 
-		var roster = screen.playerRosterController = PlayerList("ChooseSubs", canvas);
-		var list = screen.ChooseSubs = roster.playerRosterGameObject;
-		var close = Build.Button("Close", list.transform, 560, 300, 120, 60);
-		close.onClick.AddListener(roster.HidePlayerRoster);
-		close.onClick.AddListener(screen.HidePlayerRoster);
-		list.SetActive(false);
+		var roster = screen.playerRosterController = SubstitutesList(canvas, screen.HidePlayerRoster);
+		screen.ChooseSubs = roster.playerRosterGameObject;
 
 		float[] xs = { -440, -200, 200, 440 };
 		var portraits = new QUAVITIATeamPlayer[4];

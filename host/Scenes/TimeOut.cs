@@ -32,12 +32,8 @@ public static partial class Scenes
 		info.currentTimeText = LabelAt("GameClock", panel.transform, 0, 280);
 		info.currentShotClockText = LabelAt("ShotClock", panel.transform, 0, 245);
 
-		var roster = screen.playerRosterController = PlayerList("ChooseSubs", canvas);
-		var list = screen.ChooseSubs = roster.playerRosterGameObject;
-		var close = Build.Button("Close", list.transform, 560, 300, 120, 60);
-		close.onClick.AddListener(roster.HidePlayerRoster);
-		close.onClick.AddListener(screen.HidePlayerRoster);
-		list.SetActive(false);
+		var roster = screen.playerRosterController = SubstitutesList(canvas, screen.HidePlayerRoster);
+		screen.ChooseSubs = roster.playerRosterGameObject;
 
 		// The portraits (team 1 left, team 2 right) with the names TimeOutManager shows under them.
 		float[] xs = { -330, -190, 190, 330 };

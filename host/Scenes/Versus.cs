@@ -5,6 +5,17 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	/// <summary>The substitutes' list of the recap and time-out screens, closed by its Close button.</summary>
+	static PlayerRosterContoller SubstitutesList(Transform canvas, UnityEngine.Events.UnityAction hide)
+	{
+		var roster = PlayerList("ChooseSubs", canvas);
+		var close = Build.Button("Close", roster.playerRosterGameObject.transform, 560, 300, 120, 60);
+		close.onClick.AddListener(roster.HidePlayerRoster);
+		close.onClick.AddListener(hide);
+		roster.playerRosterGameObject.SetActive(false);
+		return roster;
+	}
+
 	/// <summary>A full-screen list of player cards (PlayerRosterContoller with its PlayerRoster prefab).</summary>
 	static PlayerRosterContoller PlayerList(string name, Transform canvas)
 	{

@@ -36,8 +36,9 @@ public static class HostRun
 		}
 	}
 
-	/// <summary>In-process: a fresh engine with the host's scenes and Test_101 loaded at the given quarter, Ginebra against Kia.</summary>
-	public static BSGameManager LoadMatch(int quarter)
+	/// <summary>In-process: a fresh engine with the host's scenes and a new game at the given quarter, Ginebra
+	/// against Kia with their starters; gives the two pairs of starters.</summary>
+	public static System.Collections.Generic.List<BasketPlayer>[] NewGame(int quarter)
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
 		Engine.Reset();
@@ -51,6 +52,13 @@ public static class HostRun
 		var away = players.GetStarters(Teams.Kia);
 		TeamPlayerSelectionManager.Instance.SetTeam1(teams.GetTeam(Teams.Ginebra), home[0], home[1]);
 		TeamPlayerSelectionManager.Instance.SetTeam2(teams.GetTeam(Teams.Kia), away[0], away[1]);
+		return new[] { home, away };
+	}
+
+	/// <summary>In-process: Test_101 loaded for a new game at the given quarter.</summary>
+	public static BSGameManager LoadMatch(int quarter)
+	{
+		NewGame(quarter);
 		SceneManager.LoadScene("Test_101");
 		return UnityEngine.Object.FindObjectOfType<BSGameManager>();
 	}

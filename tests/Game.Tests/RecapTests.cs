@@ -51,24 +51,14 @@ public class RecapTests
 	/// <summary>The recap after the given period has ended (quarter already advanced), at these scores.</summary>
 	static QuarterScreen Recap(int quarter, int homeScore, int awayScore, int difficulty = 1)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		Scenes.RegisterAll();
+		var starters = HostRun.NewGame(quarter);
 		UserModel.instance = null;
-		BSGameManager.Reset();
-		BSGameManager.quarter = quarter;
 		BSGameManager.jumpballWinnerID = 1;
 		BSGameplaySettings.difficulty_level = difficulty;
 		QuarterScreen.numberOfGameFinished = 2;
 		ThankYouAdsChecker.hasWatchedAds = false;
-		var teams = Resources.Load<TeamConfig>("Teams/Teams");
-		var players = Resources.Load<PlayerConfig>("Players/Players");
-		var ginebra = players.GetStarters(Teams.Ginebra);
-		var kia = players.GetStarters(Teams.Kia);
-		TeamPlayerSelectionManager.Instance.SetTeam1(teams.GetTeam(Teams.Ginebra), ginebra[0], ginebra[1]);
-		TeamPlayerSelectionManager.Instance.SetTeam2(teams.GetTeam(Teams.Kia), kia[0], kia[1]);
-		BSGameManager.teamAStats = Team(ginebra[0], homeScore);
-		BSGameManager.teamBStats = Team(kia[0], awayScore);
+		BSGameManager.teamAStats = Team(starters[0][0], homeScore);
+		BSGameManager.teamBStats = Team(starters[1][0], awayScore);
 		SceneManager.LoadScene("quarterrecap");
 		Engine.Step();
 		return UnityEngine.Object.FindObjectOfType<QuarterScreen>();
