@@ -714,7 +714,7 @@ public class BSGameManager : MonoBehaviour
 		{
 			// Height 66 gives scale 1.0, and height 72 gives 0.6 + 0.4 × 72/66 ≈ 1.04. A height of
 			// zero or less leaves the prefab scale.
-			controller.thisTransform.localScale = Vector3.one*(0.6f + 0.4f*(height/66f));
+			controller.thisTransform.localScale = Vector3.one*stats.heightScale;
 		}
 	}
 	

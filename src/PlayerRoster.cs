@@ -45,24 +45,9 @@ public class PlayerRoster : MonoBehaviour {
     }
 
     public void SetDetails(Teams teamID) {
-        // Position stays empty for any value not listed below. The name line then ends in " ()".
         string position = string.Empty;
         if (player != null) {
-            if (player.position == BasketballPosition.ShootingGuard) {
-                position = "SG";
-            }
-            else if (player.position == BasketballPosition.PowerForward) {
-                position = "PF";
-            }
-            else if (player.position == BasketballPosition.PointGuard) {
-                position = "PG";
-            }
-            else if (player.position == BasketballPosition.SmallForward) {
-                position = "SF";
-            }
-            else if (player.position == BasketballPosition.Center) {
-                position = "C";
-            }
+            position = player.positionCode;
             // Produces first name, a newline, then the last name with the position, e.g.
             // "first\nlast (PG)".
             details.name.text = player.firstName + "\n" + player.lastName + " (" + position + ")";
