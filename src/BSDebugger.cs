@@ -8,7 +8,6 @@ public class BSDebugger : MonoBehaviour {
 	public bool disableSteal;
 	public string shootingInfo = string.Empty;
 	public string shotInfo = string.Empty;
-	public static DebugSettings debugSetings = new DebugSettings();
 
     private static BSDebugger _instance;
 

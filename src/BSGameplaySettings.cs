@@ -90,7 +90,6 @@ public class BSGameplaySettings : MonoBehaviour {
     public static float autoReleaseError = 0.2f;
     public enum AnalogType { Fixed, Relative }
     public static int analog_type = 0;
-    public static int electrifyOnOff_index = 0;
     public static float normal_dunk_height = 2;
     public static float jumpshot_height = 1;
     public static float layup_height = 1;

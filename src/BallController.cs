@@ -260,7 +260,6 @@ public class BallController : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        BallController.Instance = this;
         this.ballRadius = 0.174f;
         this.duration = 1f;
         this.thisTransform = base.transform;
@@ -1098,12 +1097,6 @@ public class BallController : MonoBehaviour
     {
         return this.elapsed / this.duration;
     }
-    public static BallController Instance { get; private set; }
-
-    public GameObject dunkImage;
-
-    public GameObject dunkImageEnemy;
-
     public GameObject ballMesh;
 
     public ParticleSystem lightningParticle;

@@ -123,7 +123,6 @@ public class BasketPlayer
 	public float steal;
 	public float block;
 	public float rebound;
-	public float stamina;
     public float jumpshotLeap = 1f;
     public int bodyFigureIndex;
     public int height;
@@ -150,13 +149,6 @@ public class BasketPlayer
     public Accessory rightLegAccessory;
 
     public bool hasData;
-
-    /// <summary>
-    /// Match state for PlayerStaminaManager, kept in memory only.
-    /// </summary>
-    public bool IsUser { get; set; }
-    public bool IsOnCourt { get; set; }
-    public float CurrentStamina { get; set; }
 
     /// <summary>
     /// 32767 sets the low 15 bits, so all conferences start active.

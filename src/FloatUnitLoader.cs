@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using GreedyGame.Runtime;
 
 /// <summary>
-/// Shows the GreedyGame float unit on a RawImage. It stays hidden when no texture is served.
+/// Shows the GreedyGame float unit on a RawImage once its texture arrives.
 /// </summary>
 public class FloatUnitLoader : MonoBehaviour {
 
@@ -12,10 +12,8 @@ public class FloatUnitLoader : MonoBehaviour {
 
 	public void ShowFloatUnit () {
 		GreedyGameAgent.Instance.getFloatUnitTexture(floatUnitId, texture => {
-			if (texture != null) {
-				floatUnit.texture = texture;
-				floatUnit.gameObject.SetActive(true);
-			}
+			floatUnit.texture = texture;
+			floatUnit.gameObject.SetActive(true);
 		});
 	}
 

@@ -14,7 +14,6 @@ public class GreedyAdLeftUIAd : MonoBehaviour {
         // MainMenuGreedyAdButton.
         GreedyGameAgent.Instance.getFloatUnitTexture(floatUnitId, texture =>
         {
-            if (texture == null) return;
             btn_GreedyAd.gameObject.SetActive(true);
             btn_GreedyAd.texture = texture;
         });

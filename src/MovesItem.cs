@@ -5,10 +5,7 @@ public enum MoveCategory
     Crossover,
     Dunk,
     Shot,
-    Layup,
-    Dribble,
-    Taunt,
-    Jumpshot = Shot
+    Layup
 }
 
 [System.Serializable]

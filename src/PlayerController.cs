@@ -274,21 +274,6 @@ public class PlayerController : MonoBehaviour
         return GetTeamMomentumLevel() >= 2;
     }
 
-    public bool isUserTeam
-    {
-        get
-        {
-            return gameManager.IsUser(this);
-        }
-    }
-
-    public PlayerArea playerArea;
-
-    public bool CanUseElectrifiedDunk()
-    {
-        return MomentumBarManager.CanUseElectrifiedDunk(this);
-    }
-
     /// <summary>
     /// Opposing teams carry opposite courtBasketID signs (opponents are tested as -courtBasketID).
     /// The same momentumSide therefore reads positive for one team and negative for the other. With

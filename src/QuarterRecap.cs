@@ -73,10 +73,10 @@ public class QuarterRecap : MonoBehaviour
         if (PlayerPrefs.HasKey ("removeAds") && PlayerPrefs.GetInt ("removeAds") == 1) {
             IsRemovedAds = true;
         }
-        // Only an interstitial actually shown earns the thank-you bonus.
-        if (IsRemovedAds || !AppLovinManager.Instance.ShowInterstitial ()) {
+        if (IsRemovedAds) {
             return;
         }
+        AppLovinManager.Instance.ShowInterstitial ();
         ModalPanel.Show ("Thank you for watching our sponsors Ads!  For your support, an extra 200 coins will be given upon finishing the game.");
         ThankYouAdsChecker.hasWatchedAds = true;
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -44,13 +43,6 @@ public class UserModel {
         return unlockedBallSurfaces.unlocks.Count > 0 || unlockedCourtFloors.unlocks.Count > 0
             || unlockedShoes.unlocks.Count > 0 || unlockedCapes.unlocks.Count > 0
             || unlockedCodes.unlocks.Count > 0 || IsRemoveAds;
-    }
-
-    /// <summary>
-    /// The item config has no moves catalogue, so no move is locked.
-    /// </summary>
-    public List<MovesItem> GetLockedMovesItems() {
-        return new List<MovesItem>();
     }
 
     public UserModel() {

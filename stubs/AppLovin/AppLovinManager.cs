@@ -10,10 +10,8 @@ public class AppLovinManager
 		get { return instance ?? (instance = new AppLovinManager()); }
 	}
 
-	/// <summary>Whether an interstitial was shown.</summary>
-	public bool ShowInterstitial()
+	public void ShowInterstitial()
 	{
 		Debug.Log("AppLovin interstitial: none loaded, nothing shown");
-		return false;
 	}
 }

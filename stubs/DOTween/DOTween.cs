@@ -6,9 +6,6 @@ using UnityEngine;
 
 namespace DG.Tweening.Core
 {
-	public delegate T DOGetter<out T>();
-	public delegate void DOSetter<in T>(T pNewValue);
-
 	/// <summary>The hidden runner: lives on a DontDestroyOnLoad object made on first use.</summary>
 	internal sealed class DOTweenComponent : MonoBehaviour
 	{
@@ -23,7 +20,7 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Linear, OutQuad, InBack, OutBack, OutElastic }
+	public enum Ease { Linear, OutQuad, OutBack, OutElastic }
 
 	public enum RotateMode { Fast }
 
@@ -60,7 +57,6 @@ namespace DG.Tweening
 			switch (ease)
 			{
 				case Ease.Linear: return t;
-				case Ease.InBack: return c3 * t * t * t - c1 * t * t;
 				case Ease.OutBack: { float u = t - 1f; return 1f + c3 * u * u * u + c1 * u * u; }
 				case Ease.OutElastic:
 					if (t <= 0f || t >= 1f) return t;
@@ -113,12 +109,6 @@ namespace DG.Tweening
 		}
 
 		internal static List<Tween> All { get { return tweens; } }
-
-		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-		{
-			float from = 0f;
-			return new Tweener(null, duration, () => from = getter(), e => setter(from + (endValue - from) * e));
-		}
 
 		/// <summary>Kills every tween; with complete, each first jumps to its end and fires OnComplete.</summary>
 		public static int KillAll(bool complete = false)

@@ -1,4 +1,4 @@
-// Stand-in for the GreedyGame SDK (GreedyGame): no campaign is ever served: every unit's texture comes back null.
+// Stand-in for the GreedyGame SDK (GreedyGame): no campaign is ever served, so no unit's texture ever comes back.
 using System;
 using UnityEngine;
 
@@ -16,13 +16,11 @@ namespace GreedyGame.Runtime
 		public void getFloatUnitTexture(string unitId, Action<Texture2D> onTexture)
 		{
 			Debug.Log("GreedyGame float unit " + unitId + ": no campaign, no texture");
-			if (onTexture != null) onTexture(null);
 		}
 
 		public void getNativeUnitTexture(string unitId, Action<Texture2D> onTexture)
 		{
 			Debug.Log("GreedyGame native unit " + unitId + ": no campaign, no texture");
-			if (onTexture != null) onTexture(null);
 		}
 
 		public void showEngagementWindow(string unitId)

@@ -39,13 +39,15 @@ public class RecapTests
 		Assert.NotEqual(home, away);
 		int announced = int.Parse(Regex.Match(final, @"You have earned <color=yellow>(\d+) Coins!").Groups[1].Value);
 		Assert.Equal(RewardConfig.instance.GetReward(home > away ? "rookie_win" : "rookie_lose").coins, announced);
+		// The halftime interstitial's thank-you bonus is paid with the final reward.
+		int coins = 1000 + announced + RewardConfig.instance.GetReward("thank_you_bonus").coins;
 		Assert.Contains("scene: ScreenTest", final);
-		Assert.Contains("Canvas/MainMenu/UserPanel/Main/Currency/Coins: " + (1000 + announced).ToString("0,000,000"), final);
+		Assert.Contains("Canvas/MainMenu/UserPanel/Main/Currency/Coins: " + coins.ToString("0,000,000"), final);
 
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		PlayerPrefs.Reload();
 		UserModel.instance = null;
-		Assert.Equal(1000 + announced, UserModel.instance.coins.GetAmount());
+		Assert.Equal(coins, UserModel.instance.coins.GetAmount());
 	}
 
 	/// <summary>The recap after the given period has ended (quarter already advanced), at these scores.</summary>
@@ -138,15 +140,15 @@ public class RecapTests
 	}
 
 	[Fact]
-	public void HalftimeSwitchesSidesAndWithNoInterstitialShownPromisesNoBonus()
+	public void HalftimeSwitchesSidesAndThanksForTheInterstitialWithABonus()
 	{
 		QuarterScreen screen = Recap(3, 10, 6);
 
 		Assert.True(screen.halftimefinalrecap.HalftimeLogo.activeSelf);
 		Assert.True(screen.quarterRecap.quarterGO[1].activeSelf);
 		Assert.Equal(-1, BSGameManager.jumpballWinnerID);
-		Assert.False(ThankYouAdsChecker.hasWatchedAds);
-		Assert.Null(ModalText());
+		Assert.True(ThankYouAdsChecker.hasWatchedAds);
+		Assert.StartsWith("Thank you for watching our sponsors Ads!", ModalText());
 		screen.HalfTimeFinalHide();
 		Assert.True(screen.quarterPanel.GetBool("startShow"));
 		Assert.True(screen.halftimePanel.GetBool("startHide"));
