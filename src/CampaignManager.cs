@@ -165,6 +165,14 @@ public class CampaignManager : MonoBehaviour {
         }
     }
 
+    public SaveData CurrentSaveData
+    {
+        get
+        {
+            return currentSaveData;
+        }
+    }
+
     private List<EliminationTeam> currentElimTeams;
 
     public MatchInfo matchInfo { get; set; }

@@ -251,10 +251,9 @@ public class EliminationLogic : MonoBehaviour
 
 	/// <summary>
 	/// Ranks the teams by wins; teams level on wins are ordered by their points quotient in the
-	/// games between them. The top eight go to the playoffs, seeded in that order, and the playoffs
-	/// are started. Null when the player's team is not among them.
+	/// games between them.
 	/// </summary>
-	public List<Teams> ComputeEliminationResults()
+	public static List<EliminationTeam> GetStandings(List<EliminationTeam> elimTeams)
 	{
 		Dictionary<Teams, float> quotients = new Dictionary<Teams, float>();
 		foreach (EliminationTeam elimTeam in elimTeams)
@@ -284,7 +283,16 @@ public class EliminationLogic : MonoBehaviour
 			}
 			return ((int)a.team).CompareTo((int)b.team);
 		});
+		return standings;
+	}
 
+	/// <summary>
+	/// The top eight of the standings go to the playoffs, seeded in that order, and the playoffs
+	/// are started. Null when the player's team is not among them.
+	/// </summary>
+	public List<Teams> ComputeEliminationResults()
+	{
+		List<EliminationTeam> standings = GetStandings(elimTeams);
 		List<Teams> playoffTeams = new List<Teams>();
 		for (int i = 0; i < standings.Count && i < PLAYOFF_TEAMS; i++)
 		{

@@ -65,7 +65,7 @@ public class EliminationScreen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the player's own record and the campaign's standings table, most wins first.
+	/// Shows the player's own record and the campaign's standings table in ranking order.
 	/// </summary>
 	public void LoadProgressStats () {
 		Elimination elimination = CampaignManager.instance.GetEliminationInfo();
@@ -74,9 +74,7 @@ public class EliminationScreen : MonoBehaviour {
 				recordText.text = string.Format("W: {0} L: {1}", elimTeam.wins, elimTeam.lose);
 			}
 		}
-		List<EliminationTeam> standings = new List<EliminationTeam>(elimination.elimTeams);
-		standings.Sort((a, b) => a.wins != b.wins ? b.wins.CompareTo(a.wins) : ((int)a.team).CompareTo((int)b.team));
-		QUAVITIACampaignController.Instance.standingsController.SortStandingsItems(standings);
+		QUAVITIACampaignController.Instance.standingsController.SortStandingsItems(EliminationLogic.GetStandings(elimination.elimTeams));
 	}
 
 	/// <summary>

@@ -232,10 +232,16 @@ public class PlayOffsLogic : MonoBehaviour
 		{
 			MoveSemiToFinals();
 		}
-		else if (currentRound == PlayOffRound.Finals)
+		else if (currentRound == PlayOffRound.Finals && GetBracketWinner(finalBracket, 0) == myTeam)
 		{
 			FinalsDone();
 			controller.FinalsDone();
+		}
+		else
+		{
+			//This is you who lose
+			PlayOffSimulator sim = GetComponent<PlayOffSimulator>();
+			sim.ShowEliminatedWindow();
 		}
 	}
 

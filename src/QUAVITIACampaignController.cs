@@ -82,7 +82,8 @@ public class QUAVITIACampaignController : MonoBehaviour
     {
         Debug.Log("Loaded Local Data");
 
-        if (CampaignManager.instance.CurrentTeamData == null)
+        // Slot 1 unless a slot has been chosen or loaded already.
+        if (CampaignManager.instance.CurrentSaveData == null)
         {
             CampaignManager.instance.LoadCampaign("save1");
         }

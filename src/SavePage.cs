@@ -49,11 +49,13 @@ public class SavePage : MonoBehaviour
 		}
         else if (result == CampaignScreenResult.Elimination)
         {
-            eliminationScreen.SetActive(true);
+            campaignManager.LoadConference();
+            QUAVITIACampaignController.Instance.GoToEliminations();
         }
         else
         {
-            playoffScreen.SetActive(true);
+            campaignManager.LoadConference();
+            QUAVITIACampaignController.Instance.GoToPlayOffsScreen();
         }
 	}
 }

@@ -36,6 +36,22 @@ public class CampaignTests
 		Assert.Contains("Canvas/Campaign/TeamSelection/Win: 1", restarted);
 	}
 
+	[Fact]
+	public void ACampaignStartedAfterChoosingSave2IsKeptInSave2AndReopenedFromIt()
+	{
+		string data = HostRun.NewDataDir();
+		string[] save2 = { "click Canvas/Campaign/TeamSelection/SavesButton", "click Canvas/Campaign/SavePage/Save2" };
+		HostRun.Run(data, OpenCampaign.Concat(save2).Concat(new[] {
+			"click Canvas/Campaign/TeamSelection/StartButton",
+			"click Canvas/Campaign/CampaignSelection/Conferences1/Commissioners",
+			"click Canvas/Campaign/CampaignSelection/Proceed" }).ToArray());
+
+		string restarted = HostRun.Run(data, OpenCampaign.Concat(new[] { "show" }).Concat(save2).Concat(new[] { "show" }).ToArray());
+
+		Assert.Contains("Canvas/Campaign/TeamSelection/Campaign: not started", restarted);
+		Assert.Contains("Canvas/Campaign/Eliminations/Round: ROUND 1", restarted);
+	}
+
 	/// <summary>A fresh campaign save with the team's conference just created.</summary>
 	static CampaignManager NewConference(Teams team)
 	{
@@ -98,6 +114,29 @@ public class CampaignTests
 		Assert.All(logic.quarterBracket, b => Assert.Equal(2, Math.Max(b.teamAWins, b.teamBWins)));
 		Assert.Equal(PlayOffRound.Semi, manager.GetPlayoffsInfo().currentRound);
 		Assert.Equal(Teams.Alaska, manager.GetPlayoffsInfo().semiBracket[0].teamA);
+	}
+
+	[Fact]
+	public void AFinalLostByThePlayerEndsInEliminationAlsoAfterOneMoreGame()
+	{
+		CampaignManager manager = NewConference(Teams.Alaska);
+		manager.StartingPlayoffs(Enumerable.Range(0, 8).Select(i => (Teams)i).ToList());
+		Playoffs playoffs = manager.GetPlayoffsInfo();
+		playoffs.currentRound = PlayOffRound.Finals;
+		playoffs.finalBracket.Add(new RoundBracket { teamA = Teams.Alaska, teamB = Teams.Ginebra, teamBWins = 2 });
+		var set = new GameObject("PlayOffs");
+		var logic = set.AddComponent<PlayOffsLogic>();
+		logic.finalRound = 5;
+		var simulator = set.AddComponent<PlayOffSimulator>();
+		simulator.eliminatedWindow = new GameObject("EliminatedWindow");
+		logic.InitializeTeams(() => { }, () => { });
+
+		logic.SubmitScoreWithOthers(70, 80); // the third loss decides the final
+		simulator.HideEliminatedWindow();
+		logic.SubmitScoreWithOthers(70, 80); // "Continue Campaign" and one more game
+
+		Assert.True(simulator.eliminatedWindow.activeSelf);
+		Assert.Equal(DataStatus.ongoing, playoffs.status);
 	}
 
 	[Fact]
