@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// One player's stats for a game. The match events count into the fields; field goals and points
@@ -41,8 +40,6 @@ public class PlayerStatsTracker
 
 	int id;
 	PlayerController player;
-	List<Vector3> madeShotLocations = new List<Vector3>();
-	List<Vector3> missedShotLocations = new List<Vector3>();
 
 	public PlayerStatsTracker(PlayerController player)
 	{
@@ -104,15 +101,10 @@ public class PlayerStatsTracker
 		run = sameWay ? run + value : value;
 	}
 
+	/// <summary>
+	/// The match reports where each shot was taken from; nothing in this version keeps or reads it.
+	/// </summary>
 	public void AddShotLocation(Vector3 position, bool isMade)
 	{
-		if (isMade)
-		{
-			madeShotLocations.Add(position);
-		}
-		else
-		{
-			missedShotLocations.Add(position);
-		}
 	}
 }

@@ -47,12 +47,4 @@ public static class Build
 		go.AddComponent<Image>();
 		return go.AddComponent<Button>();
 	}
-
-	/// <summary>Sized object arrays for the inspector arrays a job indexes.</summary>
-	public static GameObject[] Nodes(string prefix, Transform parent, int count)
-	{
-		var nodes = new GameObject[count];
-		for (int i = 0; i < count; i++) nodes[i] = Panel(prefix + i, parent);
-		return nodes;
-	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads Unity plugin (Google): no ad is ever filled: loads fail, an unloaded ad shows nothing; only a test's own RewardBasedVideoAd.TestRewardNextAd fills one rewarded ad.
+// Stand-in for the Google Mobile Ads Unity plugin (Google): no ad is ever filled: loads fail, an unloaded ad shows nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -68,9 +68,6 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd
 	{
-		/// <summary>Test hook, set only by a test: one rewarded ad is loaded; showing it plays it to the end and uses it up.</summary>
-		public static bool TestRewardNextAd;
-
 		static RewardBasedVideoAd instance;
 
 		public static RewardBasedVideoAd Instance
@@ -85,32 +82,18 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded()
 		{
-			return TestRewardNextAd;
+			return false;
 		}
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			if (TestRewardNextAd)
-			{
-				Debug.Log("AdMob rewarded video " + adUnitId + ": loaded (test)");
-				if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-				return;
-			}
 			Debug.Log("AdMob rewarded video " + adUnitId + ": load failed, no fill");
 			if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
 		}
 
 		public void Show()
 		{
-			if (!TestRewardNextAd)
-			{
-				Debug.Log("AdMob rewarded video: not loaded, nothing shown");
-				return;
-			}
-			TestRewardNextAd = false;
-			Debug.Log("AdMob rewarded video: watched to the end (test)");
-			if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
-			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+			Debug.Log("AdMob rewarded video: not loaded, nothing shown");
 		}
 	}
 }

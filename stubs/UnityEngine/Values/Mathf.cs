@@ -52,39 +52,8 @@ namespace UnityEngine
 		public static bool Approximately(float a, float b) =>
 			Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 
-		static int[] perm;
-
 		/// <summary>2D gradient noise, about 0..1, smooth, and the same for the same point every run.</summary>
-		public static float PerlinNoise(float x, float y)
-		{
-			if (perm == null)
-			{
-				var p = new int[512];
-				var rng = new System.Random(1234);
-				for (int i = 0; i < 256; i++) p[i] = i;
-				for (int i = 255; i > 0; i--) { int j = rng.Next(i + 1); (p[i], p[j]) = (p[j], p[i]); }
-				for (int i = 0; i < 256; i++) p[256 + i] = p[i];
-				perm = p;
-			}
-			int xi = (int)Math.Floor(x) & 255, yi = (int)Math.Floor(y) & 255;
-			float xf = x - (float)Math.Floor(x), yf = y - (float)Math.Floor(y);
-			float u = Fade(xf), v = Fade(yf);
-			int aa = perm[perm[xi] + yi], ab = perm[perm[xi] + yi + 1], ba = perm[perm[xi + 1] + yi], bb = perm[perm[xi + 1] + yi + 1];
-			float n = LerpUnclamped(LerpUnclamped(Grad(aa, xf, yf), Grad(ba, xf - 1f, yf), u),
-				LerpUnclamped(Grad(ab, xf, yf - 1f), Grad(bb, xf - 1f, yf - 1f), u), v);
-			return (n * 1.4142135f + 1f) * 0.5f;
-		}
-
-		static float Fade(float t) => t * t * t * (t * (t * 6f - 15f) + 10f);
-
-		static float Grad(int hash, float x, float y)
-		{
-			switch (hash & 7)
-			{
-				case 0: return x + y; case 1: return -x + y; case 2: return x - y; case 3: return -x - y;
-				case 4: return x; case 5: return -x; case 6: return y; default: return -y;
-			}
-		}
+		public static float PerlinNoise(float x, float y) => Util.Noise.GetNoise(x, y, 0.0);
 	}
 
 	public static class Random
