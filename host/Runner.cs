@@ -35,6 +35,13 @@ public static class Runner
 				break;
 			case "axis": Engine.SetAxis(words[1], Number(words[2])); Engine.Step(1); break;
 			case "tap": Engine.Tap(Number(words[1]), Number(words[2])); Engine.Step(SettleFrames); break;
+			case "drag":
+			case "pinch":
+				int moves = words.Length > 5 ? int.Parse(words[5]) : 10;
+				float x = Number(words[1]), y = Number(words[2]), a = Number(words[3]), b = Number(words[4]);
+				if (words[0] == "drag") Engine.Drag(x, y, a, b, moves); else Engine.Pinch(x, y, a, b, moves);
+				Engine.Step(moves + 2 + SettleFrames);
+				break;
 			case "focus": Engine.SendApplicationFocus(words[1] != "0"); Engine.Step(SettleFrames); break;
 			case "press": Press(words[1], words.Skip(2).ToArray()); Engine.Step(SettleFrames); break;
 			case "click": Find(words[1]).GetComponent<Button>().onClick.Invoke(); Engine.Step(SettleFrames); break;

@@ -41,7 +41,7 @@ public class CMPInputTweetController : MonoBehaviour
         int jerseyNumber;
         if (string.IsNullOrEmpty(firstNameInput.text) || !int.TryParse(jerseyNumberInput.text, out jerseyNumber))
         {
-            ModalPanel.Show("Enter your name and jersey number.");
+            ModalPanel.Show("Enter your name and jersey number.", null, null, null, null, "OK", null, null, string.Empty, string.Empty);
             return;
         }
 

@@ -268,7 +268,7 @@ public class CMPSelectTeamContent : MonoBehaviour
 
     void LerpToButton(float xPos)
     {
-        screenContainer.transform.DOLocalMove(new Vector3(-xPos, 0, 0), 0.5f).SetEase(Ease.Linear);
+        screenContainer.transform.DOLocalMove(new Vector3(-xPos, 0, 0), 0.5f).SetEase(Ease.Linear).OnComplete(RotateChild);
     }
 
 

@@ -1,5 +1,7 @@
 // Helpers the scene builders use to lay out objects the way the game's Unity scenes held them.
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Build
@@ -46,6 +48,16 @@ public static class Build
 		var go = Panel(name, parent, x, y, width, height);
 		go.AddComponent<Image>();
 		return go.AddComponent<Button>();
+	}
+
+	/// <summary>Binds an action to a pointer or drag event of the object through its EventTrigger.</summary>
+	public static void On(GameObject go, EventTriggerType type, UnityAction action)
+	{
+		var trigger = go.GetComponent<EventTrigger>();
+		if (trigger == null) trigger = go.AddComponent<EventTrigger>();
+		var entry = new EventTrigger.Entry { eventID = type };
+		entry.callback.AddListener(data => action());
+		trigger.triggers.Add(entry);
 	}
 
 	/// <summary>Sized object arrays for the inspector arrays a job indexes.</summary>

@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -28,8 +29,17 @@ public static partial class Scenes
 		popup.Holder = Build.Panel("Holder", popup.transform, 0, 0, 900, 560);
 		popup.Holder.AddComponent<Image>();
 		Build.Label("Header", popup.Holder.transform, "TERMS AND CONDITIONS").rectTransform.anchoredPosition = new Vector2(0, 240);
-		Build.Label("Terms", popup.Holder.transform, "Your photo stays on this device and is used only for your player's face.");
+		// The terms scroll in their view; dragged to the end, the scrollbar's value falls to 0.
+		var terms = Build.Panel("Terms", popup.Holder.transform, -20, 30, 820, 380).AddComponent<ScrollRect>();
+		terms.gameObject.AddComponent<Image>();
+		terms.gameObject.AddComponent<Mask>();
+		terms.horizontal = false;
+		terms.content = (RectTransform)Build.Panel("Content", terms.transform, 0, -160, 820, 700).transform;
+		Build.Label("Text", terms.content, "Your photo stays on this device and is used only for your player's face.").rectTransform.anchoredPosition = new Vector2(0, 320);
 		popup.DisclaimerScrollbar = Build.Panel("Scrollbar", popup.Holder.transform, 430, 0, 20, 400).AddComponent<Scrollbar>();
+		popup.DisclaimerScrollbar.value = 1;
+		popup.DisclaimerScrollbar.onValueChanged.AddListener(popup.OnDisclaimerScrollbarValueChange);
+		terms.verticalScrollbar = popup.DisclaimerScrollbar;
 		popup.AgreeAndContinueButton = Build.Button("AgreeAndContinue", popup.Holder.transform, 180, -220, 300, 80);
 		popup.AgreeAndContinueButton.interactable = false;
 		popup.AgreeAndContinueButton.onClick.AddListener(popup.AgreeAndContinueButtonOnClick);
@@ -342,7 +352,7 @@ public static partial class Scenes
 		buttons.flipButton = flip.gameObject;
 
 		// The photo is dragged, turned and pinched; Clean Up stops that and starts the mask painter.
-		var touch = Build.Node("ScreenTouchController").AddComponent<FacePersonalization.ScreenTouchController>();
+		var touch = Build.Node("ScreenTouchController", step).AddComponent<FacePersonalization.ScreenTouchController>();
 		touch.cmpTextTweenController = tween;
 		touch.picture = picture.transform;
 		touch.circleOutlineObject = holder.transform;
@@ -350,6 +360,24 @@ public static partial class Scenes
 		touch.buttonYUp = handles[2]; touch.buttonYDown = handles[3];
 		touch.minimumScaleSize = new Vector2(150, 150);
 		touch.maximumScaleSize = new Vector2(400, 400);
+		// Held, the side handles stretch the circle, + and - grow and shrink the photo, ROTATE turns it by a drag.
+		touch.layermaskUI = 1 << LayerMask.NameToLayer("UI");
+		touch.orthoZoomSpeed = 0.01f;   // scale gained per pixel of spread: a pinch from 100 to 200 pixels doubles the photo
+		UnityAction[] stretch = { () => touch.EnableScaleXLeft(holder.transform), () => touch.EnableScaleXRight(holder.transform),
+			() => touch.EnableScaleYUp(holder.transform), () => touch.EnableScaleYDown(holder.transform) };
+		UnityAction[] release = { touch.DisableScaleXLeft, touch.DisableScaleXRight, touch.DisableScaleYUp, touch.DisableScaleYDown };
+		for (int i = 0; i < 4; i++)
+		{
+			handles[i].gameObject.AddComponent<Image>();
+			handles[i].SetAsLastSibling();
+			HeldControl(handles[i].gameObject, stretch[i], release[i]);
+		}
+		buttons.scaleUp = HeldControl(Build.Button("ScaleUp", swapper.transform, -420, 130, 140, 70).gameObject, touch.EnableScaleUp, touch.DisableScaleUp);
+		buttons.scaleDown = HeldControl(Build.Button("ScaleDown", swapper.transform, -420, -140, 140, 70).gameObject, touch.EnableScaleDown, touch.DisableScaleDown);
+		buttons.rotateButton = HeldControl(Build.Button("Rotate", swapper.transform, 420, 130, 140, 70).gameObject, touch.EnableDragRotate, touch.DisableDragRotate);
+		Build.Label("Text", buttons.scaleUp.transform, "+");
+		Build.Label("Text", buttons.scaleDown.transform, "-");
+		Build.Label("Text", buttons.rotateButton.transform, "ROTATE");
 		var proceed = Build.Button("CleanUp", step, 480, -180, 200, 70);
 		proceed.onClick.AddListener(touch.StopDragging);
 		proceed.onClick.AddListener(mask.EnablePaint);
@@ -371,11 +399,27 @@ public static partial class Scenes
 		carousel.screenContainer = content;
 		carousel.center = Build.Panel("Center", teams.transform, 0, 0, 0, 0).transform;
 		carousel.rotateSpeed = 0.2f;
+		// Dragged, the scroll area moves the logos and turns them; let go, it snaps to the nearest.
+		var scroll = teams.AddComponent<ScrollRect>();
+		scroll.content = (RectTransform)content.transform;
+		scroll.vertical = false;
+		Build.On(teams, EventTriggerType.Drag, carousel.OnDrag);
+		Build.On(teams, EventTriggerType.EndDrag, carousel.OnEndDrag);
 		carousel.teamRosterPrefab = Engine.CreatePrefab("TeamButton");
 		carousel.teamRosterPrefab.AddComponent<RectTransform>().sizeDelta = new Vector2(180, 300);
 		carousel.teamRosterPrefab.AddComponent<Image>();
 		carousel.teamRosterPrefab.AddComponent<Button>();
 		return carousel;
+	}
+
+	/// <summary>A photo editor control that acts while held: on the UI layer, where a press starts no photo drag.</summary>
+	static GameObject HeldControl(GameObject control, UnityAction down, UnityAction up)
+	{
+		control.layer = LayerMask.NameToLayer("UI");
+		control.AddComponent<BoxCollider2D>().size = ((RectTransform)control.transform).sizeDelta;
+		Build.On(control, EventTriggerType.PointerDown, down);
+		Build.On(control, EventTriggerType.PointerUp, up);
+		return control;
 	}
 
 	static Camera MainCamera(bool orthographic)

@@ -101,7 +101,8 @@ namespace FacePersonalization
 
 		public Text touchCountTExt;
 
-		float orth;
+		float orth = 1f;
+		float orth2;
 
 		/// <summary>
 		/// Editor aid that draws scrollBounds, given in screen pixels, as a red world-space
@@ -257,20 +258,14 @@ namespace FacePersonalization
 				}
 			}
 
-			// Pinch zoom. orth accumulates the change in finger spread since the second finger came
-			// down. Spreading 10 px at speed 0.5 gives a diff of -10, so orth rises by 5, and both
-			// axes become the scale at the pinch's start plus orth, kept within LimitSize.
+			// Pinch zoom. orth, starting at the picture's scale of 1, accumulates the change in finger
+			// spread. Spreading 10 px at speed 0.5 gives a diff of -10, so orth rises by 5, and both
+			// axes become initialScale (zero on this path) plus orth. orth never drops below 0.1.
 			if (Input.touchCount == 2)
 			{
 				// Store both touches.
 				Touch touchZero = Input.GetTouch(0);
 				Touch touchOne = Input.GetTouch(1);
-
-				if (touchOne.phase == TouchPhase.Began)
-				{
-					initialScale = picture.localScale;
-					orth = 0f;
-				}
 
 				// Find the position in the previous frame of each touch.
 				Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
@@ -284,12 +279,14 @@ namespace FacePersonalization
 				float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
 
 				orth -= deltaMagnitudeDiff * orthoZoomSpeed;
-
-				picture.localScale = new Vector2(initialScale.x + orth, initialScale.y + orth);
-				if (LimitSize())
+				if (orth <= 0.1f)
 				{
-					orth = picture.localScale.x - initialScale.x;
+					orth = 0.1f;
 				}
+
+				orth2 = Mathf.Max(orth, 0.1f);
+
+				picture.localScale = new Vector2(initialScale.x + orth2, initialScale.y + orth2);
 			}
 
 			// Mouse down, up

@@ -1,6 +1,7 @@
-// Stand-in for Unity's UI module (UnityEngine.UI / EventSystems / Events): pointer handler interfaces, UIBehaviour, and the EventSystem that raycasts a host pointer into the UI and sends the events.
+// Stand-in for Unity's UI module (UnityEngine.UI / EventSystems / Events): pointer and drag handler interfaces, UIBehaviour, the EventSystem that raycasts a host pointer into the UI and sends the events, and the EventTrigger that a scene binds to them.
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
@@ -9,8 +10,13 @@ namespace UnityEngine.EventSystems
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
-	public class PointerEventData
+	public class BaseEventData { }
+
+	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
 		public Vector2 pressPosition;
@@ -25,9 +31,13 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		static GameObject s_Pressed;       // object that received the press (down handler, else click handler)
+		static GameObject s_Dragged;       // the drag handler under the press, and whether it has begun dragging
+		static bool s_Dragging;
 		static Vector2 s_PressPosition, s_LastPosition;
 
-		// Called by the host once per frame while it drives the pointer (Engine.Tap).
+		// Called by the host on each frame that a finger is down (Engine.Tap, Engine.Drag): down, moved, up. A move
+		// drags the first drag handler from the pressed object up; a drag that is not the pressed object's own
+		// takes the press from it (pointer up, no click).
 		public static void ProcessPointer(Vector2 screenPos, bool down, bool up)
 		{
 			GameObject over = RaycastTop(screenPos);
@@ -39,9 +49,27 @@ namespace UnityEngine.EventSystems
 				data.delta = Vector2.zero;
 				s_Pressed = ExecuteHierarchy<IPointerDownHandler>(over, h => h.OnPointerDown(data));
 				if (s_Pressed == null) s_Pressed = GetHandler<IPointerClickHandler>(over);
+				s_Dragged = GetHandler<IDragHandler>(over);
+				s_Dragging = false;
+			}
+			else if (s_Dragged != null && data.delta != Vector2.zero)
+			{
+				if (!s_Dragging)
+				{
+					s_Dragging = true;
+					Execute<IBeginDragHandler>(s_Dragged, h => h.OnBeginDrag(data));
+					if (s_Pressed != s_Dragged)
+					{
+						Execute<IPointerUpHandler>(s_Pressed, h => h.OnPointerUp(data));
+						s_Pressed = null;
+					}
+				}
+				Execute<IDragHandler>(s_Dragged, h => h.OnDrag(data));
 			}
 			if (up)
 			{
+				if (s_Dragging) Execute<IEndDragHandler>(s_Dragged, h => h.OnEndDrag(data));
+				s_Dragged = null;
 				GameObject pressed = s_Pressed;
 				s_Pressed = null;
 				if (pressed == null) return;
@@ -122,5 +150,33 @@ namespace UnityEngine.EventSystems
 			if (target != null) Execute(target, send);
 			return target;
 		}
+	}
+
+	public enum EventTriggerType { PointerDown, PointerUp, Drag, EndDrag }
+
+	// The scene's bindings of an object's pointer and drag events: each entry's callback runs on its event.
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler, IEndDragHandler
+	{
+		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+
+		[Serializable]
+		public class Entry
+		{
+			public EventTriggerType eventID;
+			public TriggerEvent callback = new TriggerEvent();
+		}
+
+		public List<Entry> triggers = new List<Entry>();
+
+		void Raise(EventTriggerType id, BaseEventData eventData)
+		{
+			foreach (Entry entry in triggers)
+				if (entry.eventID == id) entry.callback.Invoke(eventData);
+		}
+
+		public virtual void OnPointerDown(PointerEventData eventData) { Raise(EventTriggerType.PointerDown, eventData); }
+		public virtual void OnPointerUp(PointerEventData eventData) { Raise(EventTriggerType.PointerUp, eventData); }
+		public virtual void OnDrag(PointerEventData eventData) { Raise(EventTriggerType.Drag, eventData); }
+		public virtual void OnEndDrag(PointerEventData eventData) { Raise(EventTriggerType.EndDrag, eventData); }
 	}
 }

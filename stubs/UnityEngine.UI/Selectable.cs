@@ -111,7 +111,22 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Scrollbar : Selectable { }
+	public class Scrollbar : Selectable
+	{
+		[Serializable] public class ScrollEvent : UnityEvent<float> { }
+
+		[SerializeField] float m_Value;
+		[SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
+
+		public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+
+		// Kept within 0..1; a change fires onValueChanged.
+		public float value
+		{
+			get { return m_Value; }
+			set { float v = Mathf.Clamp01(value); if (m_Value == v) return; m_Value = v; m_OnValueChanged.Invoke(v); }
+		}
+	}
 
 	public class InputField : Selectable
 	{

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class CreatePlayerTests
@@ -66,6 +67,28 @@ public class CreatePlayerTests
 		Assert.Contains("scene: ScreenTest", output);
 		Assert.True(output.Contains("Canvas/PlayerSelection/List/Players/PlayerRoster(Clone)/Details/Name: Juan Cruz (SF)")
 			|| output.Contains("Canvas/Versus/Player1/Name: Juan Cruz") || output.Contains("Canvas/Versus/Player2/Name: Juan Cruz"));
+	}
+
+	[Fact]
+	public void TeamDraggedToTheCentreIsChosenAndThePhotoFollowsADrag()
+	{
+		string data = HostRun.NewDataDir();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+		Engine.Reset();
+		Scenes.RegisterAll();
+		SceneManager.LoadScene("PlayerCreationCaptureMain");
+		Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", Photo(data));
+		try
+		{
+			// One logo to the right of Talk 'N Text is Purefoods; the photo is dragged 60 right and 40 down.
+			foreach (string command in new[] { "frames 30", "drag 640 340 820 340", "tap 640 340", "tap 390 180", "click Canvas/Step2/LoadImage",
+				"click Canvas/Step2/ImageOrCamera/Gallery", "frames 30", "drag 640 380 700 340" })
+				Runner.Execute(command);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", null); }
+
+		Assert.Equal(Teams.Purefoods, SaveCore.PlayerSaveData.CurrentSelectedTeam);
+		Assert.Equal(new Vector3(60, -40, 0), Runner.Find("Canvas/Step2/PictureSwapper/PictureHolder/Picture").transform.localPosition);
 	}
 
 	[Fact]

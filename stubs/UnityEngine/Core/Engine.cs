@@ -34,7 +34,24 @@ namespace UnityEngine
 
 		public static void HoldKey(KeyCode key, int frames = 1) { Input.Hold(key, frames); }
 		public static void SetAxis(string name, float value) { Input.s_Axes[name] = value; }
-		public static void Tap(float x, float y) { Input.s_Taps.Enqueue(new Vector2(x, y)); }
+		public static void Tap(float x, float y) { Input.Queue(Path(x, y, x, y, 0)); }
+		/// <summary>One finger down at (x1, y1), moved to (x2, y2) over the given frames, then lifted.</summary>
+		public static void Drag(float x1, float y1, float x2, float y2, int frames) { Input.Queue(Path(x1, y1, x2, y2, frames)); }
+		/// <summary>Two fingers side by side around (x, y), their spread going from one distance to the other over the frames.</summary>
+		public static void Pinch(float x, float y, float from, float to, int frames)
+		{
+			Input.Queue(Path(x - from / 2, y, x - to / 2, y, frames), Path(x + from / 2, y, x + to / 2, y, frames));
+		}
+
+		// The finger's place on each frame: down at the start, the moves in even steps, up at the end.
+		static Vector2[] Path(float x1, float y1, float x2, float y2, int moves)
+		{
+			var points = new Vector2[moves + 2];
+			for (int k = 0; k <= moves; k++) points[k] = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), moves == 0 ? 0f : (float)k / moves);
+			points[moves + 1] = new Vector2(x2, y2);
+			return points;
+		}
+
 		public static void SendApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
 		public static void SendApplicationFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }
 

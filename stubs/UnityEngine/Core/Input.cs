@@ -7,17 +7,36 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
-		internal static readonly Queue<Vector2> s_Taps = new Queue<Vector2>();
+		// The touches of the frames to come, one array a frame (finger 0 is also the mouse).
+		internal static readonly Queue<Touch[]> s_Frames = new Queue<Touch[]>();
 		static readonly Dictionary<KeyCode, int> s_Holds = new Dictionary<KeyCode, int>();
 		static HashSet<KeyCode> s_Now = new HashSet<KeyCode>(), s_Prev = new HashSet<KeyCode>();
 		static Touch[] s_Touches = new Touch[0];
 		static Vector3 s_Mouse;
-		static bool s_Pressed;
 
 		internal static void Hold(KeyCode key, int frames) { s_Holds[key] = Math.Max(1, frames); }
 
-		/// <summary>Start of a frame: held keys for this frame, and the next step of a queued tap (down on one frame,
-		/// up on the next). Returns true when the pointer goes down or up this frame.</summary>
+		/// <summary>Queues a gesture, one point a frame for each finger: the first point begins it, the last ends it,
+		/// those between move it.</summary>
+		internal static void Queue(params Vector2[][] fingers)
+		{
+			int frames = fingers[0].Length;
+			for (int f = 0; f < frames; f++)
+			{
+				var touches = new Touch[fingers.Length];
+				for (int i = 0; i < fingers.Length; i++)
+					touches[i] = new Touch
+					{
+						fingerId = i, position = fingers[i][f], tapCount = 1,
+						deltaPosition = f == 0 ? Vector2.zero : fingers[i][f] - fingers[i][f - 1],
+						phase = f == 0 ? TouchPhase.Began : f == frames - 1 ? TouchPhase.Ended : TouchPhase.Moved
+					};
+				s_Frames.Enqueue(touches);
+			}
+		}
+
+		/// <summary>Start of a frame: held keys for this frame, and the touches of the next queued frame; the first
+		/// finger is the mouse, its button held until the finger ends. Returns true while a finger is on the screen.</summary>
 		internal static bool BeginFrame(out Vector2 pos, out bool down, out bool up)
 		{
 			s_Prev = s_Now;
@@ -27,31 +46,23 @@ namespace UnityEngine
 				s_Now.Add(k);
 				if (--s_Holds[k] == 0) s_Holds.Remove(k);
 			}
-			down = up = false;
-			s_Touches = new Touch[0];
-			if (s_Pressed)
+			s_Touches = s_Frames.Count > 0 ? s_Frames.Dequeue() : new Touch[0];
+			down = s_Touches.Length > 0 && s_Touches[0].phase == TouchPhase.Began;
+			up = s_Touches.Length > 0 && s_Touches[0].phase == TouchPhase.Ended;
+			if (s_Touches.Length > 0)
 			{
-				s_Pressed = false;
-				up = true;
-				s_Touches = new[] { new Touch { position = s_Mouse, phase = TouchPhase.Ended, tapCount = 1 } };
-			}
-			else if (s_Taps.Count > 0)
-			{
-				s_Mouse = s_Taps.Dequeue();
-				s_Pressed = down = true;
-				s_Now.Add(KeyCode.Mouse0);
-				s_Touches = new[] { new Touch { position = s_Mouse, phase = TouchPhase.Began, tapCount = 1 } };
+				s_Mouse = s_Touches[0].position;
+				if (!up) s_Now.Add(KeyCode.Mouse0);
 			}
 			pos = s_Mouse;
-			return down || up;
+			return s_Touches.Length > 0;
 		}
 
 		internal static void Reset()
 		{
-			s_Axes.Clear(); s_Taps.Clear(); s_Holds.Clear(); s_Now.Clear(); s_Prev.Clear();
+			s_Axes.Clear(); s_Frames.Clear(); s_Holds.Clear(); s_Now.Clear(); s_Prev.Clear();
 			s_Touches = new Touch[0];
 			s_Mouse = Vector3.zero;
-			s_Pressed = false;
 		}
 
 		public static bool GetKey(KeyCode key) { return s_Now.Contains(key); }
