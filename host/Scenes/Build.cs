@@ -59,5 +59,4 @@ public static class Build
 		entry.callback.AddListener(data => action());
 		trigger.triggers.Add(entry);
 	}
-
 }
