@@ -92,12 +92,20 @@ public static partial class Scenes
 		ModalPanelSet(canvas);
 	}
 
-	static void PlayerCreationCaptureMain()
+	/// <summary>What both capture scenes set up first: the orthographic camera, the canvas, the headline animator and
+	/// the step dots.</summary>
+	static Transform CaptureSet(out CMPTextTweenController tween, out CMPStepByStepIndicator indicator)
 	{
 		MainCamera(true);
 		var canvas = Build.Canvas("Canvas").transform;
-		var tween = TextTween();
-		var indicator = StepIndicator(canvas);
+		tween = TextTween();
+		indicator = StepIndicator(canvas);
+		return canvas;
+	}
+
+	static void PlayerCreationCaptureMain()
+	{
+		var canvas = CaptureSet(out CMPTextTweenController tween, out CMPStepByStepIndicator indicator);
 
 		var step = Build.Node("CMPStep1and2Manager").AddComponent<CMPStep1and2Manager>();
 		step.cmpTextTweenController = tween;
@@ -121,10 +129,7 @@ public static partial class Scenes
 
 	static void PlayerCreationCaptureExpression()
 	{
-		MainCamera(true);
-		var canvas = Build.Canvas("Canvas").transform;
-		var tween = TextTween();
-		var indicator = StepIndicator(canvas);
+		var canvas = CaptureSet(out CMPTextTweenController tween, out CMPStepByStepIndicator indicator);
 
 		var step = Build.Node("CMPStep3Manager").AddComponent<CMPStep3Manager>();
 		step.cmpTextTweenController = tween;

@@ -34,23 +34,12 @@ public static partial class Scenes
 		var roster = screen.playerRosterController = SubstitutesList(canvas, screen.HidePlayerRoster);
 		screen.ChooseSubs = roster.playerRosterGameObject;
 
-		float[] xs = { -440, -200, 200, 440 };
-		var portraits = new QUAVITIATeamPlayer[4];
-		var names = new Text[4];
-		for (int i = 0; i < 4; i++)
+		var portraits = Portraits(quarter.transform, new float[] { -440, -200, 200, 440 }, -20, 200, 260, roster, screen.ShowPlayerRoster, out Text[] names);
+		foreach (var portrait in portraits)
 		{
-			var button = Build.Button("Player" + (i + 1), quarter.transform, xs[i], -20, 200, 260);
-			var portrait = portraits[i] = button.gameObject.AddComponent<QUAVITIATeamPlayer>();
-			portrait.teamPlayer = i + 1;
-			portrait.controller = roster;
-			portrait.details = Details(button.gameObject, 0);
-			portrait.statList = button.gameObject.AddComponent<QUAVITIARosterStatList>();
-			names[i] = Build.Label("Name", button.transform);
-			names[i].rectTransform.anchoredPosition = new Vector2(0, -150);
-			button.onClick.AddListener(screen.ShowPlayerRoster);
-			button.onClick.AddListener(portrait.Clicked);
+			portrait.details = Details(portrait.gameObject, 0);
+			portrait.statList = portrait.gameObject.AddComponent<QUAVITIARosterStatList>();
 		}
-		for (int i = 0; i < 4; i++) portraits[i].otherPortrait = portraits[i ^ 1];
 		screen.player1 = portraits[0]; screen.player2 = portraits[1];
 		screen.player3 = portraits[2]; screen.player4 = portraits[3];
 		recap.homePlayer1Text = names[0]; recap.homePlayer2Text = names[1];

@@ -31,7 +31,7 @@ public static partial class Scenes
 	static void LoadingScene()
 	{
 		var canvas = Build.Canvas("Canvas").transform;
-		Build.Label("TapToContinue", canvas, "Loading...");
+		Build.Label("TapToContinue", canvas, "Tap to continue");
 		var indicator = Build.Panel("LoadingIndicator", canvas).AddComponent<LoadingIndicator>();
 		indicator.indicatorImage = Build.Panel("Spinner", indicator.transform).AddComponent<Image>();
 	}

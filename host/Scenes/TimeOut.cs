@@ -36,21 +36,8 @@ public static partial class Scenes
 		screen.ChooseSubs = roster.playerRosterGameObject;
 
 		// The portraits (team 1 left, team 2 right) with the names TimeOutManager shows under them.
-		float[] xs = { -330, -190, 190, 330 };
-		var portraits = new QUAVITIATeamPlayer[4];
-		var names = new Text[4];
-		for (int i = 0; i < 4; i++)
-		{
-			var button = Build.Button("Player" + (i + 1), panel.transform, xs[i], 170, 120, 120);
-			var portrait = portraits[i] = button.gameObject.AddComponent<QUAVITIATeamPlayer>();
-			portrait.teamPlayer = i + 1;
-			portrait.controller = roster;
-			portrait.statList = button.gameObject.AddComponent<QUAVITIARosterStatList>();
-			names[i] = LabelAt("Name", button.transform, 0, -80);
-			button.onClick.AddListener(screen.ShowPlayerRoster);
-			button.onClick.AddListener(portrait.Clicked);
-		}
-		for (int i = 0; i < 4; i++) portraits[i].otherPortrait = portraits[i ^ 1];
+		var portraits = Portraits(panel.transform, new float[] { -330, -190, 190, 330 }, 170, 120, 120, roster, screen.ShowPlayerRoster, out Text[] names);
+		foreach (var portrait in portraits) portrait.statList = portrait.gameObject.AddComponent<QUAVITIARosterStatList>();
 		screen.player1 = portraits[0]; screen.player2 = portraits[1];
 		screen.player3 = portraits[2]; screen.player4 = portraits[3];
 		info.homePlayer1 = portraits[0].GetComponent<Image>(); info.homePlayer2 = portraits[1].GetComponent<Image>();

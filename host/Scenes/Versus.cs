@@ -16,6 +16,27 @@ public static partial class Scenes
 		return roster;
 	}
 
+	/// <summary>The four portraits of a lineup, team 1's two then team 2's, each paired with its teammate and with a
+	/// name label under it; a tap shows the player list for it.</summary>
+	static QUAVITIATeamPlayer[] Portraits(Transform parent, float[] xs, float y, float width, float height,
+		PlayerRosterContoller roster, UnityEngine.Events.UnityAction show, out Text[] names)
+	{
+		var portraits = new QUAVITIATeamPlayer[4];
+		names = new Text[4];
+		for (int i = 0; i < 4; i++)
+		{
+			var button = Build.Button("Player" + (i + 1), parent, xs[i], y, width, height);
+			var portrait = portraits[i] = button.gameObject.AddComponent<QUAVITIATeamPlayer>();
+			portrait.teamPlayer = i + 1;
+			portrait.controller = roster;
+			names[i] = LabelAt("Name", button.transform, 0, -height / 2 - 20);
+			button.onClick.AddListener(show);
+			button.onClick.AddListener(portrait.Clicked);
+		}
+		for (int i = 0; i < 4; i++) portraits[i].otherPortrait = portraits[i ^ 1];
+		return portraits;
+	}
+
 	/// <summary>A full-screen list of player cards (PlayerRosterContoller with its PlayerRoster prefab).</summary>
 	static PlayerRosterContoller PlayerList(string name, Transform canvas)
 	{
@@ -60,24 +81,15 @@ public static partial class Scenes
 		list.SetActive(false);
 
 		// Portraits come before the rosters, so that they are awake when a roster sets its team.
-		float[] xs = { -440, -200, 200, 440 };
-		var portraits = new QUAVITIATeamPlayer[4];
+		var portraits = Portraits(front.transform, new float[] { -440, -200, 200, 440 }, -80, 200, 260, roster, versus.ShowPlayerSelectionCanvas, out Text[] names);
 		for (int i = 0; i < 4; i++)
 		{
-			var button = Build.Button("Player" + (i + 1), front.transform, xs[i], -80, 200, 260);
-			button.gameObject.AddComponent<Animator>();
-			button.gameObject.AddComponent<FadeInFadeOutAnim>();
-			button.gameObject.AddComponent<RectAcceleration>();
-			var portrait = portraits[i] = button.gameObject.AddComponent<QUAVITIATeamPlayer>();
-			portrait.teamPlayer = i + 1;
-			portrait.controller = roster;
-			portrait.txtName = Build.Label("Name", button.transform);
-			portrait.txtName.rectTransform.anchoredPosition = new Vector2(0, -150);
-			portrait.details = Details(button.gameObject, 0);
-			button.onClick.AddListener(versus.ShowPlayerSelectionCanvas);
-			button.onClick.AddListener(portrait.Clicked);
+			portraits[i].gameObject.AddComponent<Animator>();
+			portraits[i].gameObject.AddComponent<FadeInFadeOutAnim>();
+			portraits[i].gameObject.AddComponent<RectAcceleration>();
+			portraits[i].txtName = names[i];
+			portraits[i].details = Details(portraits[i].gameObject, 0);
 		}
-		for (int i = 0; i < 4; i++) portraits[i].otherPortrait = portraits[i ^ 1];
 		versus.player1 = portraits[0]; versus.player2 = portraits[1];
 		versus.player3 = portraits[2]; versus.player4 = portraits[3];
 

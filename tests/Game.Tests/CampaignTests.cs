@@ -39,8 +39,7 @@ public class CampaignTests
 	/// <summary>A fresh campaign save with the team's conference just created.</summary>
 	static CampaignManager NewConference(Teams team)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
+		HostRun.FreshGame();
 		CampaignManager manager = CampaignManager.instance;
 		manager.LoadCampaign(CampaignManager.SAVE_1);
 		manager.CreateTeamData(team);
@@ -103,9 +102,7 @@ public class CampaignTests
 	[Fact]
 	public void TheChampionshipRewardIsPaidOnceAndLeavingEndsCampaignMode()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		UserModel.instance = null;
+		HostRun.FreshGame();
 		int coins = UserModel.instance.coins.GetAmount(), gems = UserModel.instance.gems.GetAmount();
 		ScreenManagerSingleton.Instance.isOnCampaignMode = true;
 		ChampionSceneController.Setup(CupType.GOVERNORS_CUP, 2, Teams.Ginebra);

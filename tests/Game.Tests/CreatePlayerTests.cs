@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -17,9 +17,7 @@ public class CreatePlayerTests
 
 	static string Picked(string image, string dataDir, params string[] commands)
 	{
-		Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", image);
-		try { return HostRun.Run(dataDir, commands); }
-		finally { Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", null); }
+		return HostRun.Run(new Dictionary<string, string> { { "GAME_DATA_DIR", dataDir }, { "GAME_PICK_IMAGE", image } }, commands);
 	}
 
 	static string Photo(string dir)
@@ -49,7 +47,8 @@ public class CreatePlayerTests
 			"type Canvas/Step5/Holder/FirstName Juan", "type Canvas/Step5/Holder/LastName Cruz", "type Canvas/Step5/Holder/JerseyNumber 23",
 			"click Canvas/Step5/Holder/Done", "frames 60", "show", "prefs", "click Canvas/Stage/Complete/MainMenu", "tap 640 360", "scene",
 			"tap 640 360", "click Canvas/MainMenu/PlayMenu/Modes/SingleGame", "press VersusScreen.ShowVersusScreen False TalkNText Alaska",
-			"click Canvas/Versus/Player1", "show",
+			// Both portraits take the list's second card (a saved player is first), so the list shows the created one.
+			"click Canvas/Versus/Player1", "tap 335 360", "click Canvas/Versus/Player2", "tap 335 360", "click Canvas/Versus/Player1", "show",
 		};
 		string output = Picked(Photo(data), data, ToCapture.Concat(create).ToArray());
 		string slot = Path.Combine(data, "PlayerHeads", "Heads", "Slot_1");
@@ -64,8 +63,7 @@ public class CreatePlayerTests
 		Assert.True(File.Exists(Path.Combine(slot, "slot_1.png")));
 		Assert.True(File.Exists(Path.Combine(slot, "slot_1_expression.png")));
 		Assert.Contains("scene: ScreenTest", output);
-		Assert.True(output.Contains("Canvas/PlayerSelection/List/Players/PlayerRoster(Clone)/Details/Name: Juan Cruz (SF)")
-			|| output.Contains("Canvas/Versus/Player1/Name: Juan Cruz") || output.Contains("Canvas/Versus/Player2/Name: Juan Cruz"));
+		Assert.Contains("Canvas/PlayerSelection/List/Players/PlayerRoster(Clone)/Details/Name: Juan Cruz (SF)", output);
 	}
 
 	[Fact]

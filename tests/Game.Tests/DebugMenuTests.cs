@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
-using System.IO;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -12,38 +10,22 @@ using Xunit;
 /// *auto_release_error); LOAD (790,420), SAVE (990,420), UPLOAD (790,340), CLOSE (990,340).</summary>
 public class DebugMenuTests
 {
-	static readonly string[] StartMatch = { "tap 640 360", "press PlayUIController.OnClickStartGame",
-		"press VersusScreen.StartGame", "frames 120", "tap 640 360", "tap 640 360", "tap 640 360", "tap 640 360" };
-
-	static string[] Match(params string[] commands)
-	{
-		var all = new string[StartMatch.Length + commands.Length];
-		StartMatch.CopyTo(all, 0);
-		commands.CopyTo(all, StartMatch.Length);
-		return all;
-	}
-
-	static string Clock(string shown)
-	{
-		return Regex.Match(shown, @"Canvas/Scoreboard/GameClock: (\S+)").Groups[1].Value;
-	}
-
 	[Fact]
 	public void AShootDifficultySetAndSavedInTheMenuIsLoadedInTheNextRunAndReadByTheMatch()
 	{
 		string dataDir = HostRun.NewDataDir();
-		string first = HostRun.Run(dataDir, Match("frames 300", "tap 50 670", "show", "frames 90", "show",
+		string first = HostRun.Run(dataDir, HostRun.Match("frames 300", "tap 50 670", "show", "frames 90", "show",
 			"tap 335 295", "type Canvas/DebugMenu/Panel/Name Tess Ter", "tap 990 420", "prefs"));
 		string[] shown = first.Split("Canvas/DebugMenu/DebugButton/Text: DEBUG");
 		// Open, the panel lists its rows and the match stands still.
 		Assert.Contains("Canvas/DebugMenu/Panel/Content/slider_*shoot_difficulty/CaptionText: *shoot_difficulty", shown[1]);
 		Assert.Contains("Canvas/DebugMenu/Panel/Content/toggle_disable_block/Label: disable_block", shown[1]);
-		Assert.NotEqual("2:00", Clock(shown[1]));
-		Assert.Equal(Clock(shown[1]), Clock(shown[2]));
+		Assert.NotEqual("2:00", HostRun.Clock(shown[1]));
+		Assert.Equal(HostRun.Clock(shown[1]), HostRun.Clock(shown[2]));
 		Assert.Contains("\"*shoot_difficulty\": 0.25", first);
 		Assert.Contains("\"tester_name\": \"Tess Ter\"", first);
 
-		string second = HostRun.Run(dataDir, Match("tap 50 670", "tap 790 420", "tap 410 340", "tap 990 340", "frames 60", "show"));
+		string second = HostRun.Run(dataDir, HostRun.Match("tap 50 670", "tap 790 420", "tap 410 340", "tap 990 340", "frames 60", "show"));
 		Assert.Contains("DIFF 25.00 settings", second);
 		Assert.DoesNotContain("Canvas/DebugMenu/Panel/", second);
 	}
@@ -59,34 +41,13 @@ public class DebugMenuTests
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
 
-		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
-		{
-			RedirectStandardInput = true,
-			RedirectStandardOutput = true,
-			UseShellExecute = false,
-		};
-		start.Environment["GAME_DATA_DIR"] = HostRun.NewDataDir();
-		start.Environment["GAME_HOST_OVERRIDE"] = "testserver.example=127.0.0.1:" + port;
-		using var host = Process.Start(start);
-		Task<string> output = host.StandardOutput.ReadToEndAsync();
-		foreach (string command in Match("tap 50 670", "tap 335 295", "tap 485 205", "type Canvas/DebugMenu/Panel/Name Tess Ter", "tap 790 340"))
-			host.StandardInput.WriteLine(command);
-		host.StandardInput.Flush();
-		HttpListenerContext request;
-		try
-		{
-			request = await listener.GetContextAsync().WaitAsync(TimeSpan.FromSeconds(60));
-			request.Response.Close();
-		}
-		finally
-		{
-			host.StandardInput.Close();
-		}
-		await host.WaitForExitAsync().WaitAsync(TimeSpan.FromSeconds(60));
-		await output;
+		Task<HttpListenerContext> upload = listener.GetContextAsync();
+		HostRun.Run(new Dictionary<string, string> { { "GAME_DATA_DIR", HostRun.NewDataDir() }, { "GAME_HOST_OVERRIDE", "testserver.example=127.0.0.1:" + port } },
+			HostRun.Match("tap 50 670", "tap 335 295", "tap 485 205", "type Canvas/DebugMenu/Panel/Name Tess Ter", "tap 790 340", "frames 900"));
+		HttpListenerRequest request = (await upload.WaitAsync(TimeSpan.FromSeconds(5))).Request;
 
-		Assert.Equal("/kitchenchallengeapi/api/player/select_query", request.Request.Url.AbsolutePath);
-		string sql = request.Request.QueryString["sql"];
+		Assert.Equal("/kitchenchallengeapi/api/player/select_query", request.Url.AbsolutePath);
+		string sql = request.QueryString["sql"];
 		Assert.Contains("'Tess Ter',NOW(),0.25,0.75)", sql);
 		Assert.Contains("shoot_difficulty = 0.25, auto_release_error = 0.75", sql);
 	}

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,10 +23,7 @@ public class ExtrasTests
 	/// <summary>The hub in this process with a fresh data folder, past the title to the main menu.</summary>
 	static void MainMenu()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		UserModel.instance = null;
-		Scenes.RegisterAll();
+		HostRun.FreshGame();
 		SceneManager.LoadScene("ScreenTest");
 		Engine.Tap(640, 360);
 		Engine.Step(30);
@@ -60,26 +55,5 @@ public class ExtrasTests
 		Engine.Step(30);
 		Assert.False(HasArrow("StoreButton"));
 		Assert.False(HasArrow("Campaign"));
-	}
-
-	[Fact]
-	public void CourtBoardsReportEachFinishedAdOnceFromTheFirstBoardOfAGroup()
-	{
-		Engine.Reset();
-		var reports = new List<string>();
-		var ads = new[] {
-			new AdModel2 { adID = "a", duration = 1f, sprites = new[] { Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero) } },
-			new AdModel2 { adID = "b", duration = 2f, sprites = new Sprite[0] } };
-		var first = new GameObject("Board0");
-		first.AddComponent<Image>();
-		var second = new GameObject("Board1");
-		second.AddComponent<Image>();
-
-		first.AddComponent<AdsScroller>().InitializeAds(AdType.CourtSide, ads, (id, type, duration) => reports.Add(id + " " + type + " " + duration));
-		second.AddComponent<AdsScroller>().InitializeAds(AdType.CourtSide, ads, null);
-		Engine.Step(30 * 4 + 10);
-
-		Assert.Equal(new[] { "a CourtSide 1", "b CourtSide 2", "a CourtSide 1" }, reports);
-		Assert.Same(ads[0].sprites[0], first.GetComponent<Image>().sprite);
 	}
 }

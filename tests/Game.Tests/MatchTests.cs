@@ -1,11 +1,12 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The match job through the host, then its rules in-process: the engine and the game's statics are
+/// The versus screen and the match through the host, then its rules in-process: the engine and the game's statics are
 /// shared in-process, so these tests run one at a time with the others of the "Engine" collection.
 /// </summary>
 [Collection("Engine")]
@@ -17,15 +18,26 @@ public class MatchTests : IDisposable
 		BSGameplaySettings.game_time_index = 1;
 	}
 
-	[Fact]
-	public void AMatchStartsFromTheChosenTeamsAndTheAiPlaysIt()
+	/// <summary>"Gener Rabago" on the versus screen is "G. Rabago" in the match's lineup.</summary>
+	static string Short(string output, int player, int show = 1)
 	{
-		string output = HostRun.Run(HostRun.NewDataDir(), "tap 640 360", "press PlayUIController.OnClickStartGame",
-			"press VersusScreen.StartGame", "frames 120", "tap 640 360", "tap 640 360", "tap 640 360", "tap 640 360",
-			"scene", "frames 2700", "show");
+		Match name = Regex.Matches(output, "Canvas/Versus/Player" + player + "/Name: (\\S+) (.+)")[show];
+		return name.Groups[1].Value[0] + ". " + name.Groups[2].Value.Trim();
+	}
+
+	[Fact]
+	public void TheTeamsAndPlayersChosenOnTheVersusScreenPlayTheMatchAndTheAiPlaysIt()
+	{
+		string dir = HostRun.NewDataDir();
+		string[] toTheMatch = { "press VersusScreen.StartGame", "frames 120", "show", "tap 640 360", "tap 640 360", "tap 640 360", "tap 640 360", "scene" };
+		string output = HostRun.Run(dir, new[] { "tap 640 360", "press PlayUIController.OnClickStartGame", "show",
+			"tap 520 540", "tap 200 280", "tap 335 360", "show" }.Concat(toTheMatch).Concat(new[] { "frames 2700", "show" }).ToArray());
 
 		Match teams = Regex.Match(output, @"Analytics: SingleTeamSelect (\w+) (\w+)");
-		Assert.True(teams.Success);
+		Assert.Equal(Regex.Matches(output, @"last team (\w+)").Last().Groups[1].Value, teams.Groups[1].Value);
+		Assert.NotEqual(Short(output, 1, 0), Short(output, 1));
+		Assert.Contains("Analytics: TeamSelect " + Short(output, 1) + ", " + Short(output, 2) + " vs " + Short(output, 3) + ", " + Short(output, 4), output);
+		Assert.Contains("Tutorial 1/3", output);
 		string match = output.Substring(output.IndexOf("scene: Test_101"));
 		string setup = output.Substring(teams.Index, output.IndexOf("scene: Test_101") - teams.Index);
 		// Four players dressed from the chosen teams: the user's in home jerseys, the opponents in away ones.
@@ -34,24 +46,25 @@ public class MatchTests : IDisposable
 		Assert.Contains("PlaySound startwhistle", match);
 		// With no input the user's player only holds the ball: the shots are the AI's.
 		Assert.Matches("PlaySound (2pts_attempt|3pts_attempt|toofar|layupshot|dunk_launch)", match);
-		string clock = Regex.Match(match, @"Canvas/Scoreboard/GameClock: (\S+)").Groups[1].Value;
+		// Of the two court-side boards only the first reports its ten-second ad: nine times in the 90 s.
+		Assert.Equal(9, Regex.Matches(match, "Analytics: ScrollComplete court1 CourtSide 10").Count);
+		string clock = HostRun.Clock(match);
 		Assert.NotEqual("2:00", clock);
 		Assert.NotEqual("", clock);
 		Assert.Matches(@"Canvas/Scoreboard/ShotClock: \d+", match);
+
+		// The tutorial shows on the first start only.
+		string again = HostRun.Run(dir, new[] { "tap 640 360", "press PlayUIController.OnClickStartGame" }.Concat(toTheMatch).ToArray());
+		Assert.DoesNotContain("Tutorial 1/3", again);
+		Assert.Contains("scene: Test_101", again);
 	}
 
 	static BSGameManager StartPeriod(int quarter)
 	{
 		BSGameplaySettings.game_time_index = 0;
 		var manager = HostRun.LoadMatch(quarter);
-		StepUntil(() => manager.isPlay, 600);
+		HostRun.StepUntil(() => manager.isPlay, 600);
 		return manager;
-	}
-
-	static void StepUntil(Func<bool> done, int frames)
-	{
-		for (int i = 0; i < frames && !done(); i++) Engine.Step();
-		Assert.True(done());
 	}
 
 	/// <summary>The user's player has the ball in hand, in play, and stands still without input.</summary>
@@ -66,7 +79,7 @@ public class MatchTests : IDisposable
 	{
 		var manager = StartPeriod(3);
 		var ball = manager.ball;
-		StepUntil(() => UserHolds(ball), 3000);
+		HostRun.StepUntil(() => UserHolds(ball), 3000);
 		var shooter = ball.ownerPlayer;
 		// After halftime the user's team attacks the left ring.
 		Assert.Equal(-1, shooter.courtBasketID);
@@ -74,7 +87,7 @@ public class MatchTests : IDisposable
 		ball.position = shooter.position + Vector3.up * 2f;
 		ball.Shot(shooter);
 
-		StepUntil(() => ball.currentStatusID != BallController.StatusID.Shot, 90);
+		HostRun.StepUntil(() => ball.currentStatusID != BallController.StatusID.Shot, 90);
 
 		Assert.Equal(3, BSGameManager.teamAStats.GetOverallScore());
 		Assert.Equal(0, BSGameManager.teamBStats.GetOverallScore());
@@ -89,11 +102,11 @@ public class MatchTests : IDisposable
 		var manager = StartPeriod(1);
 		var ball = manager.ball;
 		// Without input the user's player holds the ball until the shot clock runs out.
-		StepUntil(() => UserHolds(ball), 3000);
+		HostRun.StepUntil(() => UserHolds(ball), 3000);
 		var holder = ball.ownerPlayer;
 		int turnovers = holder.statsTracker.turnover;
 
-		StepUntil(() => ball.teamID == -holder.courtBasketID, 30 * 25);
+		HostRun.StepUntil(() => ball.teamID == -holder.courtBasketID, 30 * 25);
 
 		Assert.Equal(BallController.StatusID.Inbound, ball.currentStatusID);
 		Assert.Equal(turnovers + 1, holder.statsTracker.turnover);
@@ -110,7 +123,7 @@ public class MatchTests : IDisposable
 		Engine.Step();
 		Assert.Equal(7f, manager.gameClock, 0.1f);
 
-		StepUntil(() => SceneManager.GetActiveScene().name == "LoadingScene", 30 * 40);
+		HostRun.StepUntil(() => SceneManager.GetActiveScene().name == "LoadingScene", 30 * 40);
 
 		Assert.Equal(2, BSGameManager.quarter);
 		Engine.Step(10);

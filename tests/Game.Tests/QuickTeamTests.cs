@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -51,17 +51,8 @@ public class QuickTeamTests
 	[Fact]
 	public void InMultiplayerTheClockFollowsNemesisAndGameOverEndsTheRun()
 	{
-		Environment.SetEnvironmentVariable("GAME_NEMESIS_MODE", "multiplayer");
-		string output;
-		try
-		{
-			output = HostRun.Run(HostRun.NewDataDir(), ToQuickTeamSelection.Concat(new[] { "tap 700 440", "tap 640 110",
-				"frames 1800", "show", "frames 1800", "show", "frames 90", "scene" }).ToArray());
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_NEMESIS_MODE", null);
-		}
+		string output = HostRun.Run(new Dictionary<string, string> { { "GAME_DATA_DIR", HostRun.NewDataDir() }, { "GAME_NEMESIS_MODE", "multiplayer" } },
+			ToQuickTeamSelection.Concat(new[] { "tap 700 440", "tap 640 110", "frames 1800", "show", "frames 1800", "show", "frames 90", "scene" }).ToArray());
 		string[] parts = output.Split("notify OnGameOver");
 
 		Assert.Contains("challenge opened: MULTIPLAYER, 120 s", parts[0]);

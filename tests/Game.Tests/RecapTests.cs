@@ -42,9 +42,7 @@ public class RecapTests
 		Assert.Contains("scene: ScreenTest", final);
 		Assert.Contains("Canvas/MainMenu/UserPanel/Main/Currency/Coins: " + (1000 + announced).ToString("0,000,000"), final);
 
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
-		PlayerPrefs.Reload();
-		UserModel.instance = null;
+		HostRun.FreshGame(data);
 		Assert.Equal(1000 + announced, UserModel.instance.coins.GetAmount());
 	}
 
@@ -52,7 +50,6 @@ public class RecapTests
 	static QuarterScreen Recap(int quarter, int homeScore, int awayScore, int difficulty = 1)
 	{
 		var starters = HostRun.NewGame(quarter);
-		UserModel.instance = null;
 		BSGameManager.jumpballWinnerID = 1;
 		BSGameplaySettings.difficulty_level = difficulty;
 		QuarterScreen.numberOfGameFinished = 2;

@@ -28,27 +28,19 @@ public class SettingsTests
 		Assert.Contains(Panel + "Analog/Option/Value: RELATIVE", output);
 		Assert.Contains(Panel + "Pregame/Difficulty/Option/Value: legend", output);
 		Assert.Contains(Panel + "Pregame/Quarter/Option/Value: 4 MIN", output);
-	}
 
-	[Fact]
-	public void TheQuarterLengthChosenIsThePeriodLengthAfterARestart()
-	{
-		SettingsPanel settings = OpenHubSettings();
-		List<string> lengths = settings.quarterLengthOption.optionList;
-		for (int i = 0; i < lengths.Count; i++)
-		{
-			settings.quarterLengthOption.index = i;
-			Assert.Equal(int.Parse(lengths[i].Split(' ')[0]) * 60f, BSGameplaySettings.GetGameTimeInSeconds);
-		}
-		settings.quarterLengthOption.index = 3;
-		settings.Continue();
-
+		// Each length offered is the period length; the saved one is after a restart.
 		BSGameplaySettings.game_time_index = 1;
-		Engine.Reset();
+		HostRun.FreshGame(data);
 		SceneManager.LoadScene("splash");
 		Engine.Step(2);
-
 		Assert.Equal(240f, BSGameplaySettings.GetGameTimeInSeconds);
+		List<string> lengths = OpenHubSettings().quarterLengthOption.optionList;
+		for (int i = 0; i < lengths.Count; i++)
+		{
+			SettingsPanel.Instance().quarterLengthOption.index = i;
+			Assert.Equal(int.Parse(lengths[i].Split(' ')[0]) * 60f, BSGameplaySettings.GetGameTimeInSeconds);
+		}
 	}
 
 	[Fact]
@@ -159,9 +151,7 @@ public class SettingsTests
 	/// <summary>The menu hub with nothing saved, and its settings panel open.</summary>
 	static SettingsPanel OpenHubSettings()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		Scenes.RegisterAll();
+		HostRun.FreshGame();
 		SceneManager.LoadScene("ScreenTest");
 		Engine.Step(1);
 		Assert.True(SettingsPanel.Show());

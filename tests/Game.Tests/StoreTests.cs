@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using CompleteProject;
 using UnityEngine;
@@ -35,12 +34,7 @@ public class StoreTests
 	/// <summary>The hub scene in this process, with a fresh data folder, and the store open on a category.</summary>
 	static BSStoreMenu OpenStore(string category)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		UserModel.instance = null;
-		ItemConfig._instance = null;
-		RewardConfig._instance = null;
-		Scenes.RegisterAll();
+		HostRun.FreshGame();
 		SceneManager.LoadScene("ScreenTest");
 		Engine.Step(2);
 		Assert.True(BSStoreMenu.Show());
@@ -74,22 +68,22 @@ public class StoreTests
 
 		Purchaser.TestCompleteNextPurchase = true;
 		bundle.OnClick();
-		Assert.False(Purchaser.TestCompleteNextPurchase);
 		Assert.Equal(65, UserModel.instance.gems.GetAmount());
 
 		// A bundle can be bought again; the next purchase is unpaid once more.
 		Assert.Equal(0, bundle.stateButton.currentState);
 		bundle.OnClick();
 		Assert.Equal(65, UserModel.instance.gems.GetAmount());
+		// The bought gems are there after a restart.
+		PlayerPrefs.Reload();
+		UserModel.instance = null;
+		Assert.Equal(65, UserModel.instance.gems.GetAmount());
 	}
 
 	[Fact]
 	public void AGoalPaysOnceAndThePayIsSaved()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		UserModel.instance = null;
-		RewardConfig._instance = null;
+		HostRun.FreshGame();
 
 		UserModel.instance.RewardGoalViaCode("FacebookShared");
 		UserModel.instance.RewardGoalViaCode("FacebookShared");

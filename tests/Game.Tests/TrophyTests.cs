@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -7,10 +6,7 @@ public class TrophyTests
 	[Fact]
 	public void AWonTrophyStandsInItsTeamsRoomAndATapOnItNamesCupAndDifficulty()
 	{
-		string dataDir = HostRun.NewDataDir();
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-		PlayerPrefs.Reload();
-		UserModel.instance = null;
+		string dataDir = HostRun.FreshGame();
 		UserModel.instance.unlockedTrophies.UnlockTrophy(Teams.Ginebra, CupType.GOVERNORS_CUP, (int)Difficulty.VETERAN);
 		UserModel.instance.unlockedTrophies.UnlockTrophy(Teams.Ginebra, CupType.GOVERNORS_CUP, (int)Difficulty.LEGEND);
 		UserModel.instance.SaveLocal();
