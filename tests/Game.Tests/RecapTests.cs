@@ -44,9 +44,7 @@ public class RecapTests
 		Assert.Contains("scene: ScreenTest", final);
 		Assert.Contains("Canvas/MainMenu/UserPanel/Main/Currency/Coins: " + coins.ToString("0,000,000"), final);
 
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
-		PlayerPrefs.Reload();
-		UserModel.instance = null;
+		HostRun.FreshGame(data);
 		Assert.Equal(coins, UserModel.instance.coins.GetAmount());
 	}
 
@@ -54,7 +52,6 @@ public class RecapTests
 	static QuarterScreen Recap(int quarter, int homeScore, int awayScore, int difficulty = 1)
 	{
 		var starters = HostRun.NewGame(quarter);
-		UserModel.instance = null;
 		BSGameManager.jumpballWinnerID = 1;
 		BSGameplaySettings.difficulty_level = difficulty;
 		QuarterScreen.numberOfGameFinished = 2;
