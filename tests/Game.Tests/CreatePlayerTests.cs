@@ -7,13 +7,13 @@ using Xunit;
 
 public class CreatePlayerTests
 {
-	// From the main menu's Create My Player through the terms to the capture scene, with the team at the
-	// carousel's centre (Talk 'N Text) chosen for slot 1.
+	// From the main menu's Create My Player through the terms, scrolled to the end, to the capture scene, with the
+	// team at the carousel's centre (Talk 'N Text) chosen for slot 1.
 	static readonly string[] ToCapture =
 	{
-		"tap 640 360", "tap 100 40", "press DisclaimerPopUpController.OnDisclaimerScrollbarValueChange 0", "tap 820 140",
+		"tap 640 360", "tap 100 40", "drag 640 250 640 550", "tap 820 140",
 		"tap 640 360", "frames 60", "click Canvas/Slots/Slot1", "tap 640 360", "frames 60",
-		"press CMPSelectTeamContent.OnDrag", "tap 640 340", "click Canvas/ModalPanel/Dialog/Yes", "frames 60",
+		"tap 640 340", "click Canvas/ModalPanel/Dialog/Yes", "frames 60",
 	};
 
 	static string Picked(string image, string dataDir, params string[] commands)
@@ -70,12 +70,9 @@ public class CreatePlayerTests
 	[Fact]
 	public void TeamDraggedToTheCentreIsChosenAndThePhotoFollowsADrag()
 	{
-		string data = HostRun.NewDataDir();
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
-		Engine.Reset();
-		Scenes.RegisterAll();
+		string data = HostRun.FreshGame();
 		SceneManager.LoadScene("PlayerCreationCaptureMain");
-		Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", Photo(data));
+		System.Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", Photo(data));
 		try
 		{
 			// One logo to the right of Talk 'N Text is Purefoods; the photo is dragged 60 right and 40 down.
@@ -83,7 +80,7 @@ public class CreatePlayerTests
 				"click Canvas/Step2/ImageOrCamera/Gallery", "frames 30", "drag 640 380 700 340" })
 				Runner.Execute(command);
 		}
-		finally { Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", null); }
+		finally { System.Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", null); }
 
 		Assert.Equal(Teams.Purefoods, SaveCore.PlayerSaveData.CurrentSelectedTeam);
 		Assert.Equal(new Vector3(60, -40, 0), Runner.Find("Canvas/Step2/PictureSwapper/PictureHolder/Picture").transform.localPosition);
@@ -121,7 +118,7 @@ public class CreatePlayerTests
 		File.Copy(front, expression);
 
 		string output = HostRun.Run(data, "tap 640 360", "tap 100 40", "tap 640 360", "frames 60", "click Canvas/Slots/Slot2", "frames 30",
-			"press CMPSelectTeamContent.OnDrag", "tap 640 340", "click Canvas/ModalPanel/Dialog/Yes", "frames 30", "prefs");
+			"tap 640 340", "click Canvas/ModalPanel/Dialog/Yes", "frames 30", "prefs");
 		string saved = output.Substring(output.LastIndexOf("\"SaveSlot_2\""));
 
 		Assert.Contains("\\\"lastName\\\":\\\"Reyes\\\",\\\"team\\\":\\\"TalkNText\\\"", saved);
