@@ -24,11 +24,6 @@ namespace Pokkt
 			}
 		}
 
-		public static void SetPokktConfig(string appId, string securityKey, IPokktExtension extension, bool isThirdPartyMediation)
-		{
-			Debug.Log("Pokkt config for app " + appId);
-		}
-
 		public static void SetDataAccessConsent(ConsentInfo consent)
 		{
 			Debug.Log("Pokkt consent: GDPR applicable " + consent.GDPRApplicable + ", consent " + consent.GDPRConsentAvailable);
@@ -76,10 +71,5 @@ namespace Pokkt.Extensions
 {
 	public static class PokktExtensionProvider
 	{
-		/// <summary>The platform extension; there is no Android or iOS layer here.</summary>
-		public static IPokktExtension GetExtension()
-		{
-			return null;
-		}
 	}
 }

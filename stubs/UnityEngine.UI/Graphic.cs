@@ -90,11 +90,8 @@ namespace UnityEngine.UI
 		readonly List<int> m_Indices = new List<int>();
 
 		public int currentVertCount { get { return m_Verts.Count; } }
-		public int currentIndexCount { get { return m_Indices.Count; } }
 
 		public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
-
-		public void AddVert(UIVertex v) { m_Verts.Add(v); }
 
 		public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
 		{

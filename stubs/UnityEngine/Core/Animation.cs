@@ -11,8 +11,6 @@ namespace UnityEngine
 		readonly Dictionary<int, float> m_Params = new Dictionary<int, float>();
 
 		public float speed { get; set; } = 1f;
-		/// <summary>The state last asked for with Play/CrossFade.</summary>
-		public string currentState { get; private set; }
 
 		/// <summary>A stable 32-bit hash (FNV-1a) of the name.</summary>
 		public static int StringToHash(string name)
@@ -24,23 +22,15 @@ namespace UnityEngine
 
 		float Get(int id) { return m_Params.TryGetValue(id, out float v) ? v : 0f; }
 		public float GetFloat(string name) { return Get(StringToHash(name)); }
-		public float GetFloat(int id) { return Get(id); }
 		public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
-		public void SetFloat(int id, float value) { m_Params[id] = value; }
-		public int GetInteger(string name) { return (int)Get(StringToHash(name)); }
-		public int GetInteger(int id) { return (int)Get(id); }
 		public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
 		public void SetInteger(int id, int value) { m_Params[id] = value; }
 		public bool GetBool(string name) { return Get(StringToHash(name)) != 0f; }
-		public bool GetBool(int id) { return Get(id) != 0f; }
 		public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value ? 1f : 0f; }
 		public void SetBool(int id, bool value) { m_Params[id] = value ? 1f : 0f; }
 		public void SetTrigger(string name) { SetBool(name, true); }
 		public void SetTrigger(int id) { SetBool(id, true); }
 		public void ResetTrigger(string name) { SetBool(name, false); }
-		public void ResetTrigger(int id) { SetBool(id, false); }
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { currentState = stateName; }
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1) { currentState = stateName; }
 	}
 
 	public class AnimationEvent
@@ -60,8 +50,6 @@ namespace UnityEngine
 
 		/// <summary>Settable here (there are no curves): the host gives each clip its length.</summary>
 		public float length { get { return m_Length; } set { m_Length = value; } }
-		public float frameRate { get; set; } = 60f;
-		public bool legacy { get; set; } = true;
 		public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events = new List<AnimationEvent>(value); } }
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
 	}
@@ -74,7 +62,6 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 		public bool enabled { get; set; }
 	}
 
@@ -120,11 +107,8 @@ namespace UnityEngine
 				return s;
 			}
 		}
-
-		public int GetClipCount() { return States.Count; }
 		public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
 		public bool isPlaying { get { return States.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play() { return m_Clip != null && Play(m_Clip.name); }
 		/// <summary>Stops the other clips; the state keeps its time (set it first to start elsewhere).</summary>
@@ -137,7 +121,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in States) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
 
 		internal override void EngineEnable(bool on)
 		{

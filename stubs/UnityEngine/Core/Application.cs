@@ -9,9 +9,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 
 		/// <summary>Env GAME_DATA_DIR, else ~/.gamedata; created if missing.</summary>
 		public static string persistentDataPath
@@ -29,7 +26,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
 
 		public static string loadedLevelName { get { return Engine.s_Scene; } }
-		public static int loadedLevel { get { return Engine.s_SceneOrder.IndexOf(Engine.s_Scene); } }
 
 		public static void Quit() { Engine.QuitRequested = true; }
 		public static void OpenURL(string url) { Engine.Log("OpenURL: " + url); }
@@ -62,7 +58,6 @@ namespace UnityEngine
 				return Convert.ToHexString(h).ToLowerInvariant();
 			}
 		}
-		public static string deviceModel { get { return "PC"; } }
 	}
 
 	public static class QualitySettings
@@ -73,16 +68,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Log("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Engine.LogException(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
 	}
 }

@@ -4,16 +4,12 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		[SerializeField] bool m_Orthographic;
-		[SerializeField] float m_OrthographicSize = 5f, m_FieldOfView = 60f, m_Near = 0.3f, m_Far = 1000f, m_Depth;
+		[SerializeField] float m_OrthographicSize = 5f, m_FieldOfView = 60f, m_Near = 0.3f;
 		[SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 		[SerializeField] RenderTexture m_TargetTexture;
 
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-		public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
-		public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
-		public float depth { get { return m_Depth; } set { m_Depth = value; } }
 		/// <summary>Viewport rect, 0..1 of the target.</summary>
 		public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
 		public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }

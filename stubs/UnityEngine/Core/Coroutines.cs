@@ -24,19 +24,9 @@ namespace UnityEngine
 		public virtual void Reset() { }
 	}
 
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_Until;
-		public WaitForSecondsRealtime(float time) { m_Until = Time.unscaledTime + time; }
-		public override bool keepWaiting { get { return Time.unscaledTime + 1e-4f < m_Until; } }
-	}
-
 	/// <summary>Nothing loads in the background here: an operation is done when it is returned.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -133,11 +123,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_Timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Timers.Exists(t => t.owner == (object)owner && (method == null || t.method == method));
 		}
 
 		/// <summary>Calls the methods whose time has come; a repeating one is due again repeatRate later.</summary>

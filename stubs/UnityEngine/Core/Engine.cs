@@ -51,8 +51,6 @@ namespace UnityEngine
 			points[moves + 1] = new Vector2(x2, y2);
 			return points;
 		}
-
-		public static void SendApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
 		public static void SendApplicationFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }
 
 		/// <summary>A root GameObject that is an asset: outside every scene, no messages, never found, kept across loads.

@@ -87,12 +87,6 @@ namespace UnityEngine
 			foreach (Component c in t.gameObject.m_Components) if (c is T x) into.Add(x);
 			foreach (Transform child in t.m_Children.ToArray()) Collect(child, includeInactive, into);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T c && c != null) return c;
-			return default(T);
-		}
 
 		/// <summary>The first active GameObject with that name, or with that path ("a/b/c": the last names of
 		/// its path) - prefab assets are not searched.</summary>

@@ -68,11 +68,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return s_Now.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Now.Contains(key) && !s_Prev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !s_Now.Contains(key) && s_Prev.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(Key(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Key(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Key(name)); }
-		public static bool anyKey { get { return s_Now.Count > 0; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in s_Now) if (!s_Prev.Contains(k)) return true; return false; } }
 
 		/// <summary>Unity's key names: "a", "1", "space", "up", "left shift"...</summary>
 		static KeyCode Key(string name)
@@ -94,7 +90,6 @@ namespace UnityEngine
 		}
 
 		public static float GetAxis(string axisName) { return s_Axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
@@ -102,7 +97,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return s_Mouse; } }
 
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 		string m_Error;
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -53,13 +52,11 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		/// <summary>Null when the request succeeded. Reading the results waits for the request.</summary>
 		public string error { get { m_Task.Wait(); return m_Error; } }
 		public byte[] bytes { get { m_Task.Wait(); return m_Bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		public void Dispose() { }
 
 		/// <summary>Form encoding: spaces become '+'.</summary>
@@ -71,45 +68,11 @@ namespace UnityEngine
 	{
 		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
 		readonly List<(string name, byte[] data, string file, string mime)> m_Files = new List<(string, byte[], string, string)>();
-		const string Boundary = "----WWWFormBoundary7e1";
 
 		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
 		{
 			m_Files.Add((fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
-		}
-
-		public Dictionary<string, string> headers
-		{
-			get
-			{
-				return new Dictionary<string, string> { { "Content-Type", m_Files.Count == 0 ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=\"" + Boundary + "\"" } };
-			}
-		}
-
-		public byte[] data
-		{
-			get
-			{
-				if (m_Files.Count == 0)
-				{
-					var parts = new List<string>();
-					foreach (var f in m_Fields) parts.Add(WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value));
-					return Encoding.UTF8.GetBytes(string.Join("&", parts));
-				}
-				var ms = new MemoryStream();
-				void Write(string s) { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
-				foreach (var f in m_Fields) Write("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
-				foreach (var f in m_Files)
-				{
-					Write("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime + "\r\n\r\n");
-					ms.Write(f.data, 0, f.data.Length);
-					Write("\r\n");
-				}
-				Write("--" + Boundary + "--\r\n");
-				return ms.ToArray();
-			}
 		}
 	}
 
@@ -117,10 +80,8 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
 		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public void Dispose() { }
 	}

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		[SerializeField] bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isTrigger { get; set; }
 	}
 
 	/// <summary>A box of the given size around center, in the object's own space (rotated and scaled with it).</summary>
@@ -23,7 +22,6 @@ namespace UnityEngine
 	{
 		[SerializeField] Vector2 m_Offset;
 		public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
-		public bool isTrigger { get; set; }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -37,8 +35,6 @@ namespace UnityEngine
 	{
 		[SerializeField] int m_Mask;
 		static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
@@ -52,13 +48,6 @@ namespace UnityEngine
 			if (s_Names.Count >= 32) return -1;
 			s_Names.Add(layerName);
 			return s_Names.Count - 1;
-		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_Names.Count ? s_Names[layer] : ""; }
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
 		}
 	}
 

@@ -28,12 +28,9 @@ namespace UnityEngine
 		}
 
 		public Shader shader { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
 		public Texture GetTexture(string name) { return m_Textures.TryGetValue(name, out Texture t) ? t : null; }
-		public void SetColor(string name, Color value) { m_Colors[name] = value; }
-		public Color GetColor(string name) { return m_Colors.TryGetValue(name, out Color c) ? c : Color.white; }
 		internal override Object CloneAsset() { return new Material(this); }
 	}
 
@@ -66,8 +63,6 @@ namespace UnityEngine
 			}
 			set { sharedMaterial = value; m_Instanced = true; }
 		}
-		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); } }
-		public Material[] materials { get { if (m_Materials.Length > 0) { Material unused = material; } return (Material[])m_Materials.Clone(); } set { sharedMaterials = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -96,7 +91,6 @@ namespace UnityEngine
 		}
 		public void SetVertexCount(int count) { positionCount = count; }
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
 	}
 
 	public class TrailRenderer : Renderer { }
@@ -120,11 +114,9 @@ namespace UnityEngine
 		public int[] triangles { get { return (int[])m_Triangles.Clone(); } set { m_Triangles = (int[])value.Clone(); } }
 		public Color[] colors { get { return (Color[])m_Colors.Clone(); } set { m_Colors = (Color[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])m_Uv.Clone(); } set { m_Uv = (Vector2[])value.Clone(); } }
-		public int vertexCount { get { return m_Vertices.Length; } }
 		public Bounds bounds { get; set; }
 		public void SetColors(List<Color> inColors) { m_Colors = inColors.ToArray(); }
 		public void MarkDynamic() { }
-		public void Clear() { m_Vertices = new Vector3[0]; m_Triangles = new int[0]; m_Colors = new Color[0]; m_Uv = new Vector2[0]; }
 		public void RecalculateBounds()
 		{
 			if (m_Vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
@@ -145,7 +137,6 @@ namespace UnityEngine
 		public int index;
 		public Rect uv;
 		public Rect vert;
-		public float width;
 		public bool flipped;
 	}
 
@@ -159,25 +150,14 @@ namespace UnityEngine
 			set { m_Material = value; }
 		}
 		public bool GetCharacterInfo(char ch, out CharacterInfo info) { info = new CharacterInfo { index = ch }; return false; }
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { return GetCharacterInfo(ch, out info); }
 	}
 
 	public class AudioClip : Object
 	{
-		public float length { get; set; }
 	}
 
 	public class AudioSource : Behaviour
 	{
-		[SerializeField] AudioClip m_Clip;
-		[SerializeField] float m_Volume = 1f;
-		[SerializeField] bool m_Loop;
-		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-		public float volume { get { return m_Volume; } set { m_Volume = value; } }
-		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = m_Clip != null; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class ParticleSystem : Component
@@ -189,7 +169,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 	}
 
 	/// <summary>Legacy particles: emit says whether it emits; Emit() bursts once (nothing is drawn).</summary>

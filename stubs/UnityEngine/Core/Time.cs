@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return Frame; } }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance() { time += deltaTime; unscaledTime += Frame; frameCount++; }

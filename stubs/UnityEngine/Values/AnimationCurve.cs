@@ -35,11 +35,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int length => list.Count;
-		public Keyframe this[int index] => list[index];
-
-		public int AddKey(Keyframe key) => Insert(key, false);
-
 		/// <summary>Adds a key with smooth tangents; -1 when a key already sits at that time.</summary>
 		public int AddKey(float time, float value)
 		{

@@ -80,15 +80,6 @@ namespace UnityEngine
 			Array.Copy(colors, pixels, pixels.Length);
 		}
 
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			CheckBlock(x, y, blockWidth, blockHeight);
-			if (colors == null || colors.Length < blockWidth * blockHeight)
-				throw new ArgumentException("Array size must be at least blockWidth*blockHeight");
-			for (int j = 0; j < blockHeight; j++)
-				Array.Copy(colors, j * blockWidth, pixels, (y + j) * width + x, blockWidth);
-		}
-
 		void CheckMip(int miplevel)
 		{
 			if (miplevel != 0) throw new ArgumentException("Only mip level 0 is kept here");
@@ -164,13 +155,6 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The same PNG coding, as the extension methods newer Unity binds these calls to.</summary>
-	public static class ImageConversion
-	{
-		public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable = false) => tex.LoadImage(data);
-		public static byte[] EncodeToPNG(this Texture2D tex) => tex.EncodeToPNG();
-	}
-
 	/// <summary>A render target: a pixel buffer that cameras would draw into. Nothing draws here, so it stays
 	/// transparent black unless engine code writes <c>pixels</c>.</summary>
 	public class RenderTexture : Texture
@@ -188,9 +172,6 @@ namespace UnityEngine
 			this.depth = depth;
 			pixels = new Color[width * height];
 		}
-
-		public bool Create() => true;
-		public void Release() { }
 	}
 
 	/// <summary>A rectangle of a texture; pivot is in pixels from the rect's bottom-left corner.</summary>
