@@ -95,8 +95,6 @@ public static partial class Scenes
 		savePage.gameObject.AddComponent<Image>();
 		savePage.teamScreen = teams;
 		savePage.conferenceScreen = selection;
-		savePage.eliminationScreen = controller.eliminations;
-		savePage.playoffScreen = controller.playOffs;
 		UnityAction[] slots = { savePage.UserSave1, savePage.UseSave2, savePage.UserSave3 };
 		for (int i = 0; i < slots.Length; i++)
 		{
