@@ -56,6 +56,7 @@ public class BBBall : MonoBehaviour {
         ownerTransform = owner;
         elapsed = 0.0f;
         duration = 0.25f;
+        isShot = false;
         isLooseBall = false;
 
     }

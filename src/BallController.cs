@@ -772,7 +772,7 @@ public class BallController : MonoBehaviour
     /// <summary>
     /// The ball goes to a point 1 unit above the opponent, and ownerPlayer is set to that
     /// opponent's teammate. The pass code aims at ownerPlayer.teammatePlayer, so the catch lands on
-    /// the opponent. No assist window opens.
+    /// the opponent. No assist window opens. The passer is kept for the turnover.
     /// </summary>
     public void InterceptedPass(PlayerController player, PlayerController opponent, float _lob = 0f)
     {
@@ -780,6 +780,7 @@ public class BallController : MonoBehaviour
         player.animatorController.isBallHandle = false;
         Vector3 vector = opponent.thisTransform.position + Vector3.up;
         this.ownerPlayer = opponent.teammatePlayer;
+        this.interceptedPasser = player;
         this.originalPosition = this.thisTransform.position;
         this.targetPosition = vector;
         this.currentStatusID = BallController.StatusID.Passed;
@@ -1068,13 +1069,14 @@ public class BallController : MonoBehaviour
                 }
                 // A turnover cancels the pending assist.
                 this.timeRemainingForAssist = 0f;
-                this.onTurnover(this.ownerPlayer);
+                this.onTurnover(this.interceptedPasser != null ? this.interceptedPasser : this.ownerPlayer);
             }
         }
         if (this.tappedPlayer != null)
         {
             this.tappedPlayer = null;
         }
+        this.interceptedPasser = null;
         this.ownerPlayer = player;
         if (this.currentStatusID != BallController.StatusID.AlleyPassed)
         {
@@ -1163,6 +1165,8 @@ public class BallController : MonoBehaviour
     private bool willFumble;
 
     private PlayerController tappedPlayer;
+
+    private PlayerController interceptedPasser;
 
     private Action<PlayerController> onReadyForInbound;
 

@@ -24,9 +24,7 @@ public class BlockAction : PlayerRAINAction {
 			return ActionResult.FAILURE;
 		}
 
-		// Layup is not in this status list, so the layup steering branch further down is never
-		// reached from here.
-		if (player.ball.currentStatusID == BallController.StatusID.Shot || player.ball.currentStatusID == BallController.StatusID.Shooting || player.ball.currentStatusID == BallController.StatusID.Dunking){
+		if (player.ball.currentStatusID == BallController.StatusID.Shot || player.ball.currentStatusID == BallController.StatusID.Shooting || player.ball.currentStatusID == BallController.StatusID.Layup || player.ball.currentStatusID == BallController.StatusID.Dunking){
 			float floorDistance = 0f;
 			if (player.ball.currentStatusID == BallController.StatusID.Shot){
 				floorDistance = player.situation.floorDistanceFromBall.GetValue(0.3f);

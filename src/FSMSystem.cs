@@ -34,11 +34,12 @@ public class FSMSystem
 	}
 	
 	public void AddState (FSMState s){
-		// The first state added becomes current without DoBeforeEntering and is put in the list
-		// twice; currentStateID stays at its default.
+		// The first state added becomes current, with its ID, without DoBeforeEntering and is put
+		// in the list twice.
 		if(states.Count == 0){
 			states.Add (s);
 			currentState = s;
+			currentStateID = s.ID;
 		}
 		
 		states.Add (s);

@@ -56,9 +56,9 @@ public class PlayerAnimatorController : MonoBehaviour
         var absForward = Mathf.Abs(forwardSpeed);
         var absSide = Mathf.Abs(sideSpeed) * 2f;
 
-		// The sign follows forwardSpeed. Example: forward 0.5 and side 0.25 give (0.5 + 0.5) * 1 *
-		// 4 = 4; forward -0.5 with the same side gives -4.
-		var overalSpeedStatic = ((absForward + absSide) * (forwardSpeed / absForward)) * 4f;
+		// The sign follows forwardSpeed, zero counting as forward. Example: forward 0.5 and side 0.25
+		// give (0.5 + 0.5) * 1 * 4 = 4; forward -0.5 with the same side gives -4.
+		var overalSpeedStatic = ((absForward + absSide) * Mathf.Sign(forwardSpeed)) * 4f;
 
         thisAnimator.SetFloat("speed", overalSpeedStatic);
 

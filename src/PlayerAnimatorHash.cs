@@ -71,8 +71,8 @@ public class PlayerAnimatorHash
         {
             return;
         }
-        // Locked moves are matched by moveId only, not by category. A locked ID in one category
-        // therefore also removes that ID from every other category's pool.
+        // Locked moves are matched by category and moveId, so a locked ID leaves the other
+        // categories' pools as they are.
         List<MovesItem> lockedMoves = UserModel.instance.GetLockedMovesItems();
         this.unlockedDunks = this.EvaluateUnlockedMove(lockedMoves, this.maxDunkId, MoveCategory.Dunk);
         this.unlockedCrossovers = this.EvaluateUnlockedMove(lockedMoves, this.maxCrossoverId, MoveCategory.Crossover);
@@ -94,7 +94,7 @@ public class PlayerAnimatorHash
             bool flag = false;
             for (int j = 0; j < lockedMoves.Count; j++)
             {
-                if (i == lockedMoves[j].moveId)
+                if (i == lockedMoves[j].moveId && lockedMoves[j].moveCategory == moveCategory)
                 {
                     flag = true;
                     break;

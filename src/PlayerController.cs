@@ -976,7 +976,7 @@ public class PlayerController : MonoBehaviour
 
     public float GetFloorDistanceFromBall(Vector3 offset = default(Vector3))
     {
-        float result = Vector3.Distance(thisTransform.position.FloorPosition() + Vector3.up + offset, ball.thisTransform.position.FloorPosition());
+        float result = Vector3.Distance(thisTransform.position.FloorPosition() + offset, ball.thisTransform.position.FloorPosition());
         return result;
     }
 

@@ -136,6 +136,10 @@ public class PlayerRatingAnalyzer
 			}
 		}else
 		{
+			if(player.ball.ownerPlayer == null)
+			{
+				return false;
+			}
 			float distance = player.GetDistanceFromBallOwner();
 		    // Facing factor: 1 when the two players face each other, 0.5 when perpendicular, 0
 		    // when facing the same way.

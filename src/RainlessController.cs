@@ -3,29 +3,29 @@ using UnityEngine;
 
 public class RainlessController : MonoBehaviour {
 	
-	BlockAction blockAction;
-	CrossoverAction crossoverAction;
-	PassAction passAction;
-	PushAction pushAction;
-	ReboundAction reboundAction;
-	ShootAction shootAction;
-	StealAction stealAction;
+	BlockAction blockAction = new BlockAction();
+	CrossoverAction crossoverAction = new CrossoverAction();
+	PassAction passAction = new PassAction();
+	PushAction pushAction = new PushAction();
+	ReboundAction reboundAction = new ReboundAction();
+	ShootAction shootAction = new ShootAction();
+	StealAction stealAction = new StealAction();
 	
-	DefendOffballDetect defendOffballDetect;
-	DefendOnballDetect defendOnballDetect;
-	DefenseDetect defenseDetect;
-	OffenseDetect offenseDetect;
-	OnballDetect onballDetect;
+	DefendOffballDetect defendOffballDetect = new DefendOffballDetect();
+	DefendOnballDetect defendOnballDetect = new DefendOnballDetect();
+	DefenseDetect defenseDetect = new DefenseDetect();
+	OffenseDetect offenseDetect = new OffenseDetect();
+	OnballDetect onballDetect = new OnballDetect();
 	
-	AttackBasketMovement attackBasketMovement;
-	ChaseLooseBallMovement chaseLooseBallMovement;
-	CloseToTeammateMovement closeToTeammateMovement;
-	CreateSpaceMovement createSpaceMovement;
-	CrossCourtMovement crossCourtMovement;
-	FaceupMatchupMovement faceupMatchupMovement;
-	HelpDefenseMovement helpDefenseMovement;
-	LowPostMovement lowPostMovement;
-	WanderMovement wanderMovement;
+	AttackBasketMovement attackBasketMovement = new AttackBasketMovement();
+	ChaseLooseBallMovement chaseLooseBallMovement = new ChaseLooseBallMovement();
+	CloseToTeammateMovement closeToTeammateMovement = new CloseToTeammateMovement();
+	CreateSpaceMovement createSpaceMovement = new CreateSpaceMovement();
+	CrossCourtMovement crossCourtMovement = new CrossCourtMovement();
+	FaceupMatchupMovement faceupMatchupMovement = new FaceupMatchupMovement();
+	HelpDefenseMovement helpDefenseMovement = new HelpDefenseMovement();
+	LowPostMovement lowPostMovement = new LowPostMovement();
+	WanderMovement wanderMovement = new WanderMovement();
 	public PlayerController player;
 
 	/// <summary>

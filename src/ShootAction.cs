@@ -25,10 +25,10 @@ public class ShootAction : PlayerRAINAction {
 		}
 
 		Vector3 basketPosition = player.basketController.fixedBasketPosition;
-		// With under 1.5 seconds on either clock this shoots but does not return, so the checks
-		// below may call Shoot again.
+		// With under 1.5 seconds on either clock the player shoots at once.
 		if (player.gameManager.gameClock < 1.5f || player.gameManager.shotClock < 1.5f){
 			player.Shoot();
+			return ActionResult.SUCCESS;
 		}
 
 		float defaultShootableDistance = 7f;

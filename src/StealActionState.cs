@@ -36,7 +36,7 @@ public class StealActionState
         BSSoundManager.instance.Play(BSSoundManager.SoundClipName.SoundEffects_squeak, 0.5f);
         player.UpdateFaceMode(FaceSwapper.FaceMode.expression1);
 
-        // This counts every swipe; it is incremented again below when the carrier is in range.
+        // This counts every swipe, once.
         player.statsTracker.stealAttempt++;
     }
 
@@ -64,7 +64,6 @@ public class StealActionState
                     float distance = Vector3.Distance(player.ball.ownerPlayer.thisTransform.position.FloorPosition(), player.thisTransform.position.FloorPosition());
                     if (distance < stealRange)
                     {
-                        player.statsTracker.stealAttempt++;
                         if (player.rating.StealSuccess() >= 1)
                         {
                             player.ball.ownerPlayer.statsTracker.dribbleFailed++;

@@ -131,4 +131,75 @@ public class MatchTests : IDisposable
 		Engine.Step(3);
 		Assert.Equal("quarterrecap", SceneManager.GetActiveScene().name);
 	}
+
+	[Fact]
+	public void AnInterceptedPassIsATurnoverOfThePasser()
+	{
+		var ball = StartPeriod(1).ball;
+		HostRun.StepUntil(() => UserHolds(ball), 3000);
+		var passer = ball.ownerPlayer;
+		var interceptor = passer.matchupPlayer;
+		int turnovers = passer.statsTracker.turnover, others = interceptor.teammatePlayer.statsTracker.turnover;
+
+		ball.InterceptedPass(passer, interceptor);
+		HostRun.StepUntil(() => ball.ownerPlayer == interceptor, 60);
+
+		Assert.Equal(turnovers + 1, passer.statsTracker.turnover);
+		Assert.Equal(others, interceptor.teammatePlayer.statsTracker.turnover);
+	}
+
+	[Fact]
+	public void TheDefenderBesideALayupJumpsToBlockIt()
+	{
+		var ball = StartPeriod(1).ball;
+		HostRun.StepUntil(() => UserHolds(ball), 3000);
+		var shooter = ball.ownerPlayer;
+		var defender = shooter.matchupPlayer;
+		Vector3 basket = shooter.basketController.fixedBasketPosition.FloorPosition();
+		shooter.position = basket - new Vector3(2f * shooter.courtBasketID, 0f, 0f);
+		defender.position = basket - new Vector3(1.5f * shooter.courtBasketID, 0f, 0.3f);
+
+		shooter.ChangeActionState(PlayerController.ActionStateID.Layup);
+
+		// The defender jumps while the layup is still in the shooter's hands.
+		HostRun.StepUntil(() => defender.IsCurrentState(PlayerController.ActionStateID.Blocking), 36);
+		Assert.Equal(BallController.StatusID.Layup, ball.currentStatusID);
+	}
+
+	[Fact]
+	public void APlayerStandingStillGivesTheAnimatorNoSpeed()
+	{
+		var ball = StartPeriod(1).ball;
+		HostRun.StepUntil(() => UserHolds(ball), 3000);
+		Engine.Step();
+
+		Assert.Equal(0f, ball.ownerPlayer.animatorController.thisAnimator.GetFloat("speed"));
+	}
+
+	[Fact]
+	public void TheFloorDistanceToABallBesideThePlayerIsTheFloorGap()
+	{
+		var ball = StartPeriod(1).ball;
+		var player = UnityEngine.Object.FindObjectOfType<PlayerController>();
+		ball.position = player.position + new Vector3(0.5f, 3f, 0f);
+
+		Assert.Equal(0.5f, player.GetFloorDistanceFromBall(), 3);
+	}
+
+	[Fact]
+	public void AnAiBallHandlerShootsAsTheShotClockEndsAndItsActionSucceeds()
+	{
+		var manager = StartPeriod(1);
+		HostRun.StepUntil(() => UserHolds(manager.ball), 3000);
+		var shooter = manager.ball.ownerPlayer.matchupPlayer;
+		manager.ball.Grabbed(shooter, true);
+		shooter.position = Vector3.zero;
+		manager.shotClock = 1.2f;
+		var ai = shooter.GetComponent<RAIN.Core.AIRig>().AI;
+		var shoot = new ShootAction();
+		shoot.Start(ai);
+
+		Assert.Equal(RAIN.Action.RAINAction.ActionResult.SUCCESS, shoot.Execute(ai));
+		Assert.True(shooter.IsCurrentState(PlayerController.ActionStateID.Shooting));
+	}
 }
