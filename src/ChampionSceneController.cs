@@ -54,7 +54,7 @@ public class ChampionSceneController : MonoBehaviour
             currentDifficulty = difficulty;
             currentTeam = team;
         }
-        textFx.SetText("YOU ARE THE " + cupType.ToString().Replace("_", " "));
+        textFx.SetText("YOU ARE THE " + currentCupType.ToString().Replace("_", " "));
         ShowTrophy(currentCupType, currentDifficulty);
 
         AchievementModel.UnlockAchievement(CloudOnce.CloudIDs.AchievementIDs.Campaigning);
@@ -90,6 +90,7 @@ public class ChampionSceneController : MonoBehaviour
         if (!ScreenManagerSingleton.Instance.isOnCampaignMode)
         {
             SceneLoader.LoadScene("ScreenTest");
+            return;
         }
 
         UserModel.instance.unlockedTrophies.UnlockTrophy(currentTeam, currentCupType, currentDifficulty);

@@ -15,9 +15,8 @@ public static class ExtensionMethods
 		while (n > 1)
 		{
 			n--;
-			// k is drawn from the whole list rather than 0..n, and Random.Range with int bounds
-			// excludes the upper bound.
-			int k = UnityEngine.Random.Range( 0, list.Count );
+			// k is drawn from 0..n; Random.Range with int bounds excludes the upper bound.
+			int k = UnityEngine.Random.Range( 0, n + 1 );
 			T value = list[k];
 			list[k] = list[n];
 			list[n] = value;

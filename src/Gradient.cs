@@ -33,7 +33,9 @@ public class Gradient : BaseMeshEffect
 		int index;
 		UIVertex vertex;
 			
-		// Reads vertex 0 unconditionally, so an empty stream throws here.
+		// An empty stream (an empty text) has no vertex to read.
+		if ( count <= 0 )
+			return;
 		bottomY = vertexList[0].position.y;
 		topY = vertexList[0].position.y;
 		for (i = 1; i < count; i++)

@@ -46,14 +46,13 @@ public class HorizontalScrollSnap : MonoBehaviour
         {
             for ( int i = 0; i < Screens; i++ )
             {
-                // Page i of N sits at i/(N-1); with 5 teams page 2 is 0.5. With one team this
-                // divides zero by zero.
-                _scroll_rect.horizontalNormalizedPosition = (float)i / (float)(Screens - 1);
+                // Page i of N sits at i/(N-1); with 5 teams page 2 is 0.5. One team sits at 0.
+                _scroll_rect.horizontalNormalizedPosition = (float)i / (float)Mathf.Max ( 1, Screens - 1 );
                 _positions.Add ( ScreensContainer.localPosition );
             }
         }
         // StartingScreen is 1-based; with 5 screens and StartingScreen 3 the start is 0.5.
-        _scroll_rect.horizontalNormalizedPosition = ( (float)StartingScreen - 1 ) / ( screens - 1 );
+        _scroll_rect.horizontalNormalizedPosition = ( (float)StartingScreen - 1 ) / Mathf.Max ( 1, screens - 1 );
         Debug.Log("horizontal Normalize Pos " + _scroll_rect.horizontalNormalizedPosition);
 		
 		QUAVITIATeamLogo quavitiaTeamLogo = GetComponent<QUAVITIATeamLogo>();
@@ -63,7 +62,7 @@ public class HorizontalScrollSnap : MonoBehaviour
     public void setScreen ( int index )
     {
         // Index is 1-based here, matching StartingScreen.
-        float normalizedScreenIndex = ( (float)index - 1 ) / (  (float)Screens - 1 );
+        float normalizedScreenIndex = ( (float)index - 1 ) / (  (float)Mathf.Max ( 1, Screens - 1 ) );
         _scroll_rect.horizontalNormalizedPosition = normalizedScreenIndex;
     }
 

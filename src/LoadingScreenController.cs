@@ -46,11 +46,9 @@ public class LoadingScreenController : MonoBehaviour {
     }
 
     void OnDestroy() {
-        // Mirrors the condition in Start so the handler is removed under the same check that added
-        // it.
-        if (TrophyController.Instance != null) {
-            TrophyController.OnGameProcessingChanged -= HandleOnGameProcessingChanged;
-        }
+        // Removed whether or not the trophy controller is still there: the event is static and
+        // outlives it, and removing a handler that was never added does nothing.
+        TrophyController.OnGameProcessingChanged -= HandleOnGameProcessingChanged;
     }
 
     /// <summary>

@@ -164,12 +164,12 @@ public class QUAVITIATeamPlayer : MonoBehaviour {
 				}
 			}
 
-			if(otherPortrait.CurrentPlayer.currentIndex == player.currentIndex)
+			if(otherPortrait.CurrentPlayer != null && otherPortrait.CurrentPlayer.currentIndex == player.currentIndex)
 			{
 				continue;
 			}
 
-			if(player.currentIndex == CurrentPlayer.currentIndex)
+			if(CurrentPlayer != null && player.currentIndex == CurrentPlayer.currentIndex)
 			{
 				continue;
 			}

@@ -37,6 +37,24 @@ public class QuickTeamTests
 	}
 
 	[Fact]
+	public void TheShuffleThatDrawsTheClubsAndTheirPlayersGivesEveryOrderAlike()
+	{
+		// 27000 shuffles of three: each of the six orders comes about 4500 times.
+		UnityEngine.Random.InitState(27);
+		var counts = new Dictionary<string, int>();
+		for (int i = 0; i < 27000; i++)
+		{
+			var list = new List<int> { 0, 1, 2 };
+			list.Shuffle();
+			string order = string.Concat(list);
+			counts[order] = counts.GetValueOrDefault(order) + 1;
+		}
+
+		Assert.Equal(6, counts.Count);
+		Assert.All(counts.Values, n => Assert.InRange(n, 4200, 4800));
+	}
+
+	[Fact]
 	public void WithNoPickTheCountdownStartsTheMatchWithARandomClub()
 	{
 		string output = HostRun.Run(HostRun.NewDataDir(), ToQuickTeamSelection.Concat(new[] { "show", "frames 450", "scene", "show" }).ToArray());
