@@ -35,7 +35,8 @@ public class ArrowPopup : MonoBehaviour
 
     private void OnDisable()
     {
-        // Disabling also removes the arrow, so hiding the target clears its arrow.
+        // Disabling also removes the arrow, so hiding the target clears its arrow and its listener.
+        if (targetButton != null) targetButton.onClick.RemoveListener(OnClick);
         Remove();
     }
 

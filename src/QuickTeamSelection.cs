@@ -131,6 +131,8 @@ public class QuickTeamSelection : MonoBehaviour
 	
 	public void OnQuickTeamItemClick(QuickTeamItem teamItem)
 	{
+		// Team2's team cannot be picked, so the two sides never play the same team.
+		if(teamItem == team2.teamItem) return;
 		LoadTeam(team1, teamItem);
 		startButton.SetActive(true);
 	}

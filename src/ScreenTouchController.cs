@@ -20,7 +20,7 @@ public class ScreenTouchController : MonoBehaviour {
         int i = Input.touchCount;
         while (--i >= 0) {
 
-            if (Input.touchCount == 0) {
+            if (Input.touchCount > 0) {
 
                 touch = Input.GetTouch(i);
 
