@@ -117,7 +117,10 @@ public class AdmobManager : Singleton<AdmobManager>
 
         isRequestingCacheInterstitial = true;
 
-        // A fresh InterstitialAd is made after every close, since each one is shown once.
+        // A fresh InterstitialAd is made after every close, and at a show after a failed load, since
+        // each one is shown once; the previous one is destroyed first.
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd(adsService.adsData.interstitialId);
 
         interstitial.OnAdLoaded += (object sender, EventArgs e) =>
@@ -143,7 +146,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
     /// <summary>
     /// Skipped when ads are removed; interstitial is null then, because CacheInterstitial never
-    /// made one.
+    /// made one. When none is loaded, as after a failed load, a new load is asked for instead.
     /// </summary>
     public void ShowInterstitial()
     {
@@ -151,7 +154,10 @@ public class AdmobManager : Singleton<AdmobManager>
         {
             return;
         }
-        interstitial.Show();
+        if (interstitial.IsLoaded())
+            interstitial.Show();
+        else
+            CacheInterstitial();
     }
 
     /// <summary>

@@ -118,7 +118,10 @@ public class PlayerSaveData : IPlayerSaveData
         set
         {
             SlotItemCollection slot = new SlotItemCollection();
-            slot = JsonUtility.FromJson<SlotItemCollection>(PlayerPrefs.GetString("SlotItemCollection", string.Empty));
+            if (PlayerPrefs.GetString("SlotItemCollection", string.Empty) != string.Empty)
+            {
+                slot = JsonUtility.FromJson<SlotItemCollection>(PlayerPrefs.GetString("SlotItemCollection"));
+            }
 
             // Clears every flag first, so at most the matching slot ends up equipped. If no
             // slotNumber equals value, no slot is equipped.
@@ -329,7 +332,10 @@ public class PlayerSaveData : IPlayerSaveData
     public bool IsSlotBought(int slotNumber)
     {
         SlotItemCollection slot = new SlotItemCollection();
-        slot = JsonUtility.FromJson<SlotItemCollection>(PlayerPrefs.GetString("SlotItemCollection", string.Empty));
+        if (PlayerPrefs.GetString("SlotItemCollection", string.Empty) != string.Empty)
+        {
+            slot = JsonUtility.FromJson<SlotItemCollection>(PlayerPrefs.GetString("SlotItemCollection"));
+        }
 
         if (slot.slotItems.Count <= 0)
         {

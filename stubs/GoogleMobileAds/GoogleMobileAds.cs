@@ -60,9 +60,19 @@ namespace GoogleMobileAds.Api
 			if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
 		}
 
+		public bool IsLoaded()
+		{
+			return false;
+		}
+
 		public void Show()
 		{
 			Debug.Log("AdMob interstitial " + adUnitId + ": not loaded, nothing shown");
+		}
+
+		public void Destroy()
+		{
+			Debug.Log("AdMob interstitial " + adUnitId + ": destroyed");
 		}
 	}
 

@@ -57,6 +57,8 @@ public class MatchTests : IDisposable
 		string again = HostRun.Run(dir, new[] { "tap 640 360", "press PlayUIController.OnClickStartGame" }.Concat(toTheMatch).ToArray());
 		Assert.DoesNotContain("Tutorial 1/3", again);
 		Assert.Contains("scene: Test_101", again);
+		// The loading scene's interstitial, whose load failed at the start, is asked for again.
+		Assert.Equal(2, Regex.Matches(again, "AdMob interstitial \\S+: load failed").Count);
 	}
 
 	static BSGameManager StartPeriod(int quarter)
