@@ -11,13 +11,13 @@ public class BELNERENUploadingTextTweenController : MonoBehaviour {
 
     Color TextColor;
 
-    void Start()
+    void Awake()
     {
         TextColor = GetComponent<Text>().color;
     }
 	
 	/// <summary>
-	/// Start runs after the first OnEnable, so the first pulse uses TextColor before it is read.
+	/// Awake runs before the first OnEnable, so the first pulse uses the text's own colour.
 	/// </summary>
 	void OnEnable () {
         ShowText();
@@ -26,7 +26,7 @@ public class BELNERENUploadingTextTweenController : MonoBehaviour {
 
     void OnDisable()
     {
-        transform.GetComponent<Text>().DOTogglePause();
+        transform.GetComponent<Text>().DOKill();
         
     }
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using System.Globalization;
 
 public class BSDebuggerMenu : MonoBehaviour
 {
@@ -104,12 +105,12 @@ public class BSDebuggerMenu : MonoBehaviour
 			"('" + SystemInfo.deviceUniqueIdentifier + "'," +
 			"'" + name + "'," +
 			"NOW()," +
-			BSGameplaySettings.shoot_difficulty + "," +
-			BSGameplaySettings.autoReleaseError + ") " +
+			BSGameplaySettings.shoot_difficulty.ToString(CultureInfo.InvariantCulture) + "," +
+			BSGameplaySettings.autoReleaseError.ToString(CultureInfo.InvariantCulture) + ") " +
 			"ON DUPLICATE KEY UPDATE " +
 			"name = '" + name + "' , " +
-			"shoot_difficulty = " + BSGameplaySettings.shoot_difficulty + ", " +
-			"auto_release_error = " + BSGameplaySettings.autoReleaseError;
+			"shoot_difficulty = " + BSGameplaySettings.shoot_difficulty.ToString(CultureInfo.InvariantCulture) + ", " +
+			"auto_release_error = " + BSGameplaySettings.autoReleaseError.ToString(CultureInfo.InvariantCulture);
 		WWWForm form = new WWWForm();
 		form.AddField("sql", sql);
 		sql = WWW.EscapeURL(sql);

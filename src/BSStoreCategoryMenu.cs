@@ -89,13 +89,14 @@ public class BSStoreCategoryMenu : MonoBehaviour
 	void PlayShineTween ()
 	{
 
-		Tween tween = new Tween (titleShadowShine, shineInterval, new TweenConfig ().vector2Prop ("anchoredPosition", Vector2.up * 40, false),
+		Tween tween = new Tween (titleShadowShine, shineInterval, new TweenConfig (),
 			(da) => {
 				titleShadowShine.anchoredPosition = new Vector2 (-520, 0);
 
 				PlayShineTween ();
 			})
 			.setAutoRemoveOnComplete (true);
+		Go.addTween (tween);
 
 		Tween tween1 = new Tween (titleShadowShine, 0.75f, new TweenConfig ().vector2Prop ("anchoredPosition", Vector2.up * 40, false));
 		Tween tween2 = new Tween (titleShadowShine, 0.75f, new TweenConfig ().vector2Prop ("anchoredPosition", new Vector2 (520, 0), false));

@@ -114,7 +114,7 @@ public class BSStoreMenu : MonoBehaviour {
         Go.killAllTweensWithTarget(infoShineBottom);
 
         float startPosY = -height / 2 * 2 + 5;
-        infoShineBottom.anchoredPosition = new Vector2(440, startPosY * 2);
+        infoShineBottom.anchoredPosition = new Vector2(440, startPosY);
         infoShineBottom.localScale = Vector3.zero;
 
         var positionTween = new Tween(infoShineBottom, 4f, new TweenConfig().vector2Prop("anchoredPosition", new Vector2(-440  , startPosY)).setEaseType(EaseType.SineOut));

@@ -219,15 +219,17 @@ public class FreePopupController : MonoBehaviour
             {
                 noOffers.gameObject.SetActive(true);
                 hasOffer = false;
+                freeCoinButton.localRotation = Quaternion.identity;
             }
 
         }
 
         // Re-lays out the remaining buttons after any were destroyed above.
         grid.Reposition();
-        // Kills every DOTween tween, not just the wiggle, so repeated calls do not stack wiggle
-        // chains before TurnLeft starts a new one.
+        // Kills every DOTween tween, not just the wiggle, and a pending ResetDelay, so repeated
+        // calls do not stack wiggle chains before TurnLeft starts a new one.
         DOTween.KillAll();
+        StopAllCoroutines();
         TurnLeft();
     }
 
@@ -251,10 +253,16 @@ public class FreePopupController : MonoBehaviour
             Debug.Log("exception" + ex.Message);
         }
 
+        up.Dispose();
+        ca.Dispose();
+        packageManager.Dispose();
         if (launchIntent == null)
             return false;
         else
+        {
+            launchIntent.Dispose();
             return true;
+        }
     }
 
     /// <summary>

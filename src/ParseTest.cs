@@ -15,6 +15,9 @@ public class ParseTest : MonoBehaviour
 			AndroidJavaObject CurrentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
 			ParseUnityHelper.CallStatic("handleParsePushNotificationReceived", new object[] { CurrentActivity, args.StringPayload });
+			CurrentActivity.Dispose();
+			UnityPlayer.Dispose();
+			ParseUnityHelper.Dispose();
 		};
 	}
 

@@ -30,6 +30,9 @@ public class ShopPopUpController : MonoBehaviour {
     }
 
     public void Show() {
+        // A hide still under way is stopped, so its completion does not hide the reopened shop.
+        leftPanel.DOKill();
+        rightPanel.DOKill();
         holder.gameObject.SetActive(true);
 
         leftPanel.localPosition = hidePositionLeftPanel;

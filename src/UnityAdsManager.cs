@@ -14,14 +14,14 @@ public class UnityAdsManager : Singleton<UnityAdsManager>
 
         // Subscribe OnShowDoubleRewardAds
         AlertManager.Instance.adsAlert.onShowDoubleRewardAds.AddListener(ShowRewardedAds);
-        AlertManager.Instance.adsAlert.onIsDoubleRewardAdsReady = ()=>Advertisement.IsReady();
+        AlertManager.Instance.adsAlert.onIsDoubleRewardAdsReady = ()=>Advertisement.IsReady("rewardedVideo");
     }
 
     public void ShowRewardedAds(UnityAction onComplete, UnityAction onFail)
     {
         // When no ad is ready nothing is shown and neither callback runs, so callers must not wait
         // on one.
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             // Music stays muted until the result callback unmutes it; every result path passes
             // through that unmute.
@@ -55,7 +55,7 @@ public class UnityAdsManager : Singleton<UnityAdsManager>
     /// </summary>
     public void ShowVideoAds(UnityAction onComplete, UnityAction onFail)
     {
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("video"))
         {
             MasterAudio.MuteAllPlaylists();
             Advertisement.Show("video", new ShowOptions()

@@ -193,12 +193,12 @@ namespace DG.Tweening
 			return new Tweener(target, duration, () => from = target.localScale, e => target.localScale = Lerp(from, endValue, e, false));
 		}
 
-		/// <summary>Pauses the running tweens of this target, or resumes the paused ones; returns how many changed.</summary>
-		public static int DOTogglePause(this Component target)
+		/// <summary>Kills the tweens of this target, with no OnComplete; returns how many.</summary>
+		public static int DOKill(this Component target)
 		{
 			int count = 0;
-			foreach (var tween in DOTween.All)
-				if (ReferenceEquals(tween.target, target)) { tween.paused = !tween.paused; count++; }
+			foreach (var tween in DOTween.All.ToArray())
+				if (ReferenceEquals(tween.target, target)) { tween.killed = true; DOTween.All.Remove(tween); count++; }
 			return count;
 		}
 	}

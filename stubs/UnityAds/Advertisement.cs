@@ -20,6 +20,11 @@ namespace UnityEngine.Advertisements
 			return TestFinishNextAd;
 		}
 
+		public static bool IsReady(string placementId)
+		{
+			return TestFinishNextAd;
+		}
+
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
 			ShowResult result = TestFinishNextAd ? ShowResult.Finished : ShowResult.Failed;
