@@ -59,7 +59,8 @@ public class CMPSelectTeamContent : MonoBehaviour
 			p_Image.sprite = TeamLogo;
             // Renaming the loaded sprite renames the shared asset, so every later load of this
             // logo carries the TeamID name too.
-            TeamLogo.name = team.TeamID.ToString();
+            if (TeamLogo != null)
+                TeamLogo.name = team.TeamID.ToString();
 			TeamLogos.Add( TeamLogo );
 
 			var btn = rosterItem.GetComponent<Button>();
@@ -69,8 +70,7 @@ public class CMPSelectTeamContent : MonoBehaviour
 			btn.colors = btnColor;
 
 
-			// This check only logs; a missing logo has already failed at the name assignment
-			// above.
+			// This check only logs; a missing logo leaves the button without a sprite.
 			if (TeamLogo ==null)
 			{
 				Debug.Log("logo location " + l_logoLocation +" ");

@@ -67,6 +67,15 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
         GetComponent<Image>().rectTransform.sizeDelta = new Vector2(width, height);
 
+        // The textures and sprites of an earlier Initialize are destroyed before new ones are made.
+        if(texture != null){
+            Destroy(GetComponent<Image>().sprite);
+            Destroy(texture);
+            if(touchIndicator != null && touchIndicator.GetComponent<Image>().sprite != null){
+                Destroy(touchIndicator.GetComponent<Image>().sprite.texture);
+                Destroy(touchIndicator.GetComponent<Image>().sprite);
+            }
+        }
         texture = new Texture2D(width, height, TextureFormat.ARGB32, false);
         // Every pixel starts fully transparent so only the cutout and later strokes show.
         Color[] fillColor = new Color[width * height];
@@ -158,9 +167,9 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
             Vector3 mousePos = Input.mousePosition;
             Vector2 pos;
             RectTransform rectTransform = GetComponent<RectTransform>();
-            // The screen position is converted to world space and then passed as a screen point
-            // with a null camera, which matches a screen-space overlay canvas.
-            Vector2 mousePosition = Camera.main.ScreenToWorldPoint(mousePos);
+            // The screen position is passed as a screen point with a null camera, which matches a
+            // screen-space overlay canvas.
+            Vector2 mousePosition = mousePos;
             if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, mousePosition, null, out pos)) {
                 return;
             }
@@ -218,16 +227,16 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
                 int py = cy + j;
                 int ny = cy - j;
 
-                if(validate(px, py)){
+                if(validate(tex, px, py)){
                     tex.SetPixel(px, py, col);  
                 }
-                if(validate(nx, py)){
+                if(validate(tex, nx, py)){
                     tex.SetPixel(nx, py, col);  
                 }
-                if(validate(px, ny)){
+                if(validate(tex, px, ny)){
                     tex.SetPixel(px, ny, col);  
                 }
-                if(validate(nx, ny)){
+                if(validate(tex, nx, ny)){
                     tex.SetPixel(nx, ny, col);
                 }
             }
@@ -247,14 +256,14 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
     }
 
     /// <summary>
-    /// Bounds are checked against the canvas width and height, not the texture passed in; drawing
-    /// the touch indicator relies on Initialize running before width and height matter for it.
+    /// Bounds are checked against the texture drawn on, so the 30-pixel touch indicator clips at
+    /// its own edge.
     /// </summary>
-    bool validate(int xpos, int ypos){
-        if(xpos >= width){
+    bool validate(Texture2D tex, int xpos, int ypos){
+        if(xpos >= tex.width){
             return false;
         }
-        if(ypos >= height){
+        if(ypos >= tex.height){
             return false;
         }
         if(xpos < 0){
@@ -300,10 +309,9 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
     }
 
     IEnumerator OnPostRender() {
-        // Waits for end of frame so rendering has finished before reading; Initialize then resets
-        // the texture, so the PNG written holds only the fresh cutout.
+        // Waits for end of frame so rendering has finished before reading; the PNG written holds
+        // the cutout and the user's strokes, and Initialize resets the texture only afterwards.
         yield return new WaitForEndOfFrame ();
-        Initialize();
         RectTransform rt = GetComponent<Image>().rectTransform;
         Camera camera = Camera.main;
         Vector3 minXY = new Vector3 (rectTest.xMin, rectTest.yMin);
@@ -322,6 +330,7 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
         
         File.WriteAllBytes (filename, bytes);
         takeScreenShot.StartLoadingImage (filename);
+        Initialize();
     }
 
     public void RotateLeft(){

@@ -49,7 +49,7 @@ public class FaceSwapper : MonoBehaviour
     /// <summary>
     /// Copies the location and both offsets. A path containing "PlayerHeads" is read as a file on
     /// disk, except for the back head, which is picked by backFaceIndex. Any other path is loaded
-    /// through Resources. A null location leaves HeadSprite unset.
+    /// through Resources. A null location, or a file no longer on disk, leaves HeadSprite unset.
     /// </summary>
     private void initializeHead(out Head head, Head tmp, bool isBack = false)
     {
@@ -71,7 +71,8 @@ public class FaceSwapper : MonoBehaviour
                 else
                 {
                     Texture2D headTexture = LoadPNG(tmp.HeadLocation);
-                    head.HeadSprite = Sprite.Create(headTexture, new Rect(0, 0, headTexture.width, headTexture.height), new Vector2(0.5f, 0.5f));
+                    if (headTexture != null)
+                        head.HeadSprite = Sprite.Create(headTexture, new Rect(0, 0, headTexture.width, headTexture.height), new Vector2(0.5f, 0.5f));
                 }
             }
             else

@@ -126,7 +126,9 @@ public class PictureManager : MonoBehaviour {
 		{
 			imagePath = path;	
 			// Each image gets its own texture from disk, so the main and mirrored images never
-			// share one texture; the passed texture is destroyed afterwards.
+			// share one texture; the passed texture and those of an earlier pick are destroyed.
+			Destroy(rawImage.texture);
+			Destroy(mirrorRawImage.texture);
 			rawImage.texture = LoadPNG(path);
 			mirrorRawImage.texture = LoadPNG(path);
 			mirrorRawImage.SetNativeSize();
@@ -153,6 +155,8 @@ public class PictureManager : MonoBehaviour {
 		{
 			
 			imagePath = path;
+			Destroy(rawImage.texture);
+			Destroy(mirrorRawImage.texture);
 			rawImage.texture = LoadPNG(path);
 
 			mirrorRawImage.texture = LoadPNG(path);

@@ -228,9 +228,9 @@ namespace FacePersonalization
 
 		void Update()
 		{
-			// Clamping runs first. On a frame that had to clamp, all input is skipped, so the
-			// picture rests at the edge.
-			if (LimitPicturePositioning())
+			// Clamping runs first. On a frame that had to clamp, all input but a release is
+			// skipped, so the picture rests at the edge and a drag still ends.
+			if (LimitPicturePositioning() && !Input.GetMouseButtonUp(0))
 				return;
 
 			if (stopDragging == true)
@@ -258,14 +258,21 @@ namespace FacePersonalization
 				}
 			}
 
-			// Pinch zoom. orth, starting at the picture's scale of 1, accumulates the change in finger
-			// spread. Spreading 10 px at speed 0.5 gives a diff of -10, so orth rises by 5, and both
-			// axes become initialScale (zero on this path) plus orth. orth never drops below 0.1.
+			// Pinch zoom. orth accumulates the change in finger spread since the second finger came
+			// down. Spreading 10 px at speed 0.5 gives a diff of -10, so orth rises by 5, and both
+			// axes become the scale at the pinch's start plus orth (x keeps a flip's sign), kept
+			// within LimitSize's 0.5 to 2.
 			if (Input.touchCount == 2)
 			{
 				// Store both touches.
 				Touch touchZero = Input.GetTouch(0);
 				Touch touchOne = Input.GetTouch(1);
+
+				if (touchOne.phase == TouchPhase.Began)
+				{
+					initialScale = picture.localScale;
+					orth = 0f;
+				}
 
 				// Find the position in the previous frame of each touch.
 				Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
@@ -279,14 +286,14 @@ namespace FacePersonalization
 				float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
 
 				orth -= deltaMagnitudeDiff * orthoZoomSpeed;
-				if (orth <= 0.1f)
+				if (orth <= 0.5f - initialScale.y)
 				{
-					orth = 0.1f;
+					orth = 0.5f - initialScale.y;
 				}
 
-				orth2 = Mathf.Max(orth, 0.1f);
+				orth2 = orth = Mathf.Min(orth, 2f - initialScale.y);
 
-				picture.localScale = new Vector2(initialScale.x + orth2, initialScale.y + orth2);
+				picture.localScale = new Vector2(initialScale.x + Mathf.Sign(initialScale.x) * orth2, initialScale.y + orth2);
 			}
 
 			// Mouse down, up

@@ -87,6 +87,28 @@ public class CreatePlayerTests
 	}
 
 	[Fact]
+	public void PinchScalesThePhotoFromItsSizeWithinLimitsAndKeepsAFlip()
+	{
+		string data = HostRun.FreshGame();
+		SceneManager.LoadScene("PlayerCreationCaptureMain");
+		System.Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", Photo(data));
+		Transform picture;
+		try
+		{
+			foreach (string command in new[] { "frames 30", "tap 640 340", "tap 390 180", "click Canvas/Step2/LoadImage",
+				"click Canvas/Step2/ImageOrCamera/Gallery", "frames 30", "pinch 640 380 300 100" })
+				Runner.Execute(command);
+			picture = Runner.Find("Canvas/Step2/PictureSwapper/PictureHolder/Picture").transform;
+			Assert.Equal(new Vector3(0.5f, 0.5f, 0), picture.localScale);
+			Runner.Execute("click Canvas/Step2/PictureSwapper/Flip");
+			Runner.Execute("pinch 640 380 100 400");
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_PICK_IMAGE", null); }
+
+		Assert.Equal(new Vector3(-2, 2, 0), picture.localScale);
+	}
+
+	[Fact]
 	public void CancelledPickerLeavesTheUploadButtonAndNoFace()
 	{
 		string data = HostRun.NewDataDir();
