@@ -47,6 +47,12 @@ public class PolygonGenerator : MonoBehaviour {
 	{
 		
 	}
+
+	void OnDestroy ()
+	{
+		Destroy (meshA);
+		Destroy (meshB);
+	}
 	
 	public void UpdateScale (float _scale)
 	{
@@ -113,10 +119,10 @@ public class PolygonGenerator : MonoBehaviour {
 				triangles[i* 6+ 1] = i* 2 +1;
 				//-       -    -
 				
-				//first triangle will look at last triangle instead
+				//first triangle will look at last triangle instead: its outer corner when it is odd, its inner one when even
 				if(i == 0){
-					if((i)%2 == 0) triangles[i* 6 + 2] = (l -1) * 2;//-      
-					else triangles[i* 6 + 2] =   (l -1) ;//-      
+					if((l)%2 == 0) triangles[i* 6 + 2] = (l -1) * 2;//-      
+					else triangles[i* 6 + 2] =   (l -1) * 2 + 1;//-      
 				}
 				//else look at the previous one
 				else  {

@@ -131,4 +131,21 @@ public class MatchTests : IDisposable
 		Engine.Step(3);
 		Assert.Equal("quarterrecap", SceneManager.GetActiveScene().name);
 	}
+
+	[Fact]
+	public void ThePlayersFiveSidedAccuracyRingHasEachEdgeOnceAllRound()
+	{
+		HostRun.LoadMatch(1);
+		Engine.Step();
+		var polygon = UnityEngine.Object.FindObjectOfType<PolygonGenerator>();
+		int[] t = polygon.GetComponent<MeshFilter>().mesh.triangles;
+		// Corner i is vertex 2i on the outer edge and 2i + 1 on the inner one.
+		Func<int, int, int> with = (a, b) => Enumerable.Range(0, t.Length / 3).Count(k => new[] { t[3 * k], t[3 * k + 1], t[3 * k + 2] }.Intersect(new[] { a, b }).Count() == 2);
+		Assert.Equal(5, polygon.sides);
+		for (int i = 0; i < 5; i++)
+		{
+			Assert.Equal(1, with(2 * i, (i + 1) % 5 * 2));
+			Assert.Equal(1, with(2 * i + 1, (i + 1) % 5 * 2 + 1));
+		}
+	}
 }
