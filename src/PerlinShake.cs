@@ -15,9 +15,18 @@ public class PerlinShake : MonoBehaviour {
     public float     speed = 1f;
     public float     magnitude = 0.1f;
 
+    // The last shake's start position; isShaking stays set until it is back there, also when
+    // that shake was stopped midway.
+    Vector3 originalCamPos;
+    bool isShaking;
+
     public void PlayShake()
     {
-        // Stops any running shake first so two never add together.
+        // Stops any running shake first, back where it started, so two never add together.
+        if (isShaking)
+        {
+            transform.localPosition = originalCamPos;
+        }
         StopAllCoroutines();
         StartCoroutine("Shake");
     }
@@ -35,7 +44,8 @@ public class PerlinShake : MonoBehaviour {
 
         float elapsed = 0.0f;
 
-        Vector3 originalCamPos = transform.localPosition;
+        originalCamPos = transform.localPosition;
+        isShaking = true;
         // A random start along the noise line makes each shake follow a different path.
         float randomStart = UnityEngine.Random.Range(-1000.0f, 1000.0f);
 
@@ -63,5 +73,6 @@ public class PerlinShake : MonoBehaviour {
 
         // Returns exactly to the start position, since the last noise frame may be off-centre.
         transform.localPosition = originalCamPos;
+        isShaking = false;
     }
 }

@@ -56,4 +56,21 @@ public class ExtrasTests
 		Assert.False(HasArrow("StoreButton"));
 		Assert.False(HasArrow("Campaign"));
 	}
+
+	[Fact]
+	public void StartWhileTheMenuShakesThenBackLeavesTheMenuWhereItWas()
+	{
+		HostRun.FreshGame();
+		SceneManager.LoadScene("ScreenTest");
+		var menu = UnityEngine.Object.FindObjectOfType<MainScreen>().mainScreen.transform;
+		Vector3 place = menu.localPosition;
+		Engine.Tap(640, 360);
+		HostRun.StepUntil(() => menu.localPosition != place, 60);
+
+		UnityEngine.Object.FindObjectOfType<PlayUIController>().OnClickStartGame();
+		Engine.Step();
+		UnityEngine.Object.FindObjectOfType<VersusScreen>().GoToMainScreen();
+		Engine.Step(30);
+		Assert.Equal(0f, Vector3.Distance(place, menu.localPosition));
+	}
 }
