@@ -31,8 +31,9 @@ public class BasketController : MonoBehaviour
         // The replacement takes the old effect's parent, scale, local position and world rotation
         // before the old one is destroyed.
         GameObject particle = (GameObject)Instantiate(particleSystem);
-        CopyTransform(particle.transform, debris.transform);
-        Destroy(debris.gameObject);
+        Component current = debris != null ? (Component)debris : debrisLegacy;
+        CopyTransform(particle.transform, current.transform);
+        Destroy(current.gameObject);
         debris = particle.GetComponentInChildren<ParticleSystem>();
         debrisLegacy = particle.GetComponentInChildren<ParticleEmitter>();
 
@@ -47,8 +48,9 @@ public class BasketController : MonoBehaviour
     public void ReplaceRingParticle(Object particleSystem)
     {
         GameObject particle = (GameObject)Instantiate(particleSystem);
-        CopyTransform(particle.transform, ringLightning.transform);
-        Destroy(ringLightning.gameObject);
+        Component current = ringLightning != null ? (Component)ringLightning : ringLightningLegacy;
+        CopyTransform(particle.transform, current.transform);
+        Destroy(current.gameObject);
         ringLightning = particle.GetComponentInChildren<ParticleSystem>();
         ringLightningLegacy = particle.GetComponentInChildren<ParticleEmitter>();
 
@@ -61,8 +63,9 @@ public class BasketController : MonoBehaviour
     public void ReplaceBoardParticle(Object particleSystem)
     {
         GameObject particle = (GameObject)Instantiate(particleSystem);
-        CopyTransform(particle.transform, boardLightning.transform);
-        Destroy(boardLightning.gameObject);
+        Component current = boardLightning != null ? (Component)boardLightning : boardLightningLegacy;
+        CopyTransform(particle.transform, current.transform);
+        Destroy(current.gameObject);
         boardLightning = particle.GetComponentInChildren<ParticleSystem>();
         boardLightningLegacy = particle.GetComponentInChildren<ParticleEmitter>();
 
@@ -136,12 +139,12 @@ public class BasketController : MonoBehaviour
 
             if (ringLightningLegacy != null)
             {
-                ringLightningLegacy.Emit();
+                ringLightningLegacy.emit = true;
             }
 
             if (boardLightningLegacy != null)
             {
-                boardLightningLegacy.Emit();
+                boardLightningLegacy.emit = true;
             }
         }
         else
