@@ -16,6 +16,7 @@ public class JerseyModifier : MonoBehaviour
 	private int spacebarW;
 	private Material playerJerseyMaterial;
 	private Material playerSkinMaterial;
+	private Texture2D playerSkinDecal;
 	public Accessory leftArmAccessory;
 	public Accessory rightArmAccessory;
 	public Accessory leftLegAccessory;
@@ -145,11 +146,21 @@ public class JerseyModifier : MonoBehaviour
 		texture.Apply();
 		// Compress runs after Apply, so the pixel data are final before compression.
 		texture.Compress(false);
+		// The decal and the material copy of an earlier call are destroyed as they are replaced.
+		if(playerSkinDecal != null)
+		{
+			Destroy(playerSkinDecal);
+		}
+		playerSkinDecal = texture;
 		
 		if(skinMaterial != null)
 		{
 			// A copy of the material is made so that the shared asset is not modified when its
 			// decal is set.
+			if(playerSkinMaterial != null)
+			{
+				Destroy(playerSkinMaterial);
+			}
 			playerSkinMaterial = Instantiate (skinMaterial) as Material;
 		}
 		
@@ -205,7 +216,12 @@ public class JerseyModifier : MonoBehaviour
 		texture.Apply ();
 		texture.Compress (false);
 		
-		// A new material per call keeps each player's decal apart from the shared jersey material.
+		// A new material per call keeps each player's decal apart from the shared jersey material;
+		// the previous call's material and decal are destroyed.
+		if (playerJerseyMaterial != null) {
+			Destroy (playerJerseyMaterial.GetTexture ("_DecalTex"));
+			Destroy (playerJerseyMaterial);
+		}
 		playerJerseyMaterial = Instantiate (jerseyMaterial) as Material;
 		jerseyRenderer.sharedMaterial = playerJerseyMaterial;
 		jerseyRenderer.sharedMaterial.SetTexture ("_DecalTex", texture);

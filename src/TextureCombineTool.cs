@@ -130,7 +130,7 @@ public class TextureCombineTool : MonoBehaviour {
 
     /// <summary>
     /// Alpha-blends source over original in place and returns the same array. Pixels landing
-    /// outside the array are skipped.
+    /// outside the target's rows or columns are skipped.
     /// </summary>
     private Color[] MergeTextureColors( Color[] originalColors, Color[] sourceColors, Vector2 originalSize, Vector2 sourceSize, Vector2 offset ) {
         
@@ -147,7 +147,7 @@ public class TextureCombineTool : MonoBehaviour {
                 
                 int index          = GetIndexFromXY(mainX + sourceX, (int)(mainY+sourceY), (int)originalSize.x);
 
-                if ( index < 0 || index >= originalColors.Length ) continue;
+                if ( index < 0 || index >= originalColors.Length || mainX + sourceX < 0 || mainX + sourceX >= (int)originalSize.x ) continue;
 
                 Color originalPixel = originalColors[ index ];
 
