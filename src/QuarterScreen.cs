@@ -100,10 +100,10 @@ public class QuarterScreen : MonoBehaviour {
 		if (ScreenManagerSingleton.Instance.isOnCampaignMode) {
 			ConferenceData conferenceData = CampaignManager.instance.GetCurrentConferenceData();
 			if (conferenceData != null) {
-				team2Players = playerConfig.GetActivePlayersOfTeamInConference(TeamPlayerSelectionManager.Instance.Team2.TeamID, conferenceData.conference);
+				team2Players = playerConfig.GetActivePlayersOfTeamInConference(teamB.GetTeam(), conferenceData.conference);
 			}
 		} else {
-			team2Players = playerConfig.GetActivePlayersOfTeam(TeamPlayerSelectionManager.Instance.Team2.TeamID);
+			team2Players = playerConfig.GetActivePlayersOfTeam(teamB.GetTeam());
 		}
 
 		if (team2Players != null) {
@@ -226,6 +226,9 @@ public class QuarterScreen : MonoBehaviour {
 			} else if (ScreenManagerSingleton.Instance.isOnCampaignMode) {
 					MasterAudio.ChangePlaylistByName("LigaNgMgaBida", true);
 			}
+		} else {
+			// Not ready yet: Update checks again on the next frame.
+			playSound = false;
 		}
 	}
 				
@@ -484,6 +487,7 @@ public class QuarterScreen : MonoBehaviour {
 			screenTexture.Apply ();
 
 			byte[] dataToSave = screenTexture.EncodeToPNG ();
+			Destroy (screenTexture);
 			string destination = Path.Combine (Application.persistentDataPath, System.DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");
 			File.WriteAllBytes (destination, dataToSave);
 

@@ -82,21 +82,21 @@ public class TimeOutScreen : MonoBehaviour
                 // players.
                 if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
                 {
-                    list = this.playerConfig.GetStarters(TeamPlayerSelectionManager.Instance.Team2.TeamID, currentConferenceData.conference);
+                    list = this.playerConfig.GetStarters(this.teamB.GetTeam(), currentConferenceData.conference);
                 }
                 else
                 {
-                    list = this.playerConfig.GetActivePlayersOfTeamInConference(TeamPlayerSelectionManager.Instance.Team2.TeamID, currentConferenceData.conference);
+                    list = this.playerConfig.GetActivePlayersOfTeamInConference(this.teamB.GetTeam(), currentConferenceData.conference);
                 }
             }
         }
         else if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
         {
-            list = this.playerConfig.GetStarters(TeamPlayerSelectionManager.Instance.Team2.TeamID);
+            list = this.playerConfig.GetStarters(this.teamB.GetTeam());
         }
         else
         {
-            list = this.playerConfig.GetActivePlayersOfTeam(TeamPlayerSelectionManager.Instance.Team2.TeamID, null);
+            list = this.playerConfig.GetActivePlayersOfTeam(this.teamB.GetTeam(), null);
         }
         if (list != null)
         {
@@ -132,7 +132,7 @@ public class TimeOutScreen : MonoBehaviour
     }
     private void Update()
     {
-        // The playlist check runs once, on the first frame after Start.
+        // The playlist check runs on the first frame after Start, until the controller is ready.
         if (!this.playSound)
         {
             this.playSound = true;
@@ -146,8 +146,7 @@ public class TimeOutScreen : MonoBehaviour
     public void CheckPlaylist()
     {
         PlaylistController onlyPlaylistController = MasterAudio.OnlyPlaylistController;
-        // The playlist is left as is if the controller isn't ready on that frame, and the check is
-        // not retried.
+        // If the controller isn't ready on that frame, Update checks again on the next one.
         if (onlyPlaylistController.ControllerIsReady)
         {
             string playlistName = onlyPlaylistController.PlaylistName;
@@ -159,6 +158,10 @@ public class TimeOutScreen : MonoBehaviour
             {
                 MasterAudio.ChangePlaylistByName("LigaNgMgaBida", true);
             }
+        }
+        else
+        {
+            this.playSound = false;
         }
     }
     public void ReloadPlayers()
