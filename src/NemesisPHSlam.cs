@@ -120,7 +120,7 @@ public class NemesisPHSlam : MonoBehaviour
 		{
 			// The cast truncates to whole seconds, so 0.7 s left reads as 0 and ends the game.
 			gameTime = (int)Nemesis.Data.RemainingTimeRaw;
-			if(gameTime <= 0)
+			if(gameTime <= 0 && !playerFinished)
 			{
 				EndGame();
 			}
