@@ -124,11 +124,13 @@ public class PictureManager : MonoBehaviour {
 		}
 		else
 		{
-			imagePath = path;	
 			// Each image gets its own texture from disk, so the main and mirrored images never
 			// share one texture; the passed texture and those of an earlier pick are destroyed.
-			Destroy(rawImage.texture);
-			Destroy(mirrorRawImage.texture);
+			if(imagePath != string.Empty){
+				Destroy(rawImage.texture);
+				Destroy(mirrorRawImage.texture);
+			}
+			imagePath = path;	
 			rawImage.texture = LoadPNG(path);
 			mirrorRawImage.texture = LoadPNG(path);
 			mirrorRawImage.SetNativeSize();
@@ -154,9 +156,11 @@ public class PictureManager : MonoBehaviour {
 		else
 		{
 			
+			if(imagePath != string.Empty){
+				Destroy(rawImage.texture);
+				Destroy(mirrorRawImage.texture);
+			}
 			imagePath = path;
-			Destroy(rawImage.texture);
-			Destroy(mirrorRawImage.texture);
 			rawImage.texture = LoadPNG(path);
 
 			mirrorRawImage.texture = LoadPNG(path);
