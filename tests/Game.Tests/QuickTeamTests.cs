@@ -5,6 +5,8 @@ using Xunit;
 public class QuickTeamTests
 {
 	// From the title to the quick team selection through the main menu's Nemesis entry (a tap passes the loading scene).
+	// The tests tap Alaska, then Ginebra (the first and fourth clubs of the grid's first row): the opponent's club,
+	// drawn at random, cannot be picked, so one of the two taps always picks a club.
 	static readonly string[] ToQuickTeamSelection =
 	{
 		"tap 640 360",
@@ -22,18 +24,18 @@ public class QuickTeamTests
 	[Fact]
 	public void PracticeFromTheMainMenuPlaysTheMatchWithTheTeamPickedInTheQuickTeamSelection()
 	{
-		// Ginebra is the fourth club of the first row of the grid.
-		string output = HostRun.Run(HostRun.NewDataDir(), ToQuickTeamSelection.Concat(new[] { "tap 700 440", "show", "tap 640 110", "scene", "show" }).ToArray());
+		string output = HostRun.Run(HostRun.NewDataDir(), ToQuickTeamSelection.Concat(new[] { "tap 280 440", "tap 700 440", "show", "tap 640 110", "scene", "show" }).ToArray());
 		string[] parts = output.Split("scene: Test_101");
 
 		Assert.Contains("challenge opened: PRACTICE", parts[0]);
 		Assert.Contains("scene: QuickTeamSelectionScene", parts[0]);
-		Assert.Contains("Canvas/Team1/TeamName: Ginebra", parts[0]);
+		string picked = Value(parts[0], "Canvas/Team1/TeamName");
+		Assert.Contains(picked, new[] { "Alaska", "Ginebra" });
 		Assert.Equal(2, parts.Length);
 		Assert.Contains("Canvas/Scoreboard/Title: PRACTICE", parts[1]);
-		Assert.Contains("Canvas/Scoreboard/TeamA: Ginebra", parts[1]);
+		Assert.Equal(picked, Value(parts[1], "Canvas/Scoreboard/TeamA"));
 		Assert.Equal(Value(parts[0], "Canvas/Team2/TeamName"), Value(parts[1], "Canvas/Scoreboard/TeamB"));
-		Assert.Contains("NemesisCanvas/Main/Player/Team: Ginebra", parts[1]);
+		Assert.Equal(picked, Value(parts[1], "NemesisCanvas/Main/Player/Team"));
 	}
 
 	[Fact]
@@ -70,7 +72,7 @@ public class QuickTeamTests
 	public void InMultiplayerTheClockFollowsNemesisAndGameOverEndsTheRun()
 	{
 		string output = HostRun.Run(new Dictionary<string, string> { { "GAME_DATA_DIR", HostRun.NewDataDir() }, { "GAME_NEMESIS_MODE", "multiplayer" } },
-			ToQuickTeamSelection.Concat(new[] { "tap 700 440", "tap 640 110", "frames 1800", "show", "frames 1800", "show", "frames 90", "scene" }).ToArray());
+			ToQuickTeamSelection.Concat(new[] { "tap 280 440", "tap 700 440", "tap 640 110", "frames 1800", "show", "frames 1800", "show", "frames 90", "scene" }).ToArray());
 		string[] parts = output.Split("notify OnGameOver");
 
 		Assert.Contains("challenge opened: MULTIPLAYER, 120 s", parts[0]);
