@@ -46,7 +46,7 @@ public class CMPSelectTeamContent : MonoBehaviour
 			BasketballTeam team = basketballTeams[ i ];
 			
 			// Each button is named after its TeamID so a click can be mapped back to a team.
-			GameObject rosterItem = ( GameObject.Instantiate( teamRosterPrefab ) as GameObject );
+			GameObject rosterItem = GameObject.Instantiate( teamRosterPrefab );
 			rosterItem.name = team.TeamID.ToString();
 			rosterItem.transform.SetParent( screenContainer.transform, false );
 			rosterItem.AddComponent ( typeof(CMPTeamButton) );

@@ -34,7 +34,7 @@ public class CMPSkinToneManager : MonoBehaviour {
 
         for (int i = 0; i < SkinTones.Length; i++)
         {
-            GameObject SkinToneObj = Instantiate(SkinTonePrefab) as GameObject;
+            GameObject SkinToneObj = Instantiate(SkinTonePrefab);
             // SkinToneMaterial must hold at least as many entries as SkinTones, with matching
             // order.
             Material SkinMat = SkinToneMaterial[i];

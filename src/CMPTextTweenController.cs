@@ -46,7 +46,7 @@ public class CMPTextTweenController : MonoBehaviour {
 		CharTextArray = new GameObject[TextToDisplayStr.Length];
 		CharTextArrayInitialPosition = new Vector3[TextToDisplayStr.Length];
 		for (int letterIndex = 0; letterIndex < TextToDisplayStr.Length; letterIndex ++) {
-			GameObject CharacterText = (GameObject)Instantiate(CharText);
+			GameObject CharacterText = Instantiate(CharText);
 			CharacterText.SetActive(true);
 			CharacterText.transform.SetParent(TextHolder.transform);
 			CharacterText.GetComponent<Text>().text = TextToDisplayStr[letterIndex].ToString();
@@ -114,7 +114,7 @@ public class CMPTextTweenController : MonoBehaviour {
 		CharTextArray = new GameObject[TextToDisplayStr.Length];
 		CharTextArrayInitialPosition = new Vector3[TextToDisplayStr.Length];
 		for (int letterIndex = 0; letterIndex < TextToDisplayStr.Length; letterIndex ++) {
-			GameObject CharacterText = (GameObject)Instantiate(CharText);
+			GameObject CharacterText = Instantiate(CharText);
 			CharacterText.SetActive(true);
 			CharacterText.transform.SetParent(TextHolder.transform);
 			CharacterText.transform.localScale = new Vector3(1,1,1);
@@ -205,7 +205,7 @@ public class CMPTextTweenController : MonoBehaviour {
 		CharTextArray = new GameObject[TextToDisplayStr.Length];
 		CharTextArrayInitialPosition = new Vector3[TextToDisplayStr.Length];
 		for (int letterIndex = 0; letterIndex < TextToDisplayStr.Length; letterIndex ++) {
-			GameObject CharacterText = (GameObject)Instantiate(CharText);
+			GameObject CharacterText = Instantiate(CharText);
 			CharacterText.SetActive(true);
 			CharacterText.transform.SetParent(TextHolder.transform);
 			CharacterText.GetComponent<Text>().text = TextToDisplayStr[letterIndex].ToString();
