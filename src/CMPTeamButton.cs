@@ -55,7 +55,7 @@ private ModalPanel modalPanel;
 		string TeamName = this.transform.gameObject.name.ToString();
 		// Enum.Parse throws if the object's name is not a Teams member, and the save is changed
 		// before any scene-specific step.
-		SaveCore.PlayerSaveData.CurrentSelectedTeam = (Teams)(int)Enum .Parse( typeof(Teams),TeamName);
+		SaveCore.PlayerSaveData.CurrentSelectedTeam = (Teams)Enum .Parse( typeof(Teams),TeamName);
 
 		if (Application.loadedLevelName == "PlayerCreationCaptureMain") {
 			// The capture scene only moves on; the slot and face-editor work below happens only in

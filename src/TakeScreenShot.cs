@@ -311,13 +311,13 @@ public class TakeScreenShot : MonoBehaviour
 
 		Color[] data = result.GetPixels(0);
 
-		float incX = (1.0f / (float)source.width) * ((float)source.width / targetWidth);
-		float incY = (1.0f / (float)source.height) * ((float)source.height / targetHeight);
+		float incX = (1.0f / source.width) * ((float)source.width / targetWidth);
+		float incY = (1.0f / source.height) * ((float)source.height / targetHeight);
 
 		for (int i = 0; i < data.Length; ++i)
 		{
 			data[i] = source.GetPixelBilinear(incX * ((float)i % targetWidth),
-			                                        incY * ((float)Mathf.Floor(i / targetWidth)));
+			                                        incY * Mathf.Floor(i / targetWidth));
 		}
 
 		result.SetPixels(data, 0);
