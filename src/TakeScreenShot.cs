@@ -31,7 +31,7 @@ public class TakeScreenShot : MonoBehaviour
 	public Texture2D texture;
 	public float posSizeMultiplier = 1.95f;
 	private bool takeHiResShot = false;
-    RectTransform rt2;
+    RectTransform resizeRect;
 	public int sizeMultiplier;
 
 	float scaleMultiplierX;
@@ -68,7 +68,7 @@ public class TakeScreenShot : MonoBehaviour
     {
 		texture = faceMask.texture;
 
-		rt2 = pictureResize.rectTransform;
+		resizeRect = pictureResize.rectTransform;
 	}
 
 	/// <summary>
@@ -77,13 +77,13 @@ public class TakeScreenShot : MonoBehaviour
 	/// </summary>
 	void Initialize()
 	{
-		rt2 = pictureResize.rectTransform;
+		resizeRect = pictureResize.rectTransform;
 		scaleMultiplierX = 1;
 		scaleMultiplierY = 1;
 
-		texture = new Texture2D((int)rt2.rect.width, (int)rt2.rect.height, TextureFormat.RGBA32, false);
+		texture = new Texture2D((int)resizeRect.rect.width, (int)resizeRect.rect.height, TextureFormat.RGBA32, false);
 
-		Color[] cols = new Color[((int)rt2.rect.width * (int)rt2.rect.height)];
+		Color[] cols = new Color[((int)resizeRect.rect.width * (int)resizeRect.rect.height)];
 
 		for (int i = 0, j = cols.Length; i < j; i++)
 		{
