@@ -101,8 +101,8 @@ namespace FacePersonalization
 
 		public Text touchCountTExt;
 
-		float orth = 1f;
-		float orth2;
+		float pinchScaleOffset = 1f;
+		float appliedPinchScaleOffset;
 
 		/// <summary>
 		/// Editor aid that draws scrollBounds, given in screen pixels, as a red world-space
@@ -258,10 +258,10 @@ namespace FacePersonalization
 				}
 			}
 
-			// Pinch zoom. orth accumulates the change in finger spread since the second finger came
-			// down. Spreading 10 px at speed 0.5 gives a diff of -10, so orth rises by 5, and both
-			// axes become the scale at the pinch's start plus orth (x keeps a flip's sign), kept
-			// within LimitSize's 0.5 to 2.
+			// Pinch zoom. pinchScaleOffset accumulates the change in finger spread since the second
+			// finger came down. Spreading 10 px at speed 0.5 gives a diff of -10, so pinchScaleOffset
+			// rises by 5, and both axes become the scale at the pinch's start plus pinchScaleOffset
+			// (x keeps a flip's sign), kept within LimitSize's 0.5 to 2.
 			if (Input.touchCount == 2)
 			{
 				// Store both touches.
@@ -271,7 +271,7 @@ namespace FacePersonalization
 				if (touchOne.phase == TouchPhase.Began)
 				{
 					initialScale = picture.localScale;
-					orth = 0f;
+					pinchScaleOffset = 0f;
 				}
 
 				// Find the position in the previous frame of each touch.
@@ -285,15 +285,15 @@ namespace FacePersonalization
 				// Find the difference in the distances between each frame.
 				float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
 
-				orth -= deltaMagnitudeDiff * orthoZoomSpeed;
-				if (orth <= 0.5f - initialScale.y)
+				pinchScaleOffset -= deltaMagnitudeDiff * orthoZoomSpeed;
+				if (pinchScaleOffset <= 0.5f - initialScale.y)
 				{
-					orth = 0.5f - initialScale.y;
+					pinchScaleOffset = 0.5f - initialScale.y;
 				}
 
-				orth2 = orth = Mathf.Min(orth, 2f - initialScale.y);
+				appliedPinchScaleOffset = pinchScaleOffset = Mathf.Min(pinchScaleOffset, 2f - initialScale.y);
 
-				picture.localScale = new Vector2(initialScale.x + Mathf.Sign(initialScale.x) * orth2, initialScale.y + orth2);
+				picture.localScale = new Vector2(initialScale.x + Mathf.Sign(initialScale.x) * appliedPinchScaleOffset, initialScale.y + appliedPinchScaleOffset);
 			}
 
 			// Mouse down, up
@@ -445,10 +445,10 @@ namespace FacePersonalization
 					initialScaleYButtonPositionUp = buttonYUp.position.y;
 					initialScaleYButtonPositionDown = buttonYDown.position.y;
 
-					RectTransform r2 = circleOutlineObject.GetComponent<RectTransform>();
+					RectTransform outlineRect = circleOutlineObject.GetComponent<RectTransform>();
 
-					currentWidth = r2.rect.width;
-					currenctHeight = r2.rect.height;
+					currentWidth = outlineRect.rect.width;
+					currenctHeight = outlineRect.rect.height;
 
 					isOkToScale = true;
 				}
