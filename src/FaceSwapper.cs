@@ -58,11 +58,11 @@ public class FaceSwapper : MonoBehaviour
         head.offset = tmp.offset;
         head.offsetReversed = tmp.offsetReversed;
 
-        var renderHeadTexture = "";
-        renderHeadTexture = tmp.HeadLocation;
-        if (renderHeadTexture != null)
+        var headLocation = "";
+        headLocation = tmp.HeadLocation;
+        if (headLocation != null)
         {
-            if (renderHeadTexture.Contains("PlayerHeads"))
+            if (headLocation.Contains("PlayerHeads"))
             {
                 if (isBack == true)
                 {
