@@ -50,13 +50,13 @@ public class CMPSelectTeamContent : MonoBehaviour
 			rosterItem.name = team.TeamID.ToString();
 			rosterItem.transform.SetParent( screenContainer.transform, false );
 			rosterItem.AddComponent ( typeof(CMPTeamButton) );
-			var p_Image =rosterItem.GetComponent<Image>();
+			var logoImage =rosterItem.GetComponent<Image>();
             string l_logoLocation = team.logoLocation;
 
 			Sprite TeamLogo = (Resources.Load <Sprite>( l_logoLocation ));
 
 
-			p_Image.sprite = TeamLogo;
+			logoImage.sprite = TeamLogo;
             // Renaming the loaded sprite renames the shared asset, so every later load of this
             // logo carries the TeamID name too.
             if (TeamLogo != null)
