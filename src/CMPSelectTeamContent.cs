@@ -192,8 +192,6 @@ public class CMPSelectTeamContent : MonoBehaviour
             {
                 if(buttonDistance[i] > maxDistance)
                 {
-                    float y = screenContainer.GetComponent<RectTransform>().sizeDelta.x;
-
                     float MostRightSiblingXPos = screenContainer.transform.GetChild(Buttons.Length - 1).GetComponent<RectTransform>().anchoredPosition.x;
 
                     // A button that drifts too far left moves to the right end, 180 past the
@@ -205,8 +203,6 @@ public class CMPSelectTeamContent : MonoBehaviour
                 }
                 else if (buttonDistance[i] < -maxDistance)
                 {
-                    float y = screenContainer.GetComponent<RectTransform>().sizeDelta.x;
-                    
                     float MostLeftSiblingXPos = screenContainer.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition.x;
 
                     Buttons[i].transform.SetAsFirstSibling();
