@@ -291,8 +291,7 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
     }
 
     public void PostRender(Texture2D capturedImage){
-        Texture2D screenShot = capturedImage;
-        byte[] bytes = screenShot.EncodeToPNG();
+        byte[] bytes = capturedImage.EncodeToPNG();
         string filename = "";
         // A layout capture marks personalizing finished and clears earlier pictures before naming
         // the file, so only the final picture stays in the folder.
@@ -317,8 +316,7 @@ public class FaceMask : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
         Vector3 minXY = new Vector3 (rectTest.xMin, rectTest.yMin);
         Vector3 maxXY = new Vector3 (rectTest.xMax, rectTest.yMax);
         
-        Texture2D screenShot = texture;
-        byte[] bytes = screenShot.EncodeToPNG ();
+        byte[] bytes = texture.EncodeToPNG ();
         string filename = "";
         if (! takeScreenShot.hasLayout) {
             filename = takeScreenShot.ScreenShotName ((int)rt.rect.width, (int)rt.rect.height, false);
