@@ -279,10 +279,10 @@ public class BallController : MonoBehaviour
     /// </summary>
     public void LoadBallObjectHolder(GameObject go)
     {
-        BallObjectHolder componentInChildren = go.GetComponentInChildren<BallObjectHolder>();
-        this.ballMesh = componentInChildren.ballMesh;
-        this.ballOrbParticle = componentInChildren.ballOrbParticle;
-        this.lightningParticle = componentInChildren.lightningParticle;
+        BallObjectHolder holder = go.GetComponentInChildren<BallObjectHolder>();
+        this.ballMesh = holder.ballMesh;
+        this.ballOrbParticle = holder.ballOrbParticle;
+        this.lightningParticle = holder.lightningParticle;
     }
 
     /// <summary>
@@ -291,16 +291,16 @@ public class BallController : MonoBehaviour
     /// </summary>
     public void ChangeBallSurface(GameObject ballSurfacePrefab)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(ballSurfacePrefab);
+        GameObject ballSurface = UnityEngine.Object.Instantiate<GameObject>(ballSurfacePrefab);
         if (base.transform.childCount > 0)
         {
             UnityEngine.Object.Destroy(base.transform.GetChild(0).gameObject);
         }
-        gameObject.transform.parent = base.transform;
-        gameObject.transform.localPosition = Vector3.zero;
-        gameObject.transform.localScale = Vector3.one;
-        gameObject.transform.rotation = Quaternion.identity;
-        this.LoadBallObjectHolder(gameObject);
+        ballSurface.transform.parent = base.transform;
+        ballSurface.transform.localPosition = Vector3.zero;
+        ballSurface.transform.localScale = Vector3.one;
+        ballSurface.transform.rotation = Quaternion.identity;
+        this.LoadBallObjectHolder(ballSurface);
     }
 
     /// <summary>
@@ -327,9 +327,9 @@ public class BallController : MonoBehaviour
     /// While electrified the mesh is hidden and only the particles show. Turning it off stops the
     /// particles but leaves their objects active.
     /// </summary>
-    private void BallLightning(bool val)
+    private void BallLightning(bool isOn)
     {
-        if (val)
+        if (isOn)
         {
             this.ballMesh.SetActive(false);
             this.lightningParticle.gameObject.SetActive(true);
@@ -384,7 +384,7 @@ public class BallController : MonoBehaviour
     {
         this.thisTransform.Rotate(this.rotationEulerAngle, Space.World);
         this.UpdateElectrified();
-        Vector3 vector = this.originalPosition;
+        Vector3 nextPosition = this.originalPosition;
         float deltaTime = Time.deltaTime;
         if (this.timeRemainingForAssist > 0f)
         {
@@ -416,48 +416,48 @@ public class BallController : MonoBehaviour
             if (this.elapsed < this.duration)
             {
                 this.elapsed += deltaTime;
-                Vector3 vector2 = Vector3.zero;
-                Vector3 vector3 = this.targetPosition;
+                Vector3 aimOffset = Vector3.zero;
+                Vector3 aimPosition = this.targetPosition;
                 // On a fumble the ball aims 2 units above the receiver's feet instead of the hand,
                 // and blends toward that point over the pass.
                 if (this.willFumble)
                 {
-                    vector2 += Vector3.up * 2f;
-                    vector3 = Vector3.Lerp(this.targetPosition, this.ownerPlayer.teammatePlayer.position + vector2, this.elapsed / this.duration);
+                    aimOffset += Vector3.up * 2f;
+                    aimPosition = Vector3.Lerp(this.targetPosition, this.ownerPlayer.teammatePlayer.position + aimOffset, this.elapsed / this.duration);
                 }
                 else if (this.ownerPlayer.teammatePlayer.fsmAction.CurrentStateID == 7)
                 {
-                    vector2 += Vector3.up * ((1f - this.elapsed / this.duration) * 3f);
-                    vector3 = Vector3.Lerp(this.targetPosition, this.ownerPlayer.teammatePlayer.handPosition + vector2, this.elapsed / this.duration);
+                    aimOffset += Vector3.up * ((1f - this.elapsed / this.duration) * 3f);
+                    aimPosition = Vector3.Lerp(this.targetPosition, this.ownerPlayer.teammatePlayer.handPosition + aimOffset, this.elapsed / this.duration);
                 }
                 else
                 {
-                    vector3 = this.ownerPlayer.teammatePlayer.handPosition + vector2;
+                    aimPosition = this.ownerPlayer.teammatePlayer.handPosition + aimOffset;
                 }
                 // A negative lob gives a bounce pass. The first half of the time goes to the floor
                 // at the midpoint, and the second half goes up to the receiver. For example,
                 // t=0.75 maps to 0.5 of the second leg.
                 if (this.lob >= 0f)
                 {
-                    vector = this.originalPosition.CLerp(vector3, this.lob, this.elapsed / this.duration);
+                    nextPosition = this.originalPosition.CLerp(aimPosition, this.lob, this.elapsed / this.duration);
                 }
                 else
                 {
-                    Vector3 vector4 = this.originalPosition + (vector3 - this.originalPosition) * 0.5f;
-                    vector4.y = this.ballRadius;
+                    Vector3 bounceMidpoint = this.originalPosition + (aimPosition - this.originalPosition) * 0.5f;
+                    bounceMidpoint.y = this.ballRadius;
                     float t = this.elapsed / this.duration;
                     if (t < 0.5f)
                     {
                         t *= 2f;
-                        vector = Vector3.Lerp(this.originalPosition, vector4, t);
+                        nextPosition = Vector3.Lerp(this.originalPosition, bounceMidpoint, t);
                     }
                     else
                     {
                         t = (t - 0.5f) * 2f;
-                        vector = Vector3.Lerp(vector4, vector3, t);
+                        nextPosition = Vector3.Lerp(bounceMidpoint, aimPosition, t);
                     }
                 }
-                this.thisTransform.position = vector;
+                this.thisTransform.position = nextPosition;
             }
             else
             {
@@ -467,16 +467,16 @@ public class BallController : MonoBehaviour
                 if (this.willFumble)
                 {
                     float knockbackPower = 0.25f;
-                    Vector3 zero = Vector3.zero;
+                    Vector3 knockbackDirection = Vector3.zero;
                     // A fumbled alley-oop pushes the receiver away from the passer with full
                     // knockback. A normal fumble only staggers the receiver in place at 0.25.
                     if (this.currentStatusID == BallController.StatusID.AlleyPassed)
                     {
-                        zero = this.ownerPlayer.teammatePlayer.thisTransform.position.FloorPosition() - this.ownerPlayer.thisTransform.position.FloorPosition();
-                        zero.Normalize();
+                        knockbackDirection = this.ownerPlayer.teammatePlayer.thisTransform.position.FloorPosition() - this.ownerPlayer.thisTransform.position.FloorPosition();
+                        knockbackDirection.Normalize();
                         knockbackPower = 1f;
                     }
-                    this.ownerPlayer.teammatePlayer.moveDirection = zero;
+                    this.ownerPlayer.teammatePlayer.moveDirection = knockbackDirection;
                     this.ownerPlayer.teammatePlayer.knockback = knockbackPower;
                     this.ownerPlayer.teammatePlayer.ChangeActionState(PlayerController.ActionStateID.Knockback);
                     this.Fumble();
@@ -511,49 +511,49 @@ public class BallController : MonoBehaviour
                 // A bank shot uses the first part of the flight to reach the board and the last
                 // 0.15 s for a flat drop into the target. Shot() added that 0.15 s to the
                 // duration.
-                float num = this.duration - 0.15f;
-                if (this.elapsed < num)
+                float boardTime = this.duration - 0.15f;
+                if (this.elapsed < boardTime)
                 {
-                    vector = this.originalPosition.CLerp(this.bankPosition, this.lob, this.elapsed / num);
+                    nextPosition = this.originalPosition.CLerp(this.bankPosition, this.lob, this.elapsed / boardTime);
                 }
                 else
                 {
-                    vector = this.bankPosition.CLerp(this.targetPosition, 0f, (this.elapsed - num) / 0.15f);
+                    nextPosition = this.bankPosition.CLerp(this.targetPosition, 0f, (this.elapsed - boardTime) / 0.15f);
                 }
             }
             else if (this.isLucky && this.currentStatusID == BallController.StatusID.Shot)
             {
                 // A shot that rattles in or bounces out spends its last 0.6 s hopping from the rim
                 // point to the target. Shot() added the 0.6 s.
-                float num2 = this.duration - 0.6f;
-                if (this.elapsed < num2)
+                float rimTime = this.duration - 0.6f;
+                if (this.elapsed < rimTime)
                 {
-                    vector = this.originalPosition.CLerp(this.luckyPosition, this.lob, this.elapsed / num2);
+                    nextPosition = this.originalPosition.CLerp(this.luckyPosition, this.lob, this.elapsed / rimTime);
                 }
                 else
                 {
-                    vector = this.luckyPosition.CLerp(this.targetPosition, 0.5f, (this.elapsed - num2) / 0.6f);
+                    nextPosition = this.luckyPosition.CLerp(this.targetPosition, 0.5f, (this.elapsed - rimTime) / 0.6f);
                 }
             }
             else if (this.isBounce && this.currentStatusID == BallController.StatusID.Shot)
             {
-                float num3 = this.duration - 0.6f;
-                if (this.elapsed < num3)
+                float rimTime = this.duration - 0.6f;
+                if (this.elapsed < rimTime)
                 {
-                    vector = this.originalPosition.CLerp(this.bouncePosition, this.lob, this.elapsed / num3);
+                    nextPosition = this.originalPosition.CLerp(this.bouncePosition, this.lob, this.elapsed / rimTime);
                 }
                 else
                 {
-                    vector = this.bouncePosition.CLerp(this.targetPosition, 0.5f, (this.elapsed - num3) / 0.6f);
+                    nextPosition = this.bouncePosition.CLerp(this.targetPosition, 0.5f, (this.elapsed - rimTime) / 0.6f);
                 }
             }
             else
             {
-                vector = this.originalPosition.CLerp(this.targetPosition, this.lob, this.elapsed / this.duration);
+                nextPosition = this.originalPosition.CLerp(this.targetPosition, this.lob, this.elapsed / this.duration);
             }
             // Clamping happens only during free arcs. Held balls and passes are never clamped.
-            vector = this.CheckBounds(vector);
-            this.thisTransform.position = vector;
+            nextPosition = this.CheckBounds(nextPosition);
+            this.thisTransform.position = nextPosition;
         }
         else if (this.currentStatusID == BallController.StatusID.Shot)
         {
@@ -585,18 +585,18 @@ public class BallController : MonoBehaviour
                 this.willBasket = false;
                 this.currentStatusID = BallController.StatusID.DeadBall;
                 this.originalPosition = this.thisTransform.position;
-                Vector3 vector6;
-                vector6 = new Vector3();
+                Vector3 dropOffset;
+                dropOffset = new Vector3();
                 // After a make the ball drops below the net with a random offset. The x offset
                 // follows teamID's sign, and the z offset goes either way.
-                vector6.x = UnityEngine.Random.value * 1f * (float)this.teamID;
-                vector6.z = UnityEngine.Random.value * 1f;
+                dropOffset.x = UnityEngine.Random.value * 1f * (float)this.teamID;
+                dropOffset.z = UnityEngine.Random.value * 1f;
                 if (UnityEngine.Random.value > 0.5f)
                 {
-                    vector6.z *= -1f;
+                    dropOffset.z *= -1f;
                 }
-                this.targetPosition.x = this.targetPosition.x + vector6.x;
-                this.targetPosition.z = this.targetPosition.z + vector6.z;
+                this.targetPosition.x = this.targetPosition.x + dropOffset.x;
+                this.targetPosition.z = this.targetPosition.z + dropOffset.z;
                 this.targetPosition.y = this.ballRadius;
                 this.elapsed = 0f;
                 // A dunk drops quickly and flat, then bounces high on the next cycle through
@@ -640,20 +640,20 @@ public class BallController : MonoBehaviour
                 this.onShotMissed(this.ownerPlayer);
                 this.currentStatusID = BallController.StatusID.LooseBall;
                 this.originalPosition = this.thisTransform.position;
-                Vector3 vector6;
-                vector6 = new Vector3();
+                Vector3 reboundOffset;
+                reboundOffset = new Vector3();
                 // After a miss the ball is thrown 1 to 2.5 units from the rim. Its x always points
                 // back toward the court, away from the shooter's basket side, and it gets a random
                 // high lob of 1.25 to 1.75.
-                Vector2 normalized = UnityEngine.Random.insideUnitCircle.normalized;
-                normalized *= UnityEngine.Random.value * 1.5f + 1f;
-                vector6.x = Mathf.Abs(normalized.x) * (float)(-(float)this.teamID);
-                vector6.z = normalized.y;
+                Vector2 reboundDirection = UnityEngine.Random.insideUnitCircle.normalized;
+                reboundDirection *= UnityEngine.Random.value * 1.5f + 1f;
+                reboundOffset.x = Mathf.Abs(reboundDirection.x) * (float)(-(float)this.teamID);
+                reboundOffset.z = reboundDirection.y;
                 this.lob = UnityEngine.Random.value * 0.5f + 1.25f;
                 this.rotationEulerAngle.y = UnityEngine.Random.value * 10f - 5f;
                 this.rotationEulerAngle *= 0.25f;
-                this.targetPosition.x = this.targetPosition.x + vector6.x;
-                this.targetPosition.z = this.targetPosition.z + vector6.z;
+                this.targetPosition.x = this.targetPosition.x + reboundOffset.x;
+                this.targetPosition.z = this.targetPosition.z + reboundOffset.z;
                 this.ownerPlayer = null;
                 this.targetPosition.y = this.ballRadius;
                 this.elapsed = 0f;
@@ -688,10 +688,10 @@ public class BallController : MonoBehaviour
             }
             // The next bounce keeps 75% of the last bounce's horizontal travel, starting from
             // where the ball landed.
-            Vector3 vector7 = this.targetPosition - this.originalPosition;
+            Vector3 lastTravel = this.targetPosition - this.originalPosition;
             this.originalPosition = this.thisTransform.position;
-            this.targetPosition.x = this.originalPosition.x + vector7.x * 0.75f;
-            this.targetPosition.z = this.originalPosition.z + vector7.z * 0.75f;
+            this.targetPosition.x = this.originalPosition.x + lastTravel.x * 0.75f;
+            this.targetPosition.z = this.originalPosition.z + lastTravel.z * 0.75f;
             this.elapsed = 0f;
             this.duration = 1f;
         }
@@ -705,21 +705,21 @@ public class BallController : MonoBehaviour
     private void Spin(bool backSpin = false, float speed = 20f)
     {
         speed *= 1f;
-        Vector3 vector;
-        Vector3 vector2;
+        Vector3 spinStart;
+        Vector3 spinEnd;
         if (backSpin)
         {
-            vector = this.targetPosition;
-            vector2 = this.originalPosition;
+            spinStart = this.targetPosition;
+            spinEnd = this.originalPosition;
         }
         else
         {
-            vector = this.originalPosition;
-            vector2 = this.targetPosition;
+            spinStart = this.originalPosition;
+            spinEnd = this.targetPosition;
         }
-        this.rotationEulerAngle.z = vector.x - vector2.x;
+        this.rotationEulerAngle.z = spinStart.x - spinEnd.x;
         this.rotationEulerAngle.y = 0f;
-        this.rotationEulerAngle.x = vector2.z - vector.z;
+        this.rotationEulerAngle.x = spinEnd.z - spinStart.z;
         this.rotationEulerAngle.Normalize();
         this.rotationEulerAngle = this.rotationEulerAngle * speed * 0.8f + UnityEngine.Random.value * this.rotationEulerAngle * speed * 0.2f;
     }
@@ -741,30 +741,30 @@ public class BallController : MonoBehaviour
     /// </summary>
     private Vector3 CheckBounds(Vector3 nextPosition)
     {
-        int num = 0;
+        int margin = 0;
         if (this.currentStatusID != BallController.StatusID.DeadBall && this.currentStatusID != BallController.StatusID.Inbound && this.currentStatusID != BallController.StatusID.Shot)
         {
-            num = 0;
+            margin = 0;
         }
         else
         {
-            num = 1;
+            margin = 1;
         }
-        if (nextPosition.x > BSGameplaySettings.COURT_BOUNDS_X + (float)num)
+        if (nextPosition.x > BSGameplaySettings.COURT_BOUNDS_X + (float)margin)
         {
-            nextPosition.x = BSGameplaySettings.COURT_BOUNDS_X + (float)num;
+            nextPosition.x = BSGameplaySettings.COURT_BOUNDS_X + (float)margin;
         }
-        else if (nextPosition.x < -BSGameplaySettings.COURT_BOUNDS_X - (float)num)
+        else if (nextPosition.x < -BSGameplaySettings.COURT_BOUNDS_X - (float)margin)
         {
-            nextPosition.x = -BSGameplaySettings.COURT_BOUNDS_X - (float)num;
+            nextPosition.x = -BSGameplaySettings.COURT_BOUNDS_X - (float)margin;
         }
-        if (nextPosition.z > BSGameplaySettings.COURT_BOUNDS_Z + (float)num)
+        if (nextPosition.z > BSGameplaySettings.COURT_BOUNDS_Z + (float)margin)
         {
-            nextPosition.z = BSGameplaySettings.COURT_BOUNDS_Z + (float)num;
+            nextPosition.z = BSGameplaySettings.COURT_BOUNDS_Z + (float)margin;
         }
-        else if (nextPosition.z < -BSGameplaySettings.COURT_BOUNDS_Z - (float)num)
+        else if (nextPosition.z < -BSGameplaySettings.COURT_BOUNDS_Z - (float)margin)
         {
-            nextPosition.z = -BSGameplaySettings.COURT_BOUNDS_Z - (float)num;
+            nextPosition.z = -BSGameplaySettings.COURT_BOUNDS_Z - (float)margin;
         }
         return nextPosition;
     }
@@ -778,11 +778,11 @@ public class BallController : MonoBehaviour
     {
         player.animatorController.hasBall = false;
         player.animatorController.isBallHandle = false;
-        Vector3 vector = opponent.thisTransform.position + Vector3.up;
+        Vector3 catchPosition = opponent.thisTransform.position + Vector3.up;
         this.ownerPlayer = opponent.teammatePlayer;
         this.interceptedPasser = player;
         this.originalPosition = this.thisTransform.position;
-        this.targetPosition = vector;
+        this.targetPosition = catchPosition;
         this.currentStatusID = BallController.StatusID.Passed;
         // The flight time grows with distance: 0.06 s per unit, so a 10-unit pass takes 0.6 s.
         this.duration = Vector3.Distance(this.originalPosition, this.targetPosition) * 0.06f;
@@ -804,12 +804,12 @@ public class BallController : MonoBehaviour
         this.willFumble = _willFumble;
         player.animatorController.hasBall = false;
         player.animatorController.isBallHandle = false;
-        Vector3 vector = player.teammatePlayer.thisTransform.position + Vector3.up;
+        Vector3 catchPosition = player.teammatePlayer.thisTransform.position + Vector3.up;
         this.originalPosition = this.thisTransform.position;
-        this.targetPosition = vector;
+        this.targetPosition = catchPosition;
         this.currentStatusID = BallController.StatusID.Passed;
-        float d = Vector3.Distance(this.originalPosition, this.targetPosition);
-        this.duration = d * 0.06f * durationMultiplier;
+        float passDistance = Vector3.Distance(this.originalPosition, this.targetPosition);
+        this.duration = passDistance * 0.06f * durationMultiplier;
         // An assist counts if the receiver scores within the flight time plus 2 seconds.
         this.timeRemainingForAssist = this.timeDurationForAssist + this.duration + 1f;
         player.statsTracker.passSuccess++;
@@ -828,10 +828,10 @@ public class BallController : MonoBehaviour
         player.animatorController.hasBall = false;
         player.animatorController.isBallHandle = false;
         // An alley-oop aims halfway between the receiver and the basket, 1 unit above the rim.
-        Vector3 a = player.basketController.fixedBasketPosition - (player.basketController.fixedBasketPosition - player.teammatePlayer.thisTransform.position) * 0.5f;
-        a.y = player.basketController.fixedBasketPosition.y + 1f;
+        Vector3 alleyPosition = player.basketController.fixedBasketPosition - (player.basketController.fixedBasketPosition - player.teammatePlayer.thisTransform.position) * 0.5f;
+        alleyPosition.y = player.basketController.fixedBasketPosition.y + 1f;
         this.originalPosition = this.thisTransform.position;
-        this.targetPosition = a;
+        this.targetPosition = alleyPosition;
         this.currentStatusID = BallController.StatusID.AlleyPassed;
         this.duration = 0.5f;
         this.timeRemainingForAssist = this.timeDurationForAssist + this.duration + 1f;
@@ -848,20 +848,20 @@ public class BallController : MonoBehaviour
     /// </summary>
     public float GetThreePointRange()
     {
-        float num = this.originalPosition.x * (float)this.teamID;
-        float num2 = 6f;
-        float num3 = 4f;
-        float result = 0f;
-        if (num < 2f)
+        float sideX = this.originalPosition.x * (float)this.teamID;
+        float maxRange = 6f;
+        float minRange = 4f;
+        float threePointRange = 0f;
+        if (sideX < 2f)
         {
-            result = num2;
+            threePointRange = maxRange;
         }
         else
         {
-            float num4 = num - 2f;
-            result = num2 - num4 / 8f * (num2 - num3);
+            float pastTwo = sideX - 2f;
+            threePointRange = maxRange - pastTwo / 8f * (maxRange - minRange);
         }
-        return result;
+        return threePointRange;
     }
 
     public void Shot(PlayerController player, float _lob = 1.5f, float _duration = 1f, bool _willBasket = true, bool _isDunk = false)
@@ -885,11 +885,11 @@ public class BallController : MonoBehaviour
         // off the rim.
         if (!this.willBasket)
         {
-            Vector3 normalized = UnityEngine.Random.insideUnitSphere * 0.3f;
-            normalized.y = 0f;
-            normalized = normalized.normalized * this.ballRadius;
-            normalized.y = this.ballRadius;
-            this.targetPosition += normalized;
+            Vector3 rimOffset = UnityEngine.Random.insideUnitSphere * 0.3f;
+            rimOffset.y = 0f;
+            rimOffset = rimOffset.normalized * this.ballRadius;
+            rimOffset.y = this.ballRadius;
+            this.targetPosition += rimOffset;
         }
         this.range = Vector3.Distance(this.originalPosition, this.targetPosition);
         BSDebugger.Log("RANGE " + this.range);
@@ -938,11 +938,11 @@ public class BallController : MonoBehaviour
         // shooter.
         if (!player.IsElectrified())
         {
-            // num measures how well the shot lines up with the basket's x direction. A bank needs
-            // num above 0.2 and a range under 5.5, and is more likely at odd angles or short
+            // alignment measures how well the shot lines up with the basket's x direction. A bank needs
+            // alignment above 0.2 and a range under 5.5, and is more likely at odd angles or short
             // range.
-            float num = (float)player.courtBasketID * Vector3.Dot(Vector3.right, (this.targetPosition.FloorPosition() - this.originalPosition.FloorPosition()).normalized);
-            if (!this.isDunk && num > 0.2f && this.range < 5.5f && UnityEngine.Random.value > 0.25f && (UnityEngine.Random.value > num || UnityEngine.Random.value * 5.5f > this.range))
+            float alignment = (float)player.courtBasketID * Vector3.Dot(Vector3.right, (this.targetPosition.FloorPosition() - this.originalPosition.FloorPosition()).normalized);
+            if (!this.isDunk && alignment > 0.2f && this.range < 5.5f && UnityEngine.Random.value > 0.25f && (UnityEngine.Random.value > alignment || UnityEngine.Random.value * 5.5f > this.range))
             {
                 this.isBank = true;
                 this.bankPosition = player.basketController.fixedBasketPosition;
@@ -950,9 +950,9 @@ public class BallController : MonoBehaviour
                 // z more the more the angle drifts, toward the shooter's z side.
                 this.bankPosition.x += (float)player.courtBasketID * this.ballRadius * 1.5f;
                 this.bankPosition.y += this.ballRadius * 3f;
-                float num2 = 1f - num;
+                float misalignment = 1f - alignment;
                 this.bankPosition.z = this.targetPosition.z;
-                this.bankPosition.z += num2 * this.originalPosition.z.GetPosNeg();
+                this.bankPosition.z += misalignment * this.originalPosition.z.GetPosNeg();
                 this.lob -= 0.15f;
                 this.duration += 0.15f;
             }
@@ -960,22 +960,22 @@ public class BallController : MonoBehaviour
             {
                 this.isLucky = true;
                 this.luckyPosition = this.targetPosition;
-                Vector3 normalized2 = UnityEngine.Random.insideUnitSphere * 0.3f;
-                normalized2.y = 0f;
-                normalized2 = normalized2.normalized * this.ballRadius;
-                normalized2.y = this.ballRadius;
-                this.luckyPosition += normalized2;
+                Vector3 rimOffset = UnityEngine.Random.insideUnitSphere * 0.3f;
+                rimOffset.y = 0f;
+                rimOffset = rimOffset.normalized * this.ballRadius;
+                rimOffset.y = this.ballRadius;
+                this.luckyPosition += rimOffset;
                 this.duration += 0.6f;
             }
             else if (!this.willBasket && UnityEngine.Random.value > 0.75f)
             {
                 this.isBounce = true;
                 this.bouncePosition = player.basketController.fixedBasketPosition;
-                Vector3 normalized3 = UnityEngine.Random.insideUnitSphere * 0.3f;
-                normalized3.y = 0f;
-                normalized3 = normalized3.normalized * this.ballRadius;
-                normalized3.y = this.ballRadius;
-                this.bouncePosition += normalized3;
+                Vector3 rimOffset = UnityEngine.Random.insideUnitSphere * 0.3f;
+                rimOffset.y = 0f;
+                rimOffset = rimOffset.normalized * this.ballRadius;
+                rimOffset.y = this.ballRadius;
+                this.bouncePosition += rimOffset;
                 this.duration += 0.6f;
             }
         }
@@ -1019,10 +1019,10 @@ public class BallController : MonoBehaviour
     {
         this.willFumble = false;
         this.originalPosition = this.thisTransform.position;
-        Vector3 vector = new Vector3(UnityEngine.Random.value * 2f - 1f, 0f, UnityEngine.Random.value * 2f - 1f);
-        vector = vector.normalized * (2f + UnityEngine.Random.value * 3f);
-        vector = this.originalPosition + vector;
-        this.targetPosition = vector;
+        Vector3 fumbleTarget = new Vector3(UnityEngine.Random.value * 2f - 1f, 0f, UnityEngine.Random.value * 2f - 1f);
+        fumbleTarget = fumbleTarget.normalized * (2f + UnityEngine.Random.value * 3f);
+        fumbleTarget = this.originalPosition + fumbleTarget;
+        this.targetPosition = fumbleTarget;
         this.currentStatusID = BallController.StatusID.LooseBall;
         this.duration = 1f;
         this.lob = 1f + UnityEngine.Random.value * 0.5f;
