@@ -589,7 +589,7 @@ public class BallController : MonoBehaviour
                 dropOffset = new Vector3();
                 // After a make the ball drops below the net with a random offset. The x offset
                 // follows teamID's sign, and the z offset goes either way.
-                dropOffset.x = UnityEngine.Random.value * 1f * (float)this.teamID;
+                dropOffset.x = UnityEngine.Random.value * 1f * this.teamID;
                 dropOffset.z = UnityEngine.Random.value * 1f;
                 if (UnityEngine.Random.value > 0.5f)
                 {
@@ -606,7 +606,7 @@ public class BallController : MonoBehaviour
                     this.duration = 0.25f;
                     this.lob = 0f;
                     this.nextLob = 4f;
-                    this.targetPosition.x += (float)this.teamID * 0.5f;
+                    this.targetPosition.x += this.teamID * 0.5f;
                 }
                 else
                 {
@@ -647,7 +647,7 @@ public class BallController : MonoBehaviour
                 // high lob of 1.25 to 1.75.
                 Vector2 reboundDirection = UnityEngine.Random.insideUnitCircle.normalized;
                 reboundDirection *= UnityEngine.Random.value * 1.5f + 1f;
-                reboundOffset.x = Mathf.Abs(reboundDirection.x) * (float)(-(float)this.teamID);
+                reboundOffset.x = Mathf.Abs(reboundDirection.x) * -(float)this.teamID;
                 reboundOffset.z = reboundDirection.y;
                 this.lob = UnityEngine.Random.value * 0.5f + 1.25f;
                 this.rotationEulerAngle.y = UnityEngine.Random.value * 10f - 5f;
@@ -750,21 +750,21 @@ public class BallController : MonoBehaviour
         {
             margin = 1;
         }
-        if (nextPosition.x > BSGameplaySettings.COURT_BOUNDS_X + (float)margin)
+        if (nextPosition.x > BSGameplaySettings.COURT_BOUNDS_X + margin)
         {
-            nextPosition.x = BSGameplaySettings.COURT_BOUNDS_X + (float)margin;
+            nextPosition.x = BSGameplaySettings.COURT_BOUNDS_X + margin;
         }
-        else if (nextPosition.x < -BSGameplaySettings.COURT_BOUNDS_X - (float)margin)
+        else if (nextPosition.x < -BSGameplaySettings.COURT_BOUNDS_X - margin)
         {
-            nextPosition.x = -BSGameplaySettings.COURT_BOUNDS_X - (float)margin;
+            nextPosition.x = -BSGameplaySettings.COURT_BOUNDS_X - margin;
         }
-        if (nextPosition.z > BSGameplaySettings.COURT_BOUNDS_Z + (float)margin)
+        if (nextPosition.z > BSGameplaySettings.COURT_BOUNDS_Z + margin)
         {
-            nextPosition.z = BSGameplaySettings.COURT_BOUNDS_Z + (float)margin;
+            nextPosition.z = BSGameplaySettings.COURT_BOUNDS_Z + margin;
         }
-        else if (nextPosition.z < -BSGameplaySettings.COURT_BOUNDS_Z - (float)margin)
+        else if (nextPosition.z < -BSGameplaySettings.COURT_BOUNDS_Z - margin)
         {
-            nextPosition.z = -BSGameplaySettings.COURT_BOUNDS_Z - (float)margin;
+            nextPosition.z = -BSGameplaySettings.COURT_BOUNDS_Z - margin;
         }
         return nextPosition;
     }
@@ -848,7 +848,7 @@ public class BallController : MonoBehaviour
     /// </summary>
     public float GetThreePointRange()
     {
-        float sideX = this.originalPosition.x * (float)this.teamID;
+        float sideX = this.originalPosition.x * this.teamID;
         float maxRange = 6f;
         float minRange = 4f;
         float threePointRange = 0f;
@@ -941,14 +941,14 @@ public class BallController : MonoBehaviour
             // alignment measures how well the shot lines up with the basket's x direction. A bank needs
             // alignment above 0.2 and a range under 5.5, and is more likely at odd angles or short
             // range.
-            float alignment = (float)player.courtBasketID * Vector3.Dot(Vector3.right, (this.targetPosition.FloorPosition() - this.originalPosition.FloorPosition()).normalized);
+            float alignment = player.courtBasketID * Vector3.Dot(Vector3.right, (this.targetPosition.FloorPosition() - this.originalPosition.FloorPosition()).normalized);
             if (!this.isDunk && alignment > 0.2f && this.range < 5.5f && UnityEngine.Random.value > 0.25f && (UnityEngine.Random.value > alignment || UnityEngine.Random.value * 5.5f > this.range))
             {
                 this.isBank = true;
                 this.bankPosition = player.basketController.fixedBasketPosition;
                 // The bank point sits past the rim on the board side, 3 radii up. It is offset in
                 // z more the more the angle drifts, toward the shooter's z side.
-                this.bankPosition.x += (float)player.courtBasketID * this.ballRadius * 1.5f;
+                this.bankPosition.x += player.courtBasketID * this.ballRadius * 1.5f;
                 this.bankPosition.y += this.ballRadius * 3f;
                 float misalignment = 1f - alignment;
                 this.bankPosition.z = this.targetPosition.z;
