@@ -425,7 +425,7 @@ public class BallController : MonoBehaviour
                     aimOffset += Vector3.up * 2f;
                     aimPosition = Vector3.Lerp(this.targetPosition, this.ownerPlayer.teammatePlayer.position + aimOffset, this.elapsed / this.duration);
                 }
-                else if (this.ownerPlayer.teammatePlayer.fsmAction.CurrentStateID == 7)
+                else if (this.ownerPlayer.teammatePlayer.fsmAction.CurrentStateID == (int)PlayerController.ActionStateID.Dunk)
                 {
                     aimOffset += Vector3.up * ((1f - this.elapsed / this.duration) * 3f);
                     aimPosition = Vector3.Lerp(this.targetPosition, this.ownerPlayer.teammatePlayer.handPosition + aimOffset, this.elapsed / this.duration);
