@@ -39,7 +39,7 @@ public class BBParabolaTest : MonoBehaviour {
         for (float i = 0; i < dvader + 1; i++)
         {
             Vector3 m = a + ((offset / dvader) * i);
-            m.y += Mathf.Sin((float)((i) / dvader) * Mathf.PI) * (midPoint.y);
+            m.y += Mathf.Sin(((i) / dvader) * Mathf.PI) * (midPoint.y);
             Gizmos.color = (i % 2) == 0 ? Color.blue : Color.green;
             Gizmos.DrawLine(olastPos, m);
             olastPos = m;
