@@ -88,24 +88,24 @@ public class PlayerAnimatorHash
     /// </summary>
     private List<int> EvaluateUnlockedMove(List<MovesItem> lockedMoves, int max, MoveCategory moveCategory)
     {
-        List<int> list = new List<int>();
+        List<int> unlockedIds = new List<int>();
         for (int i = 1; i < max + 1; i++)
         {
-            bool flag = false;
+            bool isLocked = false;
             for (int j = 0; j < lockedMoves.Count; j++)
             {
                 if (i == lockedMoves[j].moveId && lockedMoves[j].moveCategory == moveCategory)
                 {
-                    flag = true;
+                    isLocked = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!isLocked)
             {
-                list.Add(i);
+                unlockedIds.Add(i);
             }
         }
-        return list;
+        return unlockedIds;
     }
     /// <summary>
     /// The getters require EvaluateUnlockedMoves to have run first. If every move in a category is

@@ -16,9 +16,9 @@ public class PlayerStaminaManager : MonoBehaviour
         {
             if (PlayerStaminaManager.instance == null)
             {
-                GameObject gameObject = new GameObject("PlayerStaminaManger");
-                PlayerStaminaManager.instance = gameObject.AddComponent<PlayerStaminaManager>();
-                UnityEngine.Object.DontDestroyOnLoad(gameObject);
+                GameObject managerObject = new GameObject("PlayerStaminaManger");
+                PlayerStaminaManager.instance = managerObject.AddComponent<PlayerStaminaManager>();
+                UnityEngine.Object.DontDestroyOnLoad(managerObject);
             }
             return PlayerStaminaManager.instance;
         }
