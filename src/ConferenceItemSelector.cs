@@ -64,16 +64,16 @@ public class ConferenceItemSelector : MonoBehaviour {
     public void OnClick(ConferenceItem item)
     {
         Debug.Log(item.gameObject.name);
-        foreach (ConferenceItem q in this.items)
+        foreach (ConferenceItem listItem in this.items)
         {
             // Items are matched by GameObject name, so each item name must be unique.
-            if (item.gameObject.name.Equals(q.gameObject.name))
+            if (item.gameObject.name.Equals(listItem.gameObject.name))
             {
-                q.selected.gameObject.SetActive(true);
+                listItem.selected.gameObject.SetActive(true);
             }
             else
             {
-                q.selected.gameObject.SetActive(false);
+                listItem.selected.gameObject.SetActive(false);
             }
         }
     }

@@ -236,11 +236,11 @@ public class PlayOffSimulator : MonoBehaviour
 
     public void GenerateScoresForMeandEnemy()
     {
-        int score1 = EliminationLogic.GenerateRandomBaseScore();
+        int myGeneratedScore = EliminationLogic.GenerateRandomBaseScore();
         // The first score is passed in, so the second roll can depend on it.
-        int score2 = EliminationLogic.GenerateRandomBaseScore(score1);
-        myScore.text = score1  + "";
-        enemyScore.text = score2 + "";
+        int enemyGeneratedScore = EliminationLogic.GenerateRandomBaseScore(myGeneratedScore);
+        myScore.text = myGeneratedScore  + "";
+        enemyScore.text = enemyGeneratedScore + "";
     }
 
     public void ShowEliminatedWindow()

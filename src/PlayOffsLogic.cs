@@ -259,18 +259,18 @@ public class PlayOffsLogic : MonoBehaviour
 		bracket.teamBWins = 0;
 		bracket.status = BracketStatus.OnGoing;
 		semiBracket.Add(bracket);
-		RoundBracket bracket2 = new RoundBracket();
-		bracket2.teamA = GetBracketWinner(quarterBracket, 2);
-		bracket2.teamB = GetBracketWinner(quarterBracket, 3);
-		bracket2.teamAWins = 0;
-		bracket2.teamBWins = 0;
-		bracket2.status = BracketStatus.OnGoing;
-		semiBracket.Add(bracket2);
+		RoundBracket secondBracket = new RoundBracket();
+		secondBracket.teamA = GetBracketWinner(quarterBracket, 2);
+		secondBracket.teamB = GetBracketWinner(quarterBracket, 3);
+		secondBracket.teamAWins = 0;
+		secondBracket.teamBWins = 0;
+		secondBracket.status = BracketStatus.OnGoing;
+		semiBracket.Add(secondBracket);
 
 		Debug.Log("Semi bracket count is " + semiBracket.Count);
 		CampaignManager.instance.SavePlayoffs(quarterBracket, semiBracket, finalBracket, currentRoundNumber, currentRound);
 		
-		if (bracket.teamA == myTeam || bracket.teamB == myTeam || bracket2.teamA == myTeam || bracket2.teamB == myTeam)
+		if (bracket.teamA == myTeam || bracket.teamB == myTeam || secondBracket.teamA == myTeam || secondBracket.teamB == myTeam)
 		{
 
 			StartingSemiCallback();
@@ -416,8 +416,8 @@ public class PlayOffsLogic : MonoBehaviour
 
 	public void ResetPlayoffs()
 	{
-		Playoffs playoffDate = CampaignManager.instance.GetPlayoffsInfo();
-		List<Teams> teams = playoffDate.playoffTeams;
+		Playoffs playoffData = CampaignManager.instance.GetPlayoffsInfo();
+		List<Teams> teams = playoffData.playoffTeams;
 
 		//reset everything
 

@@ -204,21 +204,21 @@ public class QUAVITIACampaignController : MonoBehaviour
                 {
                     progress = "PlayOffs - " + playoffs.currentRound;
 
-                    RoundBracket r = GetMyRoundBracket(playoffs);
+                    RoundBracket myBracket = GetMyRoundBracket(playoffs);
 
-                    if (r != null)
+                    if (myBracket != null)
                     {
                         // The record is shown from the player's side. If teamA has 1 win and teamB
                         // has 3, and the player is teamB, win shows 3 and lose shows 1.
-                        if (r.teamA == playoffs.team)
+                        if (myBracket.teamA == playoffs.team)
                         {
-                            win = r.teamAWins + "";
-                            lose = r.teamBWins + "";
+                            win = myBracket.teamAWins + "";
+                            lose = myBracket.teamBWins + "";
                         }
-                        else if (r.teamB == playoffs.team)
+                        else if (myBracket.teamB == playoffs.team)
                         {
-                            win = r.teamBWins + "";
-                            lose = r.teamAWins + "";
+                            win = myBracket.teamBWins + "";
+                            lose = myBracket.teamAWins + "";
                         }
                     }
                 }
@@ -252,15 +252,15 @@ public class QUAVITIACampaignController : MonoBehaviour
 
         }
 
-        foreach (RoundBracket r in rounds)
+        foreach (RoundBracket bracket in rounds)
         {
-            if (r.teamA == playoffs.team)
+            if (bracket.teamA == playoffs.team)
             {
-                return r;
+                return bracket;
             }
-            else if (r.teamB == playoffs.team)
+            else if (bracket.teamB == playoffs.team)
             {
-                return r;
+                return bracket;
             }
         }
 

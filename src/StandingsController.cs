@@ -12,8 +12,8 @@ public class StandingsController : MonoBehaviour {
 	/// Items are named by TeamID so that SortStandingsItems can find them later.
 	/// </summary>
 	public void Awake(){
-        TeamConfig tc = Resources.Load("Teams/Teams") as TeamConfig;
-        List<BasketballTeam> teamsList = tc.GetSortedTeams;
+        TeamConfig teamConfig = Resources.Load("Teams/Teams") as TeamConfig;
+        List<BasketballTeam> teamsList = teamConfig.GetSortedTeams;
         CreateStandingsItems(teamsList);
         Debug.Log("standings items created");
     }
