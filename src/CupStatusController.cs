@@ -47,8 +47,7 @@ public class CupStatusController {
   }
 
   public int GetTrophyStatus (TrophyTeam team) {
-    int status = teamCupStatusCollection [team];
-    return status;
+    return teamCupStatusCollection [team];
   }
 
   /// <summary>

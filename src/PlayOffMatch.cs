@@ -39,11 +39,9 @@ public class PlayOffMatch : MonoBehaviour {
 		// The team config is reloaded on every call and replaces the public field.
 		teamConfig = TeamConfig.LoadResources ();
 		BasketballTeam logoTeam = teamConfig.GetTeam (team);
-		string logoLocation = string.Empty;
-		logoLocation = logoTeam.logoLocation;
+		string logoLocation = logoTeam.logoLocation;
 		
-		Sprite sprite = Resources.Load<Sprite>(logoLocation);
-		item.teamImage.sprite = sprite;
+		item.teamImage.sprite = Resources.Load<Sprite>(logoLocation);
 	}
 
 	void LoadTeamStats(){
@@ -53,8 +51,7 @@ public class PlayOffMatch : MonoBehaviour {
 
 	void LoadStats(EliminationsTeamItem item, int wins, int enemyWins){
 		// If teamA has 3 wins and teamB has 1, teamA shows "W:3 L:1" and teamB shows "W:1 L:3".
-		string str = string.Format ("W:{0} L:{1}", wins, enemyWins);
-		item.detailText.text = str;
+		item.detailText.text = string.Format ("W:{0} L:{1}", wins, enemyWins);
 
 		// Only the side with fewer wins is faded, and only when the bracket is not a draw.
 		if (roundBracket.status != WinStatus.Draw) {

@@ -264,7 +264,6 @@ public class PlayOffSimulator : MonoBehaviour
 
 
         //update current sim results
-        MatchInfo currentMock = CampaignManager.instance.matchInfo;
         StartMockBattle();
         CampaignManager.instance.matchInfo = null;
         Debug.Log("mock Battle");
@@ -280,7 +279,6 @@ public class PlayOffSimulator : MonoBehaviour
 
 
         //update current sim results
-        MatchInfo currentMock = CampaignManager.instance.matchInfo;
         StartMockBattle();
         CampaignManager.instance.matchInfo = null;
         Debug.Log("mock Battle");

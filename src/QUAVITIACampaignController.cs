@@ -140,8 +140,7 @@ public class QUAVITIACampaignController : MonoBehaviour
 
     public void CheckPlaylist()
     {
-        PlaylistController pc = MasterAudio.OnlyPlaylistController;
-        string currentPlaylistName = pc.PlaylistName;
+        string currentPlaylistName = MasterAudio.OnlyPlaylistController.PlaylistName;
         // The playlist is swapped only when "Liga" is playing. Any other playlist is left alone.
         if (currentPlaylistName == "Liga")
         {

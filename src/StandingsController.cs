@@ -13,8 +13,7 @@ public class StandingsController : MonoBehaviour {
 	/// </summary>
 	public void Awake(){
         TeamConfig teamConfig = Resources.Load("Teams/Teams") as TeamConfig;
-        List<BasketballTeam> teamsList = teamConfig.GetSortedTeams;
-        CreateStandingsItems(teamsList);
+        CreateStandingsItems(teamConfig.GetSortedTeams);
         Debug.Log("standings items created");
     }
 
