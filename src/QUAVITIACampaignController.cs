@@ -85,7 +85,7 @@ public class QUAVITIACampaignController : MonoBehaviour
         // Slot 1 unless a slot has been chosen or loaded already.
         if (CampaignManager.instance.CurrentSaveData == null)
         {
-            CampaignManager.instance.LoadCampaign("save1");
+            CampaignManager.instance.LoadCampaign(CampaignManager.SAVE_1);
         }
 
 

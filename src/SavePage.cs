@@ -15,17 +15,17 @@ public class SavePage : MonoBehaviour
 
 	public void UserSave1()
 	{
-		ContinueNextScreen(campaignManager.LoadCampaign("save1"));
+		ContinueNextScreen(campaignManager.LoadCampaign(CampaignManager.SAVE_1));
 	}
 
 	public void UseSave2()
 	{
-		ContinueNextScreen(campaignManager.LoadCampaign("save2"));
+		ContinueNextScreen(campaignManager.LoadCampaign(CampaignManager.SAVE_2));
 	}
 
 	public void UserSave3()
 	{
-		ContinueNextScreen(campaignManager.LoadCampaign("save3"));
+		ContinueNextScreen(campaignManager.LoadCampaign(CampaignManager.SAVE_3));
 	}
 
     public void DeleteShit()
