@@ -209,13 +209,13 @@ public class PlayOffsLogic : MonoBehaviour
 				BSDebugger.Log("ERROR HERE" + maxRound + " " + currentRoundNumber);
 				// Throws when the game count passes the configured series length, meaning a series
 				// went past best-of-N without a winner.
-				LOLBUG();
+				ThrowRoundNumberExceeded();
 
 			}
 		}
 	}
 
-	private void LOLBUG()
+	private void ThrowRoundNumberExceeded()
 	{
 		throw new System.InvalidOperationException("Playoff round number exceeded the maximum round.");
 	}
