@@ -117,7 +117,7 @@ public class QUAVITIACampaignController : MonoBehaviour
     /// The roster is centred and rearranged before its index is read, so the snap screen index
     /// matches the new order.
     /// </summary>
-    public void Initialize2(BasketballTeam basketballTeam)
+    public void InitializeForTeam(BasketballTeam basketballTeam)
     {
         Teams team = basketballTeam.TeamID;
 
@@ -298,7 +298,7 @@ public class QUAVITIACampaignController : MonoBehaviour
         BasketballTeam basketballTeam = teamRosterController.GetCurrentTeamSelected("StartCampaign");
         campaignManager.SetSelectedTeam(basketballTeam.TeamID);
 
-        Initialize2(basketballTeam);
+        InitializeForTeam(basketballTeam);
 
         TeamData teamData = campaignManager.GetTeamData(basketballTeam.TeamID);
 
