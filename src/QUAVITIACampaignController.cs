@@ -85,7 +85,7 @@ public class QUAVITIACampaignController : MonoBehaviour
         // Slot 1 unless a slot has been chosen or loaded already.
         if (CampaignManager.instance.CurrentSaveData == null)
         {
-            CampaignManager.instance.LoadCampaign("save1");
+            CampaignManager.instance.LoadCampaign(CampaignManager.SAVE_1);
         }
 
 
@@ -117,7 +117,7 @@ public class QUAVITIACampaignController : MonoBehaviour
     /// The roster is centred and rearranged before its index is read, so the snap screen index
     /// matches the new order.
     /// </summary>
-    public void Initialize2(BasketballTeam basketballTeam)
+    public void InitializeForTeam(BasketballTeam basketballTeam)
     {
         Teams team = basketballTeam.TeamID;
 
@@ -140,8 +140,7 @@ public class QUAVITIACampaignController : MonoBehaviour
 
     public void CheckPlaylist()
     {
-        PlaylistController pc = MasterAudio.OnlyPlaylistController;
-        string currentPlaylistName = pc.PlaylistName;
+        string currentPlaylistName = MasterAudio.OnlyPlaylistController.PlaylistName;
         // The playlist is swapped only when "Liga" is playing. Any other playlist is left alone.
         if (currentPlaylistName == "Liga")
         {
@@ -204,21 +203,21 @@ public class QUAVITIACampaignController : MonoBehaviour
                 {
                     progress = "PlayOffs - " + playoffs.currentRound;
 
-                    RoundBracket r = GetMyRoundBracket(playoffs);
+                    RoundBracket myBracket = GetMyRoundBracket(playoffs);
 
-                    if (r != null)
+                    if (myBracket != null)
                     {
                         // The record is shown from the player's side. If teamA has 1 win and teamB
                         // has 3, and the player is teamB, win shows 3 and lose shows 1.
-                        if (r.teamA == playoffs.team)
+                        if (myBracket.teamA == playoffs.team)
                         {
-                            win = r.teamAWins + "";
-                            lose = r.teamBWins + "";
+                            win = myBracket.teamAWins + "";
+                            lose = myBracket.teamBWins + "";
                         }
-                        else if (r.teamB == playoffs.team)
+                        else if (myBracket.teamB == playoffs.team)
                         {
-                            win = r.teamBWins + "";
-                            lose = r.teamAWins + "";
+                            win = myBracket.teamBWins + "";
+                            lose = myBracket.teamAWins + "";
                         }
                     }
                 }
@@ -252,15 +251,15 @@ public class QUAVITIACampaignController : MonoBehaviour
 
         }
 
-        foreach (RoundBracket r in rounds)
+        foreach (RoundBracket bracket in rounds)
         {
-            if (r.teamA == playoffs.team)
+            if (bracket.teamA == playoffs.team)
             {
-                return r;
+                return bracket;
             }
-            else if (r.teamB == playoffs.team)
+            else if (bracket.teamB == playoffs.team)
             {
-                return r;
+                return bracket;
             }
         }
 
@@ -299,7 +298,7 @@ public class QUAVITIACampaignController : MonoBehaviour
         BasketballTeam basketballTeam = teamRosterController.GetCurrentTeamSelected("StartCampaign");
         campaignManager.SetSelectedTeam(basketballTeam.TeamID);
 
-        Initialize2(basketballTeam);
+        InitializeForTeam(basketballTeam);
 
         TeamData teamData = campaignManager.GetTeamData(basketballTeam.TeamID);
 

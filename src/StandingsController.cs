@@ -12,9 +12,8 @@ public class StandingsController : MonoBehaviour {
 	/// Items are named by TeamID so that SortStandingsItems can find them later.
 	/// </summary>
 	public void Awake(){
-        TeamConfig tc = Resources.Load("Teams/Teams") as TeamConfig;
-        List<BasketballTeam> teamsList = tc.GetSortedTeams;
-        CreateStandingsItems(teamsList);
+        TeamConfig teamConfig = Resources.Load("Teams/Teams") as TeamConfig;
+        CreateStandingsItems(teamConfig.GetSortedTeams);
         Debug.Log("standings items created");
     }
 
