@@ -62,14 +62,14 @@ public class ActivatorListener : MonoBehaviour {
 	/// </summary>
 	public void OnDisabledAction() {
 		
-		bool anyActive = true;
+		bool noneActive = true;
 
 		for ( int i = 0, l = activators.Count; i < l; i++ ) {
 			if ( activators[i] == null ) continue;
-			if ( activators[i].activeInHierarchy ) anyActive = false;
+			if ( activators[i].activeInHierarchy ) noneActive = false;
 		}	
 
-		if ( anyActive && onActivatorDisabled != null ) onActivatorDisabled.Invoke();
+		if ( noneActive && onActivatorDisabled != null ) onActivatorDisabled.Invoke();
 	}
 
 }
