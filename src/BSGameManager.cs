@@ -203,26 +203,26 @@ public class BSGameManager : MonoBehaviour
 		}
     }
 
-    private void OnDunking(PlayerController obj)
+    private void OnDunking(PlayerController player)
     {
-	    if (obj != null)
+	    if (player != null)
 	    {
-		    obj.statsTracker.dunksAttempt++;
-		    if (obj.IsElectrified() == true)
+		    player.statsTracker.dunksAttempt++;
+		    if (player.IsElectrified() == true)
 		    {
-			    cameraFollow.ChangeFocus(SimpleCameraFollow.FocusType.Dunk, 3f, obj);
+			    cameraFollow.ChangeFocus(SimpleCameraFollow.FocusType.Dunk, 3f, player);
 		    }
 	    }
 	    
-	    if (NemesisPHSlam.IsActivated() == false && obj.tendency.IsUser() == true)
+	    if (NemesisPHSlam.IsActivated() == false && player.tendency.IsUser() == true)
 	    {
 			EveryplayRecorder.RecordHighlights(3f);
 	    }
     }
 
-	private void OnShooting(PlayerController obj)
+	private void OnShooting(PlayerController player)
 	{
-		if (NemesisPHSlam.IsActivated() == false && obj.tendency.IsUser() == true)
+		if (NemesisPHSlam.IsActivated() == false && player.tendency.IsUser() == true)
 		{
 			EveryplayRecorder.RecordHighlights(3f);
 		}

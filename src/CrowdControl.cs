@@ -22,14 +22,14 @@ public class CrowdControl : MonoBehaviour {
 		ball.OnScoreTwo+=OnScore;
 	}
 
-	void OnScore (PlayerController obj)
+	void OnScore (PlayerController player)
 	{
 		SetEmissionRate(heavyFlash);
 		Cheer();
 		StartCoroutine(ReturnToNormalCrowd());
 	}
 
-	void OnReadyForInbound (PlayerController obj)
+	void OnReadyForInbound (PlayerController player)
 	{
         StartCoroutine(ReturnToNormalCrowd());
 	}
@@ -42,7 +42,7 @@ public class CrowdControl : MonoBehaviour {
         Sit();
     }
 
-	void OnDunking (PlayerController obj)
+	void OnDunking (PlayerController player)
 	{
 		BSDebugger.Log("DUNK CHEER");
 		SetEmissionRate(heavyFlash);
