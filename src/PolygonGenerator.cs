@@ -69,8 +69,8 @@ public class PolygonGenerator : MonoBehaviour {
 	{
 		// The outer ring always uses maxScale; the inner ring is scale times that, 0.9 by 0.75
 		// giving 0.675.
-		float scalenow = maxScale;
-		float outerscale = scale * maxScale;
+		float outerScale = maxScale;
+		float innerScale = scale * maxScale;
 		float deg = 360f / sides;
 
 		for(int i = 0, l = sides; i < l ; i ++)
@@ -78,14 +78,14 @@ public class PolygonGenerator : MonoBehaviour {
 			if(!rebuildInnerOnly)
 			{
 				//vertex placement
-				float x = scalenow * Mathf.Cos((-deg *i - 90) * Mathf.Deg2Rad);
-				float y = scalenow * Mathf.Sin((-deg *i - 90) * Mathf.Deg2Rad);
+				float x = outerScale * Mathf.Cos((-deg *i - 90) * Mathf.Deg2Rad);
+				float y = outerScale * Mathf.Sin((-deg *i - 90) * Mathf.Deg2Rad);
 				vertices[i * 2] = new Vector3(x,y,0);
 				colors[i * 2] = outerColor;
 			}
 
-			float x1 = outerscale * Mathf.Cos((-deg *i - 90) * Mathf.Deg2Rad);
-			float y1 = outerscale * Mathf.Sin((-deg *i - 90) * Mathf.Deg2Rad);
+			float x1 = innerScale * Mathf.Cos((-deg *i - 90) * Mathf.Deg2Rad);
+			float y1 = innerScale * Mathf.Sin((-deg *i - 90) * Mathf.Deg2Rad);
 			vertices[i * 2 + 1] = new Vector3(x1,y1,0);
 
 			// Set color for stars
