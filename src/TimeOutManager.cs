@@ -32,16 +32,16 @@ public class TimeOutManager : MonoBehaviour
         this.currentGameClock = (int)currentTime;
         // Example: 125.7 seconds gives 2 minutes and 5 seconds, shown as "2:05". Below one minute,
         // only the seconds are shown.
-        int num = (int)(currentTime / 60f);
-        float num2 = currentTime % 60f;
-        float num3 = (float)((int)num2);
-        if (num > 0)
+        int minutes = (int)(currentTime / 60f);
+        float secondsF = currentTime % 60f;
+        float seconds = (int)secondsF;
+        if (minutes > 0)
         {
-            this.currentTimeText.text = string.Format("Game Clock: {0}:{1:00}", num, num3);
+            this.currentTimeText.text = string.Format("Game Clock: {0}:{1:00}", minutes, seconds);
         }
         else
         {
-            this.currentTimeText.text = string.Format("Game Clock :{0}", num3);
+            this.currentTimeText.text = string.Format("Game Clock :{0}", seconds);
         }
         // At 10 seconds or less, the shot clock shows up to two decimals instead of one.
         if (currentShotClock > 10f)
