@@ -113,9 +113,9 @@ public class ScoreboardDisplay : MonoBehaviour
         currentShotClock = (int)shotClockRemaining;
 
         // Truncates toward zero, so 23.9 seconds shows as "23".
-        float min = (int)shotClockRemaining;
+        float seconds = (int)shotClockRemaining;
 
-        this.shotClockLabel = string.Format("{0}", min);
+        this.shotClockLabel = string.Format("{0}", seconds);
         NemesisPHSlam.UpdateShotClock(shotClockLabel);
     }
 
