@@ -49,12 +49,12 @@ public class TimeOutScreen : MonoBehaviour
         {
             this.teamA = new TeamStatsTracker();
             this.teamB = new TeamStatsTracker();
-            BasketPlayer item = this.playerConfig.GetPlayersOfTeam(Teams.Purefoods)[0];
-            BasketPlayer item2 = this.playerConfig.GetPlayersOfTeam(Teams.Purefoods)[2];
-            BasketPlayer item3 = this.playerConfig.GetPlayersOfTeam(Teams.Ginebra)[0];
-            BasketPlayer item4 = this.playerConfig.GetPlayersOfTeam(Teams.Ginebra)[1];
-            TeamPlayerSelectionManager.Instance.SetTeam1(this.teamConfig.GetTeam(Teams.Purefoods), item, item2);
-            TeamPlayerSelectionManager.Instance.SetTeam2(this.teamConfig.GetTeam(Teams.Ginebra), item3, item4);
+            BasketPlayer homePlayer1 = this.playerConfig.GetPlayersOfTeam(Teams.Purefoods)[0];
+            BasketPlayer homePlayer2 = this.playerConfig.GetPlayersOfTeam(Teams.Purefoods)[2];
+            BasketPlayer awayPlayer1 = this.playerConfig.GetPlayersOfTeam(Teams.Ginebra)[0];
+            BasketPlayer awayPlayer2 = this.playerConfig.GetPlayersOfTeam(Teams.Ginebra)[1];
+            TeamPlayerSelectionManager.Instance.SetTeam1(this.teamConfig.GetTeam(Teams.Purefoods), homePlayer1, homePlayer2);
+            TeamPlayerSelectionManager.Instance.SetTeam2(this.teamConfig.GetTeam(Teams.Ginebra), awayPlayer1, awayPlayer2);
         }
         else
         {
@@ -71,7 +71,7 @@ public class TimeOutScreen : MonoBehaviour
             this.teamA.SetTeam(Teams.Purefoods);
             this.teamB.SetTeam(Teams.Ginebra);
         }
-        List<BasketPlayer> list = null;
+        List<BasketPlayer> awayPlayers = null;
         if (ScreenManagerSingleton.Instance.isOnCampaignMode)
         {
             ConferenceData currentConferenceData = CampaignManager.instance.GetCurrentConferenceData();
@@ -82,34 +82,34 @@ public class TimeOutScreen : MonoBehaviour
                 // players.
                 if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
                 {
-                    list = this.playerConfig.GetStarters(this.teamB.GetTeam(), currentConferenceData.conference);
+                    awayPlayers = this.playerConfig.GetStarters(this.teamB.GetTeam(), currentConferenceData.conference);
                 }
                 else
                 {
-                    list = this.playerConfig.GetActivePlayersOfTeamInConference(this.teamB.GetTeam(), currentConferenceData.conference);
+                    awayPlayers = this.playerConfig.GetActivePlayersOfTeamInConference(this.teamB.GetTeam(), currentConferenceData.conference);
                 }
             }
         }
         else if (BSGameManager.quarter - 1 == 1 || BSGameManager.quarter - 1 >= 4)
         {
-            list = this.playerConfig.GetStarters(this.teamB.GetTeam());
+            awayPlayers = this.playerConfig.GetStarters(this.teamB.GetTeam());
         }
         else
         {
-            list = this.playerConfig.GetActivePlayersOfTeam(this.teamB.GetTeam(), null);
+            awayPlayers = this.playerConfig.GetActivePlayersOfTeam(this.teamB.GetTeam(), null);
         }
-        if (list != null)
+        if (awayPlayers != null)
         {
             // The list is shuffled, so the away pair is random at each timeout. A list of one
             // entry replaces only player 1.
-            list.Shuffle<BasketPlayer>();
-            if (list.Count > 0)
+            awayPlayers.Shuffle<BasketPlayer>();
+            if (awayPlayers.Count > 0)
             {
-                TeamPlayerSelectionManager.Instance.Team2Player1 = list[0];
+                TeamPlayerSelectionManager.Instance.Team2Player1 = awayPlayers[0];
             }
-            if (list.Count > 1)
+            if (awayPlayers.Count > 1)
             {
-                TeamPlayerSelectionManager.Instance.Team2Player2 = list[1];
+                TeamPlayerSelectionManager.Instance.Team2Player2 = awayPlayers[1];
             }
         }
         this.team1Stats = this.teamConfig.GetTeam(this.teamA.GetTeam());
