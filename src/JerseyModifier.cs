@@ -202,9 +202,9 @@ public class JerseyModifier : MonoBehaviour
 			colors [i] = new Color (1f, 1f, 1f, 0f);
 		}
 		Vector2 numberSize = Vector2.zero;
-		Color[] numText = GetTextColorsFromFont (numberFont, number, out numberSize);
-		Vector2 numText1Offset = new Vector2 (0.225f, 0.64f);
-		colors = MergeTextureColors (colors, numText, new Vector2 (texture.width, texture.height), new Vector2 (numberSize.x, numberSize.y), numText1Offset, fontColor);
+		Color[] numberText = GetTextColorsFromFont (numberFont, number, out numberSize);
+		Vector2 numberOffset = new Vector2 (0.225f, 0.64f);
+		colors = MergeTextureColors (colors, numberText, new Vector2 (texture.width, texture.height), new Vector2 (numberSize.x, numberSize.y), numberOffset, fontColor);
 		
 		Vector2 nameOffset = new Vector2 (0.225f, 0.775f);
 		
