@@ -739,8 +739,8 @@ public class BSGameManager : MonoBehaviour
 			basket = leftRing;
 		}
 
-		GameObject cindicator = Instantiate(PlayerIndicatorPrefab);
-		PlayerIndicator indicator = cindicator.GetComponent<PlayerIndicator>();
+		GameObject indicatorObject = Instantiate(PlayerIndicatorPrefab);
+		PlayerIndicator indicator = indicatorObject.GetComponent<PlayerIndicator>();
 		controller.playerIndicator = indicator;
 		indicator.targetTransform = controller.thisTransform;
 
@@ -1227,19 +1227,19 @@ public class BSGameManager : MonoBehaviour
 
 		if (level >= 1)
 		{
-			float tauntRandom = level*0.3f;
-			float perfectTauntRandom = level*0.4f;
+			float tauntChance = level*0.3f;
+			float selfieChance = level*0.4f;
 
-			bool doPerfect = Random.value < tauntRandom;
-			if (doPerfect)
+			bool doTaunt = Random.value < tauntChance;
+			if (doTaunt)
 			{
 				player.taunt = PlayerController.TauntType.Win;
 
 			}
-			if (Random.value < perfectTauntRandom)
+			if (Random.value < selfieChance)
 			{
 				float duration = 3f;
-				if (doPerfect)
+				if (doTaunt)
 				{
 					duration = 5f;
 				}
@@ -1528,9 +1528,9 @@ public class BSGameManager : MonoBehaviour
 			}
 			
 			// Truncates to tenths rather than rounding, so 12.37 shows as 12.3.
-			float _ms = ((int)(time*10))/10f;
+			float truncatedTime = ((int)(time*10))/10f;
 			
-			timerPopupText.text = string.Format("{0:0.0}", _ms);	
+			timerPopupText.text = string.Format("{0:0.0}", truncatedTime);	
 		}
 		else
 		{
