@@ -25,7 +25,7 @@ public class ScoreVoice : MonoBehaviour
         if (play)
         {
             play = false;
-            DictateVoid(scoreA, FirstScoreDone);
+            DictateScore(scoreA, FirstScoreDone);
         }
     }
 
@@ -37,7 +37,7 @@ public class ScoreVoice : MonoBehaviour
     {
         this.scoreA = scoreA;
         this.ScoreB = scoreB;
-        DictateVoid(this.scoreA, FirstScoreDone);
+        DictateScore(this.scoreA, FirstScoreDone);
     }
 
     /// <summary>
@@ -45,12 +45,12 @@ public class ScoreVoice : MonoBehaviour
     /// attached only to the last clip played. The hundreds digit is dropped, so 254 also starts
     /// with "num100".
     /// </summary>
-    void DictateVoid(int score, SoundGroupVariation.SoundFinishedEventHandler callback)
+    void DictateScore(int score, SoundGroupVariation.SoundFinishedEventHandler callback)
     {
         int val = score;
         int first = 0;
         int second = 0;
-        int thred = 0;
+        int third = 0;
 
         string firstAudio = string.Empty;
         string secondAudio = string.Empty;
@@ -127,7 +127,7 @@ public class ScoreVoice : MonoBehaviour
 
     void StartNextVoice()
     {
-        DictateVoid(ScoreB, SecondScoreDone);
+        DictateScore(ScoreB, SecondScoreDone);
     }
 
     void SecondScoreDone()
