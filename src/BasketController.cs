@@ -26,11 +26,11 @@ public class BasketController : MonoBehaviour
     /// Swaps the debris effect for a new prefab instance, which must be a GameObject or the cast
     /// throws.
     /// </summary>
-    public void ReplaceExplosionParticle(Object particleSystem)
+    public void ReplaceExplosionParticle(Object prefab)
     {
         // The replacement takes the old effect's parent, scale, local position and world rotation
         // before the old one is destroyed.
-        GameObject particle = (GameObject)Instantiate(particleSystem);
+        GameObject particle = (GameObject)Instantiate(prefab);
         Component current = debris != null ? (Component)debris : debrisLegacy;
         CopyTransform(particle.transform, current.transform);
         Destroy(current.gameObject);
@@ -45,9 +45,9 @@ public class BasketController : MonoBehaviour
         }
     }
 
-    public void ReplaceRingParticle(Object particleSystem)
+    public void ReplaceRingParticle(Object prefab)
     {
-        GameObject particle = (GameObject)Instantiate(particleSystem);
+        GameObject particle = (GameObject)Instantiate(prefab);
         Component current = ringLightning != null ? (Component)ringLightning : ringLightningLegacy;
         CopyTransform(particle.transform, current.transform);
         Destroy(current.gameObject);
@@ -60,9 +60,9 @@ public class BasketController : MonoBehaviour
         }
     }
 
-    public void ReplaceBoardParticle(Object particleSystem)
+    public void ReplaceBoardParticle(Object prefab)
     {
-        GameObject particle = (GameObject)Instantiate(particleSystem);
+        GameObject particle = (GameObject)Instantiate(prefab);
         Component current = boardLightning != null ? (Component)boardLightning : boardLightningLegacy;
         CopyTransform(particle.transform, current.transform);
         Destroy(current.gameObject);
