@@ -107,13 +107,13 @@ public class MomentumBarManager : MonoBehaviour
     }
     private void Start()
     {
-        Image component = MomentumBarManager.momentumPlayerBar.GetComponent<RectTransform>().GetChild(0).GetComponent<Image>();
-        Image component2 = MomentumBarManager.momentumEnemyBar.GetComponent<RectTransform>().GetChild(0).GetComponent<Image>();
+        Image playerBarFill = MomentumBarManager.momentumPlayerBar.GetComponent<RectTransform>().GetChild(0).GetComponent<Image>();
+        Image enemyBarFill = MomentumBarManager.momentumEnemyBar.GetComponent<RectTransform>().GetChild(0).GetComponent<Image>();
         // At setting index 1, the bar fill images are dimmed to half alpha.
         if (BSGameplaySettings.electrifyOnOff_index == 1)
         {
-            component.color = new Color(component.color.r, component.color.g, component.color.b, 0.5f);
-            component2.color = new Color(component2.color.r, component2.color.g, component2.color.b, 0.5f);
+            playerBarFill.color = new Color(playerBarFill.color.r, playerBarFill.color.g, playerBarFill.color.b, 0.5f);
+            enemyBarFill.color = new Color(enemyBarFill.color.r, enemyBarFill.color.g, enemyBarFill.color.b, 0.5f);
         }
     }
     /// <summary>
