@@ -676,7 +676,7 @@ public class BSGameManager : MonoBehaviour
 	
 	void UpdateAvatar(PlayerController controller, BasketPlayer stats, BasketballTeam teamStats, bool isHome)
 	{
-		controller.id = (int)stats.currentIndex;
+		controller.id = stats.currentIndex;
 		GameObjectHolder holder = controller.PlayerAvatarGO.GetComponent<GameObjectHolder>();
 		Material jerseyHome = Resources.Load(teamStats.homeJerseyLocation) as Material;
 		Material jerseyAway = Resources.Load(teamStats.awayJerseyLocation) as Material;
@@ -767,7 +767,7 @@ public class BSGameManager : MonoBehaviour
 	{
 		GameObject avatar = Instantiate(PlayerControllerPrefab);
 		playerController = avatar.GetComponent<PlayerController>();
-		GameObject playerMain =  Instantiate(BasketballPrefab) as GameObject;
+		GameObject playerMain =  Instantiate(BasketballPrefab);
 		playerMain.transform.parent = avatar.transform;
 		avatar.transform.position = startingPosition;
 		// Turns each avatar 180 degrees around Y.

@@ -161,7 +161,7 @@ public class JerseyModifier : MonoBehaviour
 			{
 				Destroy(playerSkinMaterial);
 			}
-			playerSkinMaterial = Instantiate (skinMaterial) as Material;
+			playerSkinMaterial = Instantiate (skinMaterial);
 		}
 		
 		if(skinRenderer != null)
@@ -222,7 +222,7 @@ public class JerseyModifier : MonoBehaviour
 			Destroy (playerJerseyMaterial.GetTexture ("_DecalTex"));
 			Destroy (playerJerseyMaterial);
 		}
-		playerJerseyMaterial = Instantiate (jerseyMaterial) as Material;
+		playerJerseyMaterial = Instantiate (jerseyMaterial);
 		jerseyRenderer.sharedMaterial = playerJerseyMaterial;
 		jerseyRenderer.sharedMaterial.SetTexture ("_DecalTex", texture);
 	}

@@ -26,8 +26,8 @@ public class NcDetachObject : NcEffectBehaviour
     {
         // Adds the component to parentObj and stores the linked object that later speed and
         // activation changes are forwarded to.
-        NcDetachObject attachObject = parentObj.AddComponent<NcDetachObject>() as NcDetachObject;
-		attachObject.m_LinkGameObject	= linkObject		as GameObject;
+        NcDetachObject attachObject = parentObj.AddComponent<NcDetachObject>();
+		attachObject.m_LinkGameObject	= linkObject;
 
         return attachObject;
     }

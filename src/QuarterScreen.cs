@@ -283,7 +283,7 @@ public class QuarterScreen : MonoBehaviour {
 
 	private void EndGameBonusReward() {
 		bool playerTeamIsWinner = teamA.GetOverallScore() > teamB.GetOverallScore();
-		int difficulty = (int)BSGameplaySettings.GetDifficulty;
+		int difficulty = BSGameplaySettings.GetDifficulty;
 		if (playerTeamIsWinner) {
 
 			if	(difficulty == 1)
@@ -309,7 +309,7 @@ public class QuarterScreen : MonoBehaviour {
 
 	private void EndGameReward() {
 		bool playerTeamIsWinner = teamA.GetOverallScore() > teamB.GetOverallScore();
-		int difficulty = (int)BSGameplaySettings.GetDifficulty;
+		int difficulty = BSGameplaySettings.GetDifficulty;
 		if (playerTeamIsWinner) {
 
 			if	(difficulty == 1) {

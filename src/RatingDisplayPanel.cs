@@ -25,7 +25,7 @@ public class RatingDisplayPanel : MonoBehaviour {
     /// </summary>
     void CreateRatingBar( string text, float value )
     {
-        GameObject instance 				= GameObject.Instantiate( RatingBarPrefab  ) as GameObject;
+        GameObject instance 				= GameObject.Instantiate( RatingBarPrefab  );
         // The scale and position are reset after reparenting, so the instance keeps neither the
         // prefab's values nor any parent correction.
         instance.transform.SetParent		( layoutGroupPanel.transform );

@@ -106,7 +106,7 @@ public class RefereeController : MonoBehaviour
 	{
 		// The sign of the ball team ID picks the side: x falls between 3 and 11 units from centre,
 		// always at z = 6. Team ID 0 gives x = 0.
-		return new Vector3((float)ballTeamID * (Random.value * 8f + 3f),0f, 6f);
+		return new Vector3(ballTeamID * (Random.value * 8f + 3f),0f, 6f);
 	}
 
 	public void MoveToInitialDestination(bool isInstant = true)

@@ -68,10 +68,10 @@ public class TextureCombineTool : MonoBehaviour {
             Destroy( currentTexture );
         }
 
-        currentTexture = new Texture2D( (int)size.IntX(), (int)size.IntY(), TextureFormat.RGBA32, true); 
+        currentTexture = new Texture2D( size.IntX(), size.IntY(), TextureFormat.RGBA32, true); 
 
         // Starts fully transparent black; every layer blends onto this buffer.
-        Color[] mainColors = new Color[ (int)size.IntX() * (int)size.IntY() ]; 
+        Color[] mainColors = new Color[ size.IntX() * size.IntY() ]; 
 
         for (int i = 0, l = texturesInfo.Count; i < l; i++)
         {
@@ -98,7 +98,7 @@ public class TextureCombineTool : MonoBehaviour {
             Texture2D scaledTexture     = new Texture2D(textureWidth, textureHeight);
             scaledTexture.SetPixels( colors );
             // Resizes in place. Scale (0.5, 2) turns a 64x64 layer into 32x128.
-            TextureScale.Bilinear( scaledTexture, (int)((float)scaledTexture.width * textureInfo.scale.x), (int)((float)scaledTexture.height * textureInfo.scale.y));
+            TextureScale.Bilinear( scaledTexture, (int)(scaledTexture.width * textureInfo.scale.x), (int)(scaledTexture.height * textureInfo.scale.y));
             colors                     = scaledTexture.GetPixels();
 
             // Reads the pixels again after the resize; the array read before it still has the old
@@ -145,7 +145,7 @@ public class TextureCombineTool : MonoBehaviour {
                 int mainX         = (int)(((offset.x*originalSize.x)-(sourceSize.x/2)));
                 int mainY         = (int)(((offset.y*originalSize.y)-(sourceSize.y/2)));
                 
-                int index          = GetIndexFromXY(mainX + sourceX, (int)(mainY+sourceY), (int)originalSize.x);
+                int index          = GetIndexFromXY(mainX + sourceX, mainY+sourceY, (int)originalSize.x);
 
                 if ( index < 0 || index >= originalColors.Length || mainX + sourceX < 0 || mainX + sourceX >= (int)originalSize.x ) continue;
 
