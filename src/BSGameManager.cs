@@ -407,7 +407,6 @@ public class BSGameManager : MonoBehaviour
 		}
 
 		ShoeItem shoeItem = itemConfig.GetShoeItem(UserModel.instance.activeShoeItemID);
-		int randomNumber;
 		CapeItem capeItem;
 		GameObject cape1;
 		GameObject cape2;
@@ -427,8 +426,7 @@ public class BSGameManager : MonoBehaviour
 		// over ints excludes the upper bound, giving 0 to Count - 1.
 		if (opponentShoeIndex == 0)
 		{
-			randomNumber = UnityEngine.Random.Range(0, itemConfig.shoes.Count);
-			opponentShoeIndex = randomNumber;
+			opponentShoeIndex = UnityEngine.Random.Range(0, itemConfig.shoes.Count);
 		}
 		Material matOpponent = t2p1Controller.GetComponentInChildren<GameObjectHolder>().leftShoeRenderer.material;
 		tex = itemConfig.shoes[opponentShoeIndex].mainTexture.asset as Texture;

@@ -387,8 +387,7 @@ public class JerseyModifier : MonoBehaviour
 	{
 		// Row-major index; x wraps by modulo w, so an x past the width moves onto the next row
 		// instead of throwing.
-		int index = x % w + y * w;
-		return index;
+		return x % w + y * w;
 	}
 	
 	private Color[] GetColorsFromFont (Texture2D fontTexture, CharacterInfo charInfo, char ch)

@@ -203,8 +203,7 @@ public class TextureCombineTool : MonoBehaviour {
     /// </summary>
     private int GetIndexFromXY(int x, int y, int w)
     {
-        int result = x % w + y * w;
-        return result;
+        return x % w + y * w;
     }
 
 
