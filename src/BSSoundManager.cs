@@ -111,9 +111,9 @@ public class BSSoundManager : MonoBehaviour
     /// </summary>
     public void PlayWInner(Teams team)
     {
-        string team1Group = GetTeamGroupName(team);
+        string teamGroup = GetTeamGroupName(team);
 
-        StartCoroutine(PlayWinnerSound(team1Group));
+        StartCoroutine(PlayWinnerSound(teamGroup));
     }
 
     /// <summary>
