@@ -66,9 +66,9 @@ public class ScoreboardDisplay : MonoBehaviour
 
         set
         {
-            foreach (Text T in shotClockLabels)
+            foreach (Text label in shotClockLabels)
             {
-                T.text = value;
+                label.text = value;
             }
             shotClockLabelCourt.text = value;
         }
@@ -77,9 +77,9 @@ public class ScoreboardDisplay : MonoBehaviour
     #endregion
     public void ShotClockedEnabled(bool val)
     {
-        foreach (Text T in shotClockLabels)
+        foreach (Text label in shotClockLabels)
         {
-            T.enabled = val;
+            label.enabled = val;
         }
     }
 
