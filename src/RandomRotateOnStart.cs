@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class RandomRotateOnStart : MonoBehaviour 
 {
-    Transform t;
+    Transform thisTransform;
 	public Vector3 NormalizedRotateVector = new Vector3(0,1,0);
     bool isInitialized;
 
 	void Start ()
     {
-        t = transform;
+        thisTransform = transform;
         // The int overload gives whole degrees 0 to 359.
-        t.Rotate(NormalizedRotateVector * Random.Range(0, 360));
+        thisTransform.Rotate(NormalizedRotateVector * Random.Range(0, 360));
         isInitialized = true;
 	}
 
@@ -19,6 +19,6 @@ public class RandomRotateOnStart : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        if (isInitialized) t.Rotate(NormalizedRotateVector * Random.Range(0, 360));
+        if (isInitialized) thisTransform.Rotate(NormalizedRotateVector * Random.Range(0, 360));
     }
 }
