@@ -1023,7 +1023,7 @@ public class BSGameManager : MonoBehaviour
 		playersReadyCount++;
 		// Play restarts only when all four players report ready. The ball owner must be set by
 		// then, since the pass is issued on it.
-		if (playersReadyCount >= 4)
+		if (playersReadyCount >= playerReadyCountNeeded)
 		{
 			isStarted = true;
 			playersReadyCount = 0;
