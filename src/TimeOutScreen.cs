@@ -166,11 +166,11 @@ public class TimeOutScreen : MonoBehaviour
     }
     public void ReloadPlayers()
     {
-        TeamPlayerSelectionManager instance = TeamPlayerSelectionManager.Instance;
-        this.timeOutManager.homePlayer1Text.text = instance.Team1Player1.formatedName;
-        this.timeOutManager.homePlayer2Text.text = instance.Team1Player2.formatedName;
-        this.timeOutManager.awayPlayer1Text.text = instance.Team2Player1.formatedName;
-        this.timeOutManager.awayPlayer2Text.text = instance.Team2Player2.formatedName;
+        TeamPlayerSelectionManager selectionManager = TeamPlayerSelectionManager.Instance;
+        this.timeOutManager.homePlayer1Text.text = selectionManager.Team1Player1.formatedName;
+        this.timeOutManager.homePlayer2Text.text = selectionManager.Team1Player2.formatedName;
+        this.timeOutManager.awayPlayer1Text.text = selectionManager.Team2Player1.formatedName;
+        this.timeOutManager.awayPlayer2Text.text = selectionManager.Team2Player2.formatedName;
     }
     public void ShowPlayerRoster()
     {
