@@ -16,11 +16,11 @@ public class GradualAlpha : MonoBehaviour {
 	void Update () {
 		elapsed += Time.deltaTime;
 		// Needs a Graphic on the same object, and looks it up every frame.
-		var g = GetComponent<UnityEngine.UI.Graphic> ();
-		var color = g.color;
+		var graphic = GetComponent<UnityEngine.UI.Graphic> ();
+		var color = graphic.color;
 		// Alpha swings around the middle of min..max in 0..255 units, then divides to 0..1; with 0
 		// and 255 it stays within 0..1.
 		color.a = ((min + (max - min) * .5f) + (Mathf.PerlinNoise (elapsed * speed, 0) * (max - min) - (max - min) * .5f)) / 255.0f;
-		g.color = color;
+		graphic.color = color;
 	}
 }
