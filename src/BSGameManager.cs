@@ -203,26 +203,26 @@ public class BSGameManager : MonoBehaviour
 		}
     }
 
-    private void OnDunking(PlayerController obj)
+    private void OnDunking(PlayerController player)
     {
-	    if (obj != null)
+	    if (player != null)
 	    {
-		    obj.statsTracker.dunksAttempt++;
-		    if (obj.IsElectrified() == true)
+		    player.statsTracker.dunksAttempt++;
+		    if (player.IsElectrified() == true)
 		    {
-			    cameraFollow.ChangeFocus(SimpleCameraFollow.FocusType.Dunk, 3f, obj);
+			    cameraFollow.ChangeFocus(SimpleCameraFollow.FocusType.Dunk, 3f, player);
 		    }
 	    }
 	    
-	    if (NemesisPHSlam.IsActivated() == false && obj.tendency.IsUser() == true)
+	    if (NemesisPHSlam.IsActivated() == false && player.tendency.IsUser() == true)
 	    {
 			EveryplayRecorder.RecordHighlights(3f);
 	    }
     }
 
-	private void OnShooting(PlayerController obj)
+	private void OnShooting(PlayerController player)
 	{
-		if (NemesisPHSlam.IsActivated() == false && obj.tendency.IsUser() == true)
+		if (NemesisPHSlam.IsActivated() == false && player.tendency.IsUser() == true)
 		{
 			EveryplayRecorder.RecordHighlights(3f);
 		}
@@ -407,7 +407,6 @@ public class BSGameManager : MonoBehaviour
 		}
 
 		ShoeItem shoeItem = itemConfig.GetShoeItem(UserModel.instance.activeShoeItemID);
-		int randomNumber;
 		CapeItem capeItem;
 		GameObject cape1;
 		GameObject cape2;
@@ -427,8 +426,7 @@ public class BSGameManager : MonoBehaviour
 		// over ints excludes the upper bound, giving 0 to Count - 1.
 		if (opponentShoeIndex == 0)
 		{
-			randomNumber = UnityEngine.Random.Range(0, itemConfig.shoes.Count);
-			opponentShoeIndex = randomNumber;
+			opponentShoeIndex = UnityEngine.Random.Range(0, itemConfig.shoes.Count);
 		}
 		Material matOpponent = t2p1Controller.GetComponentInChildren<GameObjectHolder>().leftShoeRenderer.material;
 		tex = itemConfig.shoes[opponentShoeIndex].mainTexture.asset as Texture;
@@ -676,7 +674,7 @@ public class BSGameManager : MonoBehaviour
 	
 	void UpdateAvatar(PlayerController controller, BasketPlayer stats, BasketballTeam teamStats, bool isHome)
 	{
-		controller.id = (int)stats.currentIndex;
+		controller.id = stats.currentIndex;
 		GameObjectHolder holder = controller.PlayerAvatarGO.GetComponent<GameObjectHolder>();
 		Material jerseyHome = Resources.Load(teamStats.homeJerseyLocation) as Material;
 		Material jerseyAway = Resources.Load(teamStats.awayJerseyLocation) as Material;
@@ -739,8 +737,8 @@ public class BSGameManager : MonoBehaviour
 			basket = leftRing;
 		}
 
-		GameObject cindicator = Instantiate(PlayerIndicatorPrefab);
-		PlayerIndicator indicator = cindicator.GetComponent<PlayerIndicator>();
+		GameObject indicatorObject = Instantiate(PlayerIndicatorPrefab);
+		PlayerIndicator indicator = indicatorObject.GetComponent<PlayerIndicator>();
 		controller.playerIndicator = indicator;
 		indicator.targetTransform = controller.thisTransform;
 
@@ -767,7 +765,7 @@ public class BSGameManager : MonoBehaviour
 	{
 		GameObject avatar = Instantiate(PlayerControllerPrefab);
 		playerController = avatar.GetComponent<PlayerController>();
-		GameObject playerMain =  Instantiate(BasketballPrefab) as GameObject;
+		GameObject playerMain =  Instantiate(BasketballPrefab);
 		playerMain.transform.parent = avatar.transform;
 		avatar.transform.position = startingPosition;
 		// Turns each avatar 180 degrees around Y.
@@ -1025,7 +1023,7 @@ public class BSGameManager : MonoBehaviour
 		playersReadyCount++;
 		// Play restarts only when all four players report ready. The ball owner must be set by
 		// then, since the pass is issued on it.
-		if (playersReadyCount >= 4)
+		if (playersReadyCount >= playerReadyCountNeeded)
 		{
 			isStarted = true;
 			playersReadyCount = 0;
@@ -1227,19 +1225,19 @@ public class BSGameManager : MonoBehaviour
 
 		if (level >= 1)
 		{
-			float tauntRandom = level*0.3f;
-			float perfectTauntRandom = level*0.4f;
+			float tauntChance = level*0.3f;
+			float selfieChance = level*0.4f;
 
-			bool doPerfect = Random.value < tauntRandom;
-			if (doPerfect)
+			bool doTaunt = Random.value < tauntChance;
+			if (doTaunt)
 			{
 				player.taunt = PlayerController.TauntType.Win;
 
 			}
-			if (Random.value < perfectTauntRandom)
+			if (Random.value < selfieChance)
 			{
 				float duration = 3f;
-				if (doPerfect)
+				if (doTaunt)
 				{
 					duration = 5f;
 				}
@@ -1528,9 +1526,9 @@ public class BSGameManager : MonoBehaviour
 			}
 			
 			// Truncates to tenths rather than rounding, so 12.37 shows as 12.3.
-			float _ms = ((int)(time*10))/10f;
+			float truncatedTime = ((int)(time*10))/10f;
 			
-			timerPopupText.text = string.Format("{0:0.0}", _ms);	
+			timerPopupText.text = string.Format("{0:0.0}", truncatedTime);	
 		}
 		else
 		{

@@ -161,7 +161,7 @@ public class JerseyModifier : MonoBehaviour
 			{
 				Destroy(playerSkinMaterial);
 			}
-			playerSkinMaterial = Instantiate (skinMaterial) as Material;
+			playerSkinMaterial = Instantiate (skinMaterial);
 		}
 		
 		if(skinRenderer != null)
@@ -202,9 +202,9 @@ public class JerseyModifier : MonoBehaviour
 			colors [i] = new Color (1f, 1f, 1f, 0f);
 		}
 		Vector2 numberSize = Vector2.zero;
-		Color[] numText = GetTextColorsFromFont (numberFont, number, out numberSize);
-		Vector2 numText1Offset = new Vector2 (0.225f, 0.64f);
-		colors = MergeTextureColors (colors, numText, new Vector2 (texture.width, texture.height), new Vector2 (numberSize.x, numberSize.y), numText1Offset, fontColor);
+		Color[] numberText = GetTextColorsFromFont (numberFont, number, out numberSize);
+		Vector2 numberOffset = new Vector2 (0.225f, 0.64f);
+		colors = MergeTextureColors (colors, numberText, new Vector2 (texture.width, texture.height), new Vector2 (numberSize.x, numberSize.y), numberOffset, fontColor);
 		
 		Vector2 nameOffset = new Vector2 (0.225f, 0.775f);
 		
@@ -222,7 +222,7 @@ public class JerseyModifier : MonoBehaviour
 			Destroy (playerJerseyMaterial.GetTexture ("_DecalTex"));
 			Destroy (playerJerseyMaterial);
 		}
-		playerJerseyMaterial = Instantiate (jerseyMaterial) as Material;
+		playerJerseyMaterial = Instantiate (jerseyMaterial);
 		jerseyRenderer.sharedMaterial = playerJerseyMaterial;
 		jerseyRenderer.sharedMaterial.SetTexture ("_DecalTex", texture);
 	}
@@ -387,8 +387,7 @@ public class JerseyModifier : MonoBehaviour
 	{
 		// Row-major index; x wraps by modulo w, so an x past the width moves onto the next row
 		// instead of throwing.
-		int index = x % w + y * w;
-		return index;
+		return x % w + y * w;
 	}
 	
 	private Color[] GetColorsFromFont (Texture2D fontTexture, CharacterInfo charInfo, char ch)

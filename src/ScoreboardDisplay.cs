@@ -66,9 +66,9 @@ public class ScoreboardDisplay : MonoBehaviour
 
         set
         {
-            foreach (Text T in shotClockLabels)
+            foreach (Text label in shotClockLabels)
             {
-                T.text = value;
+                label.text = value;
             }
             shotClockLabelCourt.text = value;
         }
@@ -77,9 +77,9 @@ public class ScoreboardDisplay : MonoBehaviour
     #endregion
     public void ShotClockedEnabled(bool val)
     {
-        foreach (Text T in shotClockLabels)
+        foreach (Text label in shotClockLabels)
         {
-            T.enabled = val;
+            label.enabled = val;
         }
     }
 
@@ -113,9 +113,9 @@ public class ScoreboardDisplay : MonoBehaviour
         currentShotClock = (int)shotClockRemaining;
 
         // Truncates toward zero, so 23.9 seconds shows as "23".
-        float min = (int)shotClockRemaining;
+        float seconds = (int)shotClockRemaining;
 
-        this.shotClockLabel = string.Format("{0}", min);
+        this.shotClockLabel = string.Format("{0}", seconds);
         NemesisPHSlam.UpdateShotClock(shotClockLabel);
     }
 
