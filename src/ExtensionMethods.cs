@@ -121,7 +121,6 @@ public static class ExtensionMethods
 	public static float GetPosNeg(this float number)
 	{
 		// Returns 1 or -1 by sign; a zero input gives 0/0, which is NaN for floats.
-		float num = number / Mathf.Abs(number);
-		return num;
+		return number / Mathf.Abs(number);
 	}
 }
