@@ -17,11 +17,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             if (instance == null)
             {
                 // Create Singleton Object
-                GameObject obj = new GameObject();
+                GameObject singleton = new GameObject();
                 // Falls back to a fresh GameObject named after the type when none exists in the
                 // scene.
-                instance = obj.AddComponent<T>();
-                obj.name = typeof(T).ToString();
+                instance = singleton.AddComponent<T>();
+                singleton.name = typeof(T).ToString();
             }
     
             return instance;
