@@ -39,8 +39,8 @@ public class TutorialPanel : MonoBehaviour {
     }
 
     void VersusHideObjects() {
-        foreach (GameObject obj in versusHideObjects) {
-            obj.SetActive(false);
+        foreach (GameObject hideObject in versusHideObjects) {
+            hideObject.SetActive(false);
         }
     }
 
