@@ -41,7 +41,7 @@ public class TeamGridOrganizer : MonoBehaviour {
             }
 
             // One extra prefab instance is created with no parent and no team set.
-            GameObject lolwtf = (GameObject)Instantiate(buttonPrefab);
+            GameObject extraButton = (GameObject)Instantiate(buttonPrefab);
         }
     }
 
