@@ -19,8 +19,8 @@ public class TeamSelectButton : MonoBehaviour {
 	{
         //create a new save data
 
-        float asdasd = UnityEngine.Random.value;
-        BSDebugger.Log(asdasd + " = " + Mathf.RoundToInt(asdasd));
+        float randomValue = UnityEngine.Random.value;
+        BSDebugger.Log(randomValue + " = " + Mathf.RoundToInt(randomValue));
 
         CampaignManager.instance.CreateTeamData(team);
 
