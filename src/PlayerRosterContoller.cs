@@ -123,19 +123,19 @@ public class PlayerRosterContoller : MonoBehaviour {
 	/// in its original order. For example, [A(no sprite), B, C] becomes [B, C, A].
 	/// </summary>
 	private List<BasketPlayer> ArrangeList(List<BasketPlayer> list, Teams teamID){
-		List<BasketPlayer> l = new List<BasketPlayer>();
-		List<BasketPlayer> ll = new List<BasketPlayer>();
+		List<BasketPlayer> withoutPortrait = new List<BasketPlayer>();
+		List<BasketPlayer> withPortrait = new List<BasketPlayer>();
 		for(int i =0; i < list.Count; i++){
-			BasketPlayer p = list[i];
-			string portraitURL = p.getTeamPlayerData(teamID).portraitLocation;
-			Sprite spr = Resources.Load<Sprite>(portraitURL);
-			if(spr != null)
-				ll.Add(p);
+			BasketPlayer player = list[i];
+			string portraitURL = player.getTeamPlayerData(teamID).portraitLocation;
+			Sprite portrait = Resources.Load<Sprite>(portraitURL);
+			if(portrait != null)
+				withPortrait.Add(player);
 			else 
-				l.Add(p);
+				withoutPortrait.Add(player);
 		}
-		ll.AddRange(l);
-		return ll;
+		withPortrait.AddRange(withoutPortrait);
+		return withPortrait;
 	}
 
 	public void CleanPlayerRoster(){
