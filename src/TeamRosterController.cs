@@ -50,10 +50,10 @@ public class TeamRosterController : MonoBehaviour {
 
     /** Place and prepare the placed roster. This list takes in mind the selected team to be placed at the center*/
     PlaceRosterItems (availableTeams);
-    HorizontalScrollSnap h = GetComponent<HorizontalScrollSnap> ();
+    HorizontalScrollSnap scrollSnap = GetComponent<HorizontalScrollSnap> ();
     // The scroll snap gets the same rotated list, so its page indices line up with rosterItems for
     // ChangeAlpha.
-    h.InitScrollSnap (availableTeams);
+    scrollSnap.InitScrollSnap (availableTeams);
   }
 
   /** Rotates <code>availableTeams</code> until <code>team</code> sits at the center of the list */
@@ -122,17 +122,17 @@ public class TeamRosterController : MonoBehaviour {
   public void PlaceRosterItems (List<BasketballTeam> availableTeams) {
     for(int i = 0; i < availableTeams.Count; i++) {
       BasketballTeam t = availableTeams[i];
-      GameObject g = (GameObject) Instantiate(teamRosterPrefab);
-      g.transform.SetParent(container.transform,false);
+      GameObject rosterItem = (GameObject) Instantiate(teamRosterPrefab);
+      rosterItem.transform.SetParent(container.transform,false);
 
-      Image im = g.GetComponent<Image> ();
+      Image image = rosterItem.GetComponent<Image> ();
       string logoLocation = t.logoLocation;
       // A missing sprite is only logged; the item is still added and keeps its place in the list.
-      if ((im.sprite = Resources.Load<Sprite>(logoLocation)) == null) {
+      if ((image.sprite = Resources.Load<Sprite>(logoLocation)) == null) {
         Debug.Log ("logo location " + logoLocation + " ");
       }
 
-      rosterItems.Add(g);
+      rosterItems.Add(rosterItem);
     }
   }
 
@@ -142,17 +142,17 @@ public class TeamRosterController : MonoBehaviour {
   /// </summary>
   public void ChangeAlpha(int index, bool visibleAll = false) {
     for(int i = 0; i < rosterItems.Count; i++) {
-      Image im = rosterItems[i].GetComponent<Image>();
-      Color c = im.color;
+      Image image = rosterItems[i].GetComponent<Image>();
+      Color color = image.color;
       if (!visibleAll) {
         if (i != index)
-          c.a = 0.3f;
+          color.a = 0.3f;
         else
-          c.a = 1.0f;
+          color.a = 1.0f;
       } else {
-        c.a = 1.0f;
+        color.a = 1.0f;
       }
-      im.color = c;
+      image.color = color;
     }
   }
 
