@@ -172,10 +172,10 @@ public class VersusScreen : MonoBehaviour {
 
     private PBAUIAnimationEvent PlayAnimation (string name, GameObject gameobject) {
       gameobject.SetActive (true);
-      PBAUIAnimationEvent u = gameobject.GetComponent<PBAUIAnimationEvent>();
-      u.Play(name);
+      PBAUIAnimationEvent animationEvent = gameobject.GetComponent<PBAUIAnimationEvent>();
+      animationEvent.Play(name);
 
-      return u;
+      return animationEvent;
     }
 
     public void GoToMainScreen() {
@@ -256,10 +256,10 @@ public class VersusScreen : MonoBehaviour {
     }
 
     private PBAUIAnimationEvent PlayAnimationBackward (string name, GameObject gameobject) {
-      PBAUIAnimationEvent u = gameobject.GetComponent<PBAUIAnimationEvent>();
-      u.PlayBackward(name);
+      PBAUIAnimationEvent animationEvent = gameobject.GetComponent<PBAUIAnimationEvent>();
+      animationEvent.PlayBackward(name);
 
-      return u;
+      return animationEvent;
     }
 
   /// <summary>
