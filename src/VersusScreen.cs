@@ -134,12 +134,12 @@ public class VersusScreen : MonoBehaviour {
       }
 
       if (ScreenManagerSingleton.Instance.isLoadLastTeamAndPlayer) {
-        TeamPlayerSelectionManager t = TeamPlayerSelectionManager.Instance;
-        team1.defaultTeam = t.Team1.TeamID;
+        TeamPlayerSelectionManager selectionManager = TeamPlayerSelectionManager.Instance;
+        team1.defaultTeam = selectionManager.Team1.TeamID;
         team1.player1.isUsingPreviousPlayer = true;
         team1.player2.isUsingPreviousPlayer = true;
 
-        team2.defaultTeam = t.Team2.TeamID;
+        team2.defaultTeam = selectionManager.Team2.TeamID;
         team2.player1.isUsingPreviousPlayer = true;
         team2.player2.isUsingPreviousPlayer = true;
 
