@@ -266,71 +266,71 @@ public class VersusScreen : MonoBehaviour {
   /// A team without a case returns an empty group name.
   /// </summary>
   public string GetTeamGroupName(Teams team) {
-    string n = string.Empty;
+    string groupName = string.Empty;
     switch (team) {
     case Teams.Alaska:
-      n = "teamname_alaska";
+      groupName = "teamname_alaska";
       break;
     case Teams.BarakoBull:
-      n = "teamname_barakobull";
+      groupName = "teamname_barakobull";
       break;
     case Teams.Blackwater:
-      n = "teamname_blackwater";
+      groupName = "teamname_blackwater";
       break;
     case Teams.GlobalPort:
-      n = "teamname_globalport";
+      groupName = "teamname_globalport";
       break;
     case Teams.Kia:
-      n = "teamname_kia_carnival";
+      groupName = "teamname_kia_carnival";
       break;
     case Teams.Meralco:
-      n = "teamname_meralco";
+      groupName = "teamname_meralco";
       break;
     case Teams.NLEX:
-      n = "teamname_NLEX";
+      groupName = "teamname_NLEX";
       break;
     case Teams.Purefoods:
-      n = "teamname_purefoods";
+      groupName = "teamname_purefoods";
       break;
     case Teams.RainOrShine:
-      n = "teamname_rainorshine";
+      groupName = "teamname_rainorshine";
       break;
     case Teams.SanMiguel:
-      n = "teamname_sanmiguel";
+      groupName = "teamname_sanmiguel";
       break;
     case Teams.TalkNText:
-      n = "teamname_tnt";
+      groupName = "teamname_tnt";
       break;
     case Teams.Ginebra:
-      n = "teamname_ginebra";
+      groupName = "teamname_ginebra";
       break;
     case Teams.Gilas1:
-      n = "teamname_gilas";
+      groupName = "teamname_gilas";
       break;
     case Teams.Gilas2:
-      n = "teamname_gilas2";
+      groupName = "teamname_gilas2";
       break;
     case Teams.Gilas3:
-      n = "teamname_gilas3";
+      groupName = "teamname_gilas3";
       break;
     case Teams.Gilas4:
-      n = "teamname_gilas4";
+      groupName = "teamname_gilas4";
       break;
     case Teams.North2015:
-      n = "teamname_allstarsnorth";
+      groupName = "teamname_allstarsnorth";
       break;
     case Teams.South2015:
-      n = "teamname_allstarssouth";
+      groupName = "teamname_allstarssouth";
       break;
     case Teams.North2016:
-      n = "teamname_allstarsnorth2016";
+      groupName = "teamname_allstarsnorth2016";
       break;
     case Teams.South2016:
-      n = "teamname_allstarssouth2016";
+      groupName = "teamname_allstarssouth2016";
       break;
     }
 
-    return n;
+    return groupName;
   }
 
     /// <summary>
