@@ -363,24 +363,24 @@ public class QUAVITIATeamPlayer : MonoBehaviour {
 
 	public void UpdateStats()
 	{
-		TeamStatsTracker team;
+		TeamStatsTracker teamStats;
 		// Slots 1 and 2 read team A stats, all others team B.
 		if(teamPlayer == 1||teamPlayer == 2)
 		{
-			team = BSGameManager.teamAStats;
+			teamStats = BSGameManager.teamAStats;
 		}
 		else{
-			team = BSGameManager.teamBStats;
+			teamStats = BSGameManager.teamBStats;
 		}
 
-		PlayerStatsTracker p = null;
-		if(currentPlayer != null && team != null){
-			p  = team.GetPlayerStats(currentPlayer.currentIndex);
+		PlayerStatsTracker playerStats = null;
+		if(currentPlayer != null && teamStats != null){
+			playerStats  = teamStats.GetPlayerStats(currentPlayer.currentIndex);
 		}
 		
 		if(statList != null)
 		{
-			statList.UpdateStat(p);
+			statList.UpdateStat(playerStats);
 		}
 	}
 
