@@ -315,9 +315,9 @@ public class QUAVITIATeamPlayer : MonoBehaviour {
 		return playerIndex;
 	}
 
-	public List<BasketPlayer> GetStarters(Teams teams)
+	public List<BasketPlayer> GetStarters(Teams teamID)
 	{
-		return playerConfig.GetStarters (teams);
+		return playerConfig.GetStarters (teamID);
 	}
 
 	/// <summary>
