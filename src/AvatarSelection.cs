@@ -46,7 +46,7 @@ public class AvatarSelection : MonoBehaviour {
         float viewportMinWidthRatio = offsetMin.x / canvasTransform.sizeDelta.x;
 
         float canvasRatio = canvasTransform.sizeDelta.x / canvasTransform.sizeDelta.y;
-        float screenRatio = ((float)Screen.width / (float)Screen.height);
+        float screenRatio = ((float)Screen.width / Screen.height);
         
         //offset the viewport width to seem smaller becase: canvas width (1334) seems to fit the device screen width(2960) when in fact it doesn't
         float viewportWidthRatioOffset = (1f - (canvasRatio/ screenRatio)) * 0.5f; 

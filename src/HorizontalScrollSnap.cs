@@ -47,7 +47,7 @@ public class HorizontalScrollSnap : MonoBehaviour
             for ( int i = 0; i < Screens; i++ )
             {
                 // Page i of N sits at i/(N-1); with 5 teams page 2 is 0.5. One team sits at 0.
-                _scroll_rect.horizontalNormalizedPosition = (float)i / (float)Mathf.Max ( 1, Screens - 1 );
+                _scroll_rect.horizontalNormalizedPosition = (float)i / Mathf.Max ( 1, Screens - 1 );
                 _positions.Add ( ScreensContainer.localPosition );
             }
         }
@@ -62,7 +62,7 @@ public class HorizontalScrollSnap : MonoBehaviour
     public void setScreen ( int index )
     {
         // Index is 1-based here, matching StartingScreen.
-        float normalizedScreenIndex = ( (float)index - 1 ) / (  (float)Mathf.Max ( 1, Screens - 1 ) );
+        float normalizedScreenIndex = ( (float)index - 1 ) / Mathf.Max ( 1, Screens - 1 );
         _scroll_rect.horizontalNormalizedPosition = normalizedScreenIndex;
     }
 
