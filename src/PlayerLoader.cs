@@ -88,13 +88,13 @@ public class PlayerLoader : MonoBehaviour
 		
 		Transform[] ts = GetComponentsInChildren<Transform>();
 		for (int i = 0; i < transform.childCount; i++) {
-			Transform t = transform.GetChild(i);
+			Transform child = transform.GetChild(i);
 		
-			Vector3 angles = t.eulerAngles;
+			Vector3 angles = child.eulerAngles;
 			// Each child turns 20 degrees per second around world Y, one full turn every 18
 			// seconds.
 			angles.y += 20 * Time.deltaTime;
-			t.eulerAngles = angles;		
+			child.eulerAngles = angles;		
 		}
 	}
 }
