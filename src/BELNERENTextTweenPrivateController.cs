@@ -53,8 +53,8 @@ public class BELNERENTextTweenPrivateController : MonoBehaviour
 			go.transform.localPosition = new Vector3(0, 0, 0); 	
 			go.transform.localScale = new Vector3(1, 1, 1); 
 			go.GetComponent<Text>().fontSize = fontsize;
-			Color ChartColor = go.GetComponent<Text>().color;
-			go.GetComponent<Text>().color = new Color(ChartColor.r , ChartColor.g , ChartColor.b , 0);
+			Color CharTextColor = go.GetComponent<Text>().color;
+			go.GetComponent<Text>().color = new Color(CharTextColor.r , CharTextColor.g , CharTextColor.b , 0);
 			CharTextArray[i] = go;
 		}
 		// The letters start at alpha 0 so the grid can position them unseen; ShowText3 later fades
