@@ -46,7 +46,7 @@ public class BELNERENTextTweenPrivateController : MonoBehaviour
 		CharTextArrayInitialPosition = new Vector3 [txtToDisplay.Length];
 		for (int i = 0; i < txtToDisplay.Length ; i++)
 		{
-			GameObject go = (GameObject) Instantiate(CharText);
+			GameObject go = Instantiate(CharText);
 			go.SetActive(true);
 			go.transform.SetParent(textHolder.transform);
 			go.GetComponent<Text>().text = txtToDisplay[i].ToString();

@@ -38,7 +38,7 @@ public class PlayerLoader : MonoBehaviour
 		place++;
 		BSDebugger.Log(i + " " + myplayer.firstName + " " + myplayer.lastName);
 		BasketballTeam team = teamConfig.GetTeam(myplayer.team);
-		GameObject avatar = (GameObject)Instantiate(avatarPrefab);
+		GameObject avatar = Instantiate(avatarPrefab);
 		avatar.transform.parent = transform;
 		
 		Material jerseyMaterial = Resources.Load<Material>(team.homeJerseyLocation);

@@ -92,7 +92,7 @@ public class QUAVITIATeamRosterController : MonoBehaviour
 	{
 		for(int i = 0; i < this.basketballTeams.Count; i++) {
 			BasketballTeam team = this.basketballTeams[i];
-			GameObject rosterItem = (GameObject) GameObject.Instantiate(this.teamRosterPrefab);
+			GameObject rosterItem = GameObject.Instantiate(this.teamRosterPrefab);
 			rosterItem.name = team.TeamID.ToString();
 			rosterItem.transform.SetParent(this.screenContainer.transform, false);
 

@@ -31,7 +31,7 @@ public class TeamGridOrganizer : MonoBehaviour {
             foreach (Teams team in Enum.GetValues(typeof(Teams)))
             {
 
-                GameObject button = (GameObject)Instantiate(buttonPrefab);
+                GameObject button = Instantiate(buttonPrefab);
                 // Setting parent directly keeps world position, unlike SetParent(parent, false).
                 button.transform.parent = transform;
                 button.name = team.ToString();
@@ -41,7 +41,7 @@ public class TeamGridOrganizer : MonoBehaviour {
             }
 
             // One extra prefab instance is created with no parent and no team set.
-            GameObject extraButton = (GameObject)Instantiate(buttonPrefab);
+            GameObject extraButton = Instantiate(buttonPrefab);
         }
     }
 

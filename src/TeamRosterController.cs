@@ -122,7 +122,7 @@ public class TeamRosterController : MonoBehaviour {
   public void PlaceRosterItems (List<BasketballTeam> availableTeams) {
     for(int i = 0; i < availableTeams.Count; i++) {
       BasketballTeam t = availableTeams[i];
-      GameObject rosterItem = (GameObject) Instantiate(teamRosterPrefab);
+      GameObject rosterItem = Instantiate(teamRosterPrefab);
       rosterItem.transform.SetParent(container.transform,false);
 
       Image image = rosterItem.GetComponent<Image> ();
