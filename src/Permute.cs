@@ -28,10 +28,10 @@ public class Permute
     /// <param name="list"></param>
     public void setper(char[] list)
     {
-        int x = list.Length - 1;
+        int lastIndex = list.Length - 1;
         // An empty array gives m = -1, so k never equals m, the loop does not run, and nothing is
         // logged.
-        go(list, 0, x);
+        go(list, 0, lastIndex);
     }
 
     /// <summary>
@@ -48,12 +48,12 @@ public class Permute
         // included.
         if (k == m)
         {
-            string yu = string.Empty;
+            string permutation = string.Empty;
             foreach (char ch in list)
             {
-                yu += ch;
+                permutation += ch;
             }
-            BSDebugger.Log(yu);          
+            BSDebugger.Log(permutation);          
         }
         else
         {
