@@ -240,9 +240,9 @@ public class FreePopupController : MonoBehaviour
     public bool IsAppInstalled(string bundleID)
     {
         if (Application.platform != RuntimePlatform.Android) return false;
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         Debug.Log(" ********LaunchOtherApp ");
         AndroidJavaObject launchIntent = null;
         try
@@ -253,8 +253,8 @@ public class FreePopupController : MonoBehaviour
             Debug.Log("exception" + ex.Message);
         }
 
-        up.Dispose();
-        ca.Dispose();
+        unityPlayer.Dispose();
+        currentActivity.Dispose();
         packageManager.Dispose();
         if (launchIntent == null)
             return false;
