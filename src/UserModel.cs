@@ -105,9 +105,9 @@ public class UserModel {
 
         RewardModel coinModel = RewardConfig.instance.coinReward;
         // 1500 gives "1,500"; callers only pass amounts above zero.
-        string coinsw = string.Format("{0:#,###}", reward.coins);
+        string coinsText = string.Format("{0:#,###}", reward.coins);
 
-        string message = "You have earned <color=yellow>" + (coinsw) + " Coins!</color>";
+        string message = "You have earned <color=yellow>" + (coinsText) + " Coins!</color>";
         // header ends in a newline, so it sits on its own line above the reward title.
         string title = header + reward.title;
 
@@ -120,9 +120,9 @@ public class UserModel {
         gems.Earn(reward.gems);
 
         RewardModel gemModel = RewardConfig.instance.gemReward;
-        string gemsw = string.Format("{0:#,###}", reward.gems);
+        string gemsText = string.Format("{0:#,###}", reward.gems);
 
-        string message = "You have earned <color=cyan>" + (gemsw) + " Gems!</color>";
+        string message = "You have earned <color=cyan>" + (gemsText) + " Gems!</color>";
         string title = header + reward.title;
 
         ModalPanel.Show(message, gemModel.image.LoadAsSprite(), null, null, null, "OK", null, null, title, "collect_gem");
