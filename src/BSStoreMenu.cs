@@ -177,11 +177,11 @@ public class BSStoreMenu : MonoBehaviour {
     {
         if (ScreenManagerSingleton.Instance.isOnCampaignMode)
         {
-            MatchInfo mi = new MatchInfo();
-            mi.teamAScore = 99;
-            mi.teamBScore = 0;
+            MatchInfo matchInfo = new MatchInfo();
+            matchInfo.teamAScore = 99;
+            matchInfo.teamBScore = 0;
             // The result is set before the scene loads so the loaded scene can read it.
-            CampaignManager.instance.matchInfo = mi;
+            CampaignManager.instance.matchInfo = matchInfo;
 
             SceneLoader.LoadScene("ScreenTest");
         }
@@ -195,10 +195,10 @@ public class BSStoreMenu : MonoBehaviour {
     {
         if (ScreenManagerSingleton.Instance.isOnCampaignMode)
         {
-            MatchInfo mi = new MatchInfo();
-            mi.teamAScore = 0;
-            mi.teamBScore = 45;
-            CampaignManager.instance.matchInfo = mi;
+            MatchInfo matchInfo = new MatchInfo();
+            matchInfo.teamAScore = 0;
+            matchInfo.teamBScore = 45;
+            CampaignManager.instance.matchInfo = matchInfo;
 
             SceneLoader.LoadScene("ScreenTest");
         }
