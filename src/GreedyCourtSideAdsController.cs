@@ -40,10 +40,10 @@ public class GreedyCourtSideAdsController : MonoBehaviour
                 }
                 else
                 {
-                    Rect rec = new Rect(0, 0, brandedTexture.width, brandedTexture.height);
+                    Rect rect = new Rect(0, 0, brandedTexture.width, brandedTexture.height);
                     // At 100 pixels per unit, a 512×256 texture gives a 5.12×2.56 unit sprite,
                     // centred.
-                    GetComponent<Image>().sprite = Sprite.Create(brandedTexture, rec, new Vector2(0.5f, 0.5f), 100);
+                    GetComponent<Image>().sprite = Sprite.Create(brandedTexture, rect, new Vector2(0.5f, 0.5f), 100);
                     if (adsScroller != null)
                     {
                         adsScroller.enabled = false;
