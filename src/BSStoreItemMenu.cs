@@ -25,26 +25,26 @@ public class BSStoreItemMenu : MonoBehaviour {
 	public List<ItemScrollableContentInfo> itemsContentInfo;
 
 	public void Show(){
-		RectTransform rt = this.GetComponent<RectTransform>();
+		RectTransform menuTransform = this.GetComponent<RectTransform>();
 
 		// setIsFrom makes the panel slide in from this offset back to its current position.
-		Tween tweenCD = new Tween( rt, 0.5f,
+		Tween menuTween = new Tween( menuTransform, 0.5f,
 			new TweenConfig().
 			vector2Prop( "anchoredPosition", new Vector2(300, 50) , false ).
 			setIsFrom().
 			setEaseType( EaseType.SineOut )
 		);
-		Go.addTween(tweenCD);
+		Go.addTween(menuTween);
 
-		RectTransform rt2 = this.infoPanel.GetComponent<RectTransform>();
+		RectTransform infoPanelTransform = this.infoPanel.GetComponent<RectTransform>();
 
-		Tween tweenCD2 = new Tween( rt2, 0.5f,
+		Tween infoPanelTween = new Tween( infoPanelTransform, 0.5f,
 			new TweenConfig().
 			vector2Prop( "anchoredPosition", new Vector2( -300, 0 ) , false ).
 			setIsFrom().
 			setEaseType( EaseType.SineOut )
 		);
-		Go.addTween(tweenCD2);
+		Go.addTween(infoPanelTween);
 
 		PlayShineTween();
 
