@@ -90,7 +90,7 @@ public class BSStoreCategoryMenu : MonoBehaviour
 	{
 
 		Tween tween = new Tween (titleShadowShine, shineInterval, new TweenConfig (),
-			(da) => {
+			(intervalTween) => {
 				titleShadowShine.anchoredPosition = new Vector2 (-520, 0);
 
 				PlayShineTween ();
