@@ -130,7 +130,7 @@ public class BSDebuggerMenu : MonoBehaviour
 
 	public void AddSlider(Transform parent, string key, UnityAction<float> onValueChanged, float min, float max, bool whole = false)
 	{
-		GameObject go = Instantiate(sliderPrefab) as GameObject;
+		GameObject go = Instantiate(sliderPrefab);
 		go.transform.SetParent(parent, false);
 		go.name = "slider_" + key;
 		go.transform.FindChild("CaptionText").GetComponent<Text>().text = key;
@@ -162,7 +162,7 @@ public class BSDebuggerMenu : MonoBehaviour
 
 	public void AddToggle(Transform parent, string key, UnityAction<bool> onValueChanged)
 	{
-		GameObject go = Instantiate(togglePrefab) as GameObject;
+		GameObject go = Instantiate(togglePrefab);
 		go.transform.SetParent(parent, false);
 		go.name = "toggle_" + key;
 		go.transform.FindChild("Label").GetComponent<Text>().text = key;

@@ -126,7 +126,7 @@ public class BSStoreCategoryMenu : MonoBehaviour
 		contentPanel.ClearContents ();
 
 		if (itemConfig == null) {
-			itemConfig = ItemConfig.Instantiate (ItemConfig.instance) as ItemConfig;
+			itemConfig = ItemConfig.Instantiate (ItemConfig.instance);
 			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<BallSurfaceItem> (itemConfig.balls), UserModel.instance.unlockedBallSurfaces.unlocks);
 			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<CourtFloorItem> (itemConfig.courts), UserModel.instance.unlockedCourtFloors.unlocks);
 			itemConfig.UpdateUnlockedItems (itemConfig.GenericItemList<ShoeItem> (itemConfig.shoes), UserModel.instance.unlockedShoes.unlocks);

@@ -308,9 +308,9 @@ public class PlayerSaveData : IPlayerSaveData
 
 
         newPlayerData.materialIndex = (int)playerObject.GetNumber("materialIndex");
-        newPlayerData.hasData = (bool)playerObject.GetBoolean("hasData");
+        newPlayerData.hasData = playerObject.GetBoolean("hasData");
 
-        newPlayerData.isCreatedPlayer =  (bool)playerObject.GetBoolean("isCreatedPlayer");
+        newPlayerData.isCreatedPlayer =  playerObject.GetBoolean("isCreatedPlayer");
 
         // A single team entry is built, keyed by the stored "teamID".
         List<TeamPlayerData> teamPlayerData = new List<TeamPlayerData>();
