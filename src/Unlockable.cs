@@ -40,8 +40,7 @@ public class Unlockable
         for (int i = 0, l = strData.Length; i < l;i++)
         {
             int number;
-            bool result = int.TryParse(strData[i], out number);
-            if (result)
+            if (int.TryParse(strData[i], out number))
             {
                 unlocks.Add(number);
             }
