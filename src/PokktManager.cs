@@ -62,42 +62,42 @@ public class PokktManager : Singleton<PokktManager>
 
     #region Video Ads Listener
 
-    private void VideoAdCachingCompleted(string arg1, bool arg2, float arg3)
+    private void VideoAdCachingCompleted(string screenName, bool isRewarded, float reward)
     {
         Debug.Log("Video Ad Caching Complete.");
     }
 
-    private void VideoAdCachingFailed(string arg1, bool arg2, string arg3)
+    private void VideoAdCachingFailed(string screenName, bool isRewarded, string message)
     {
         Debug.Log("Video Ad Caching Failed.");
     }
 
-    private void VideoAdDisplayed(string arg1, bool arg2)
+    private void VideoAdDisplayed(string screenName, bool isRewarded)
     {
     }
 
-    private void VideoAdFailedToShow(string arg1, bool arg2, string arg3)
+    private void VideoAdFailedToShow(string screenName, bool isRewarded, string message)
     {
         PokktAds.VideoAd.CacheNonRewarded(videoAdScreenName);
         Debug.Log("Video Ad Failed To Show.");
     }
 
-    private void VideoAdSkipped(string arg1, bool arg2)
+    private void VideoAdSkipped(string screenName, bool isRewarded)
     {
         PokktAds.VideoAd.CacheNonRewarded(videoAdScreenName);
     }
 
-    private void VideoAdCompleted(string arg1, bool arg2)
+    private void VideoAdCompleted(string screenName, bool isRewarded)
     {
         PokktAds.VideoAd.CacheNonRewarded(videoAdScreenName);
     }
 
-    private void VideoAdClosed(string arg1, bool arg2)
+    private void VideoAdClosed(string screenName, bool isRewarded)
     {
         PokktAds.VideoAd.CacheNonRewarded(videoAdScreenName);
     }
 
-    private void VideoAdGratified(string arg1, float arg2)
+    private void VideoAdGratified(string screenName, float reward)
     {
         PokktAds.VideoAd.CacheNonRewarded(videoAdScreenName);
     }
@@ -106,42 +106,42 @@ public class PokktManager : Singleton<PokktManager>
 
     #region Intersitial Ads Listener
 
-    private void InterstitialAdCachingCompleted(string arg1, bool arg2, float arg3)
+    private void InterstitialAdCachingCompleted(string screenName, bool isRewarded, float reward)
     {
         Debug.Log("Interstitial Ad Caching Complete.");
     }
 
-    private void InterstitialAdCachingFailed(string arg1, bool arg2, string arg3)
+    private void InterstitialAdCachingFailed(string screenName, bool isRewarded, string message)
     {
         Debug.Log("Interstitial Ad Caching Failed.");
     }
 
-    private void InterstitialAdDisplayed(string arg1, bool arg2)
+    private void InterstitialAdDisplayed(string screenName, bool isRewarded)
     {
     }
 
-    private void InterstitialAdFailedToShow(string arg1, bool arg2, string arg3)
+    private void InterstitialAdFailedToShow(string screenName, bool isRewarded, string message)
     {
         PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
         Debug.Log("Interstitial Ad Failed To Show.");
     }
 
-    private void InterstitialAdSkipped(string arg1, bool arg2)
+    private void InterstitialAdSkipped(string screenName, bool isRewarded)
     {
         PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
-    private void InterstitialAdCompleted(string arg1, bool arg2)
+    private void InterstitialAdCompleted(string screenName, bool isRewarded)
     {
         PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
-    private void InterstitialAdClosed(string arg1, bool arg2)
+    private void InterstitialAdClosed(string screenName, bool isRewarded)
     {
         PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
 
-    private void InterstitialAdGratified(string arg1, float arg2)
+    private void InterstitialAdGratified(string screenName, float reward)
     {
         PokktAds.Interstitial.CacheNonRewarded(interstitialAdScreenName);
     }
