@@ -201,21 +201,21 @@ public class PlayerSaveData : IPlayerSaveData
         JSONObject expression1Offset = expression1Head.GetObject("offset");
         JSONObject expression1OffsetFlipped = expression1Head.GetObject("offsetReversed");
 
-        Texture2D headSprite = null;
-        headSprite = LoadPNG(frontHead.GetString("HeadSprite2Path"));
+        Texture2D frontHeadTexture = null;
+        frontHeadTexture = LoadPNG(frontHead.GetString("HeadSprite2Path"));
 
-        Texture2D expressionHead = null;
-        expressionHead = LoadPNG(expression1Head.GetString("HeadSprite2Path"));
+        Texture2D expressionHeadTexture = null;
+        expressionHeadTexture = LoadPNG(expression1Head.GetString("HeadSprite2Path"));
 
         Sprite frontSprite = null;
         // LoadPNG gives null for a missing file, and the sprite then stays null. Pivot 0.5, 0.5
         // centres the sprite.
-        if (headSprite != null)
-            frontSprite = Sprite.Create(headSprite, new Rect(0, 0, headSprite.width, headSprite.height), new Vector3(0.5f, 0.5f));
+        if (frontHeadTexture != null)
+            frontSprite = Sprite.Create(frontHeadTexture, new Rect(0, 0, frontHeadTexture.width, frontHeadTexture.height), new Vector3(0.5f, 0.5f));
 
         Sprite expressionSprite = null;
-        if (expressionHead != null)
-            expressionSprite = Sprite.Create(expressionHead, new Rect(0, 0, expressionHead.width, expressionHead.height), new Vector3(0.5f, 0.5f));
+        if (expressionHeadTexture != null)
+            expressionSprite = Sprite.Create(expressionHeadTexture, new Rect(0, 0, expressionHeadTexture.width, expressionHeadTexture.height), new Vector3(0.5f, 0.5f));
 
         Head frontHeadSprite = new Head();
 
