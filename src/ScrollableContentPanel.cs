@@ -61,11 +61,11 @@ public class ScrollableContentPanel : MonoBehaviour {
     public void ClearCache() {
         // Walks backwards so destroying children does not shift the indices still to visit.
         for (int i = contentPanel.transform.childCount - 1; i >= 0; i--) {
-            GameObject newObj = contentPanel.transform.GetChild(i).gameObject;
-            if (contentPrefab != newObj) {
-                Destroy(newObj);
+            GameObject content = contentPanel.transform.GetChild(i).gameObject;
+            if (contentPrefab != content) {
+                Destroy(content);
             } else {
-                newObj.GetComponent<ScrollableContentInfo>().Clear();
+                content.GetComponent<ScrollableContentInfo>().Clear();
             }
         }
         cachedContents.Clear();
@@ -77,10 +77,10 @@ public class ScrollableContentPanel : MonoBehaviour {
         // Every child goes into the cache and is hidden, so the next Create calls reuse them in
         // reverse order.
         for (int i = contentPanel.transform.childCount - 1; i >= 0; i--) {
-            GameObject newObj = contentPanel.transform.GetChild(i).gameObject;
-            cachedContents.Add(newObj);
-            newObj.GetComponent<ScrollableContentInfo>().Clear();
-            newObj.SetActive(false);
+            GameObject content = contentPanel.transform.GetChild(i).gameObject;
+            cachedContents.Add(content);
+            content.GetComponent<ScrollableContentInfo>().Clear();
+            content.SetActive(false);
         }
 
         // Stops leftover scroll velocity, then resets the width so new entries start at x = 0.
