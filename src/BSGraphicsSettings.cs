@@ -21,19 +21,19 @@ public class BSGraphicsSettings : MonoBehaviour {
         public void SetLevel(float _level) {
             // Scales the stored originals by a factor of 0.1 at level 0 and 1.0 at level 1, so
             // repeated calls never compound. Example: rate 50 at level 0.5 gives 50 * 0.55 = 27.5.
-            float er = emissionRate * (_level * 0.9f + 0.1f);
-            int mp = (int)(maxParticles * (_level *0.9f + 0.1f));
+            float scaledRate = emissionRate * (_level * 0.9f + 0.1f);
+            int scaledMaxParticles = (int)(maxParticles * (_level *0.9f + 0.1f));
 
             // Rates or counts of 1 or less become 2, keeping every system visibly emitting even at
             // the lowest level.
-            er = (er <= 1) ? 2 : er;
-            mp = mp <= 1 ? 2 : mp;
+            scaledRate = (scaledRate <= 1) ? 2 : scaledRate;
+            scaledMaxParticles = scaledMaxParticles <= 1 ? 2 : scaledMaxParticles;
 
             // Caps the rate at the original so the minimum of 2 cannot raise a system that started
             // below 2; the particle count has no such cap.
-            er = er > emissionRate ? emissionRate : er;
-            particles.emissionRate = er;
-            particles.maxParticles = mp;
+            scaledRate = scaledRate > emissionRate ? emissionRate : scaledRate;
+            particles.emissionRate = scaledRate;
+            particles.maxParticles = scaledMaxParticles;
         }
     }
 
