@@ -10,7 +10,7 @@ using Boomlagoon.JSON;
 public class PlayerSaveData : IPlayerSaveData
 {
     private Teams currentSelectedTeam;
-    private int currentSlotEquipped;
+    private int selectedSlot;
     private int hadRatedGame;
     private int agreedTermsAndCondition;
     private string playerSlotData;
@@ -77,14 +77,14 @@ public class PlayerSaveData : IPlayerSaveData
         get
         {
             // Stored under "CurrentSelectedSlot", with 0 when never set.
-            currentSlotEquipped = PlayerPrefs.GetInt("CurrentSelectedSlot", 0);
-            return currentSlotEquipped;
+            selectedSlot = PlayerPrefs.GetInt("CurrentSelectedSlot", 0);
+            return selectedSlot;
         }
 
         set
         {
-            currentSlotEquipped = value;
-            PlayerPrefs.SetInt("CurrentSelectedSlot", currentSlotEquipped);
+            selectedSlot = value;
+            PlayerPrefs.SetInt("CurrentSelectedSlot", selectedSlot);
             PlayerPrefs.Save();
         }
     }
