@@ -10,7 +10,7 @@ using Boomlagoon.JSON;
 public class PlayerSaveData : IPlayerSaveData
 {
     private Teams currentSelectedTeam;
-    private int currentSlotEquipped;
+    private int selectedSlot;
     private int hadRatedGame;
     private int agreedTermsAndCondition;
     private string playerSlotData;
@@ -77,14 +77,14 @@ public class PlayerSaveData : IPlayerSaveData
         get
         {
             // Stored under "CurrentSelectedSlot", with 0 when never set.
-            currentSlotEquipped = PlayerPrefs.GetInt("CurrentSelectedSlot", 0);
-            return currentSlotEquipped;
+            selectedSlot = PlayerPrefs.GetInt("CurrentSelectedSlot", 0);
+            return selectedSlot;
         }
 
         set
         {
-            currentSlotEquipped = value;
-            PlayerPrefs.SetInt("CurrentSelectedSlot", currentSlotEquipped);
+            selectedSlot = value;
+            PlayerPrefs.SetInt("CurrentSelectedSlot", selectedSlot);
             PlayerPrefs.Save();
         }
     }
@@ -201,21 +201,21 @@ public class PlayerSaveData : IPlayerSaveData
         JSONObject expression1Offset = expression1Head.GetObject("offset");
         JSONObject expression1OffsetFlipped = expression1Head.GetObject("offsetReversed");
 
-        Texture2D headSprite = null;
-        headSprite = LoadPNG(frontHead.GetString("HeadSprite2Path"));
+        Texture2D frontHeadTexture = null;
+        frontHeadTexture = LoadPNG(frontHead.GetString("HeadSprite2Path"));
 
-        Texture2D expressionHead = null;
-        expressionHead = LoadPNG(expression1Head.GetString("HeadSprite2Path"));
+        Texture2D expressionHeadTexture = null;
+        expressionHeadTexture = LoadPNG(expression1Head.GetString("HeadSprite2Path"));
 
         Sprite frontSprite = null;
         // LoadPNG gives null for a missing file, and the sprite then stays null. Pivot 0.5, 0.5
         // centres the sprite.
-        if (headSprite != null)
-            frontSprite = Sprite.Create(headSprite, new Rect(0, 0, headSprite.width, headSprite.height), new Vector3(0.5f, 0.5f));
+        if (frontHeadTexture != null)
+            frontSprite = Sprite.Create(frontHeadTexture, new Rect(0, 0, frontHeadTexture.width, frontHeadTexture.height), new Vector3(0.5f, 0.5f));
 
         Sprite expressionSprite = null;
-        if (expressionHead != null)
-            expressionSprite = Sprite.Create(expressionHead, new Rect(0, 0, expressionHead.width, expressionHead.height), new Vector3(0.5f, 0.5f));
+        if (expressionHeadTexture != null)
+            expressionSprite = Sprite.Create(expressionHeadTexture, new Rect(0, 0, expressionHeadTexture.width, expressionHeadTexture.height), new Vector3(0.5f, 0.5f));
 
         Head frontHeadSprite = new Head();
 
@@ -308,9 +308,9 @@ public class PlayerSaveData : IPlayerSaveData
 
 
         newPlayerData.materialIndex = (int)playerObject.GetNumber("materialIndex");
-        newPlayerData.hasData = (bool)playerObject.GetBoolean("hasData");
+        newPlayerData.hasData = playerObject.GetBoolean("hasData");
 
-        newPlayerData.isCreatedPlayer =  (bool)playerObject.GetBoolean("isCreatedPlayer");
+        newPlayerData.isCreatedPlayer =  playerObject.GetBoolean("isCreatedPlayer");
 
         // A single team entry is built, keyed by the stored "teamID".
         List<TeamPlayerData> teamPlayerData = new List<TeamPlayerData>();
