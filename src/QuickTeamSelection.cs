@@ -55,7 +55,7 @@ public class QuickTeamSelection : MonoBehaviour
 		teamItems = new List<QuickTeamItem>();
 		for(int i = 0, imax = teams.Count; i < imax; i++)
 		{
-			GameObject go = Instantiate(QuickTeamItemPrefab) as GameObject;
+			GameObject go = Instantiate(QuickTeamItemPrefab);
 			teamItems.Add(go.GetComponent<QuickTeamItem>());
 			go.transform.SetParent(mainPanel.transform);
 			go.transform.localScale = Vector3.one;
