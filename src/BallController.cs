@@ -741,30 +741,30 @@ public class BallController : MonoBehaviour
     /// </summary>
     private Vector3 CheckBounds(Vector3 nextPosition)
     {
-        int margin = 0;
+        int courtGraceZone = 0;
         if (this.currentStatusID != BallController.StatusID.DeadBall && this.currentStatusID != BallController.StatusID.Inbound && this.currentStatusID != BallController.StatusID.Shot)
         {
-            margin = 0;
+            courtGraceZone = 0;
         }
         else
         {
-            margin = 1;
+            courtGraceZone = 1;
         }
-        if (nextPosition.x > BSGameplaySettings.COURT_BOUNDS_X + margin)
+        if (nextPosition.x > BSGameplaySettings.COURT_BOUNDS_X + courtGraceZone)
         {
-            nextPosition.x = BSGameplaySettings.COURT_BOUNDS_X + margin;
+            nextPosition.x = BSGameplaySettings.COURT_BOUNDS_X + courtGraceZone;
         }
-        else if (nextPosition.x < -BSGameplaySettings.COURT_BOUNDS_X - margin)
+        else if (nextPosition.x < -BSGameplaySettings.COURT_BOUNDS_X - courtGraceZone)
         {
-            nextPosition.x = -BSGameplaySettings.COURT_BOUNDS_X - margin;
+            nextPosition.x = -BSGameplaySettings.COURT_BOUNDS_X - courtGraceZone;
         }
-        if (nextPosition.z > BSGameplaySettings.COURT_BOUNDS_Z + margin)
+        if (nextPosition.z > BSGameplaySettings.COURT_BOUNDS_Z + courtGraceZone)
         {
-            nextPosition.z = BSGameplaySettings.COURT_BOUNDS_Z + margin;
+            nextPosition.z = BSGameplaySettings.COURT_BOUNDS_Z + courtGraceZone;
         }
-        else if (nextPosition.z < -BSGameplaySettings.COURT_BOUNDS_Z - margin)
+        else if (nextPosition.z < -BSGameplaySettings.COURT_BOUNDS_Z - courtGraceZone)
         {
-            nextPosition.z = -BSGameplaySettings.COURT_BOUNDS_Z - margin;
+            nextPosition.z = -BSGameplaySettings.COURT_BOUNDS_Z - courtGraceZone;
         }
         return nextPosition;
     }
